@@ -1,0 +1,206 @@
+namespace LicenseWizard
+{
+    using System;
+    using System.ComponentModel;
+    using System.Data;
+    using System.Drawing;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices;
+    using System.Windows.Forms;
+
+    public partial class LicInstall2OptServer : UserControl
+    {
+        private DataGridView dataGridViewServerList;
+        private Label labelListOfServers;
+        private Button buttonSearch;
+        private Button buttonDefineServer;
+        private Container components;
+        private unsafe LicenseWizardHelper* m_pHelper;
+        private LicenseWizardHelperManaged m_pHelperManaged;
+        private DataTable m_dtServers;
+        private bool m_AllowEvents;
+        private bool m_init;
+
+        /// <summary>
+        /// Events and init start off so handlers can tell the page is not ready yet.
+        /// </summary>
+        public unsafe LicInstall2OptServer(LicenseWizardHelper* helper, LicenseWizardHelperManaged helperManaged)
+        {
+            this.m_pHelper = helper;
+            this.m_pHelperManaged = helperManaged;
+            this.m_AllowEvents = false;
+            this.m_init = false;
+            try
+            {
+                this.InitializeComponent();
+            }
+            catch
+            {
+                base.Dispose(true);
+                throw;
+            }
+        }
+
+        private void DisposeComponents()
+        {
+            Container container = this.components;
+            if (container != null)
+            {
+                container.Dispose();
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            this.dataGridViewServerList = new DataGridView();
+            this.labelListOfServers = new Label();
+            this.buttonSearch = new Button();
+            this.buttonDefineServer = new Button();
+            ((ISupportInitialize)this.dataGridViewServerList).BeginInit();
+            base.SuspendLayout();
+            this.dataGridViewServerList.AllowUserToAddRows = false;
+            this.dataGridViewServerList.AllowUserToDeleteRows = false;
+            this.dataGridViewServerList.AllowUserToResizeColumns = false;
+            this.dataGridViewServerList.AllowUserToResizeRows = false;
+            this.dataGridViewServerList.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            Color controlColor = SystemColors.Control;
+            this.dataGridViewServerList.BackgroundColor = controlColor;
+            this.dataGridViewServerList.CellBorderStyle = DataGridViewCellBorderStyle.None;
+            this.dataGridViewServerList.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dataGridViewServerList.ColumnHeadersVisible = false;
+            this.dataGridViewServerList.EnableHeadersVisualStyles = false;
+            Point point = new Point(0x86, 0x15);
+            this.dataGridViewServerList.Location = point;
+            this.dataGridViewServerList.MultiSelect = false;
+            this.dataGridViewServerList.Name = "dataGridViewServerList";
+            this.dataGridViewServerList.ReadOnly = true;
+            this.dataGridViewServerList.RowHeadersVisible = false;
+            this.dataGridViewServerList.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.DisableResizing;
+            this.dataGridViewServerList.ScrollBars = ScrollBars.Vertical;
+            this.dataGridViewServerList.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            this.dataGridViewServerList.ShowEditingIcon = false;
+            Size size = new Size(0x107, 0xcc);
+            this.dataGridViewServerList.Size = size;
+            this.dataGridViewServerList.TabIndex = 5;
+            this.labelListOfServers.AutoSize = true;
+            this.labelListOfServers.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
+            Point point2 = new Point(0x89, 4);
+            this.labelListOfServers.Location = point2;
+            this.labelListOfServers.Name = "labelListOfServers";
+            Size size2 = new Size(0x4a, 13);
+            this.labelListOfServers.Size = size2;
+            this.labelListOfServers.TabIndex = 0x18;
+            this.labelListOfServers.Text = "List of Servers";
+            this.buttonSearch.FlatStyle = FlatStyle.Flat;
+            Point point3 = new Point(3, 0x15);
+            this.buttonSearch.Location = point3;
+            this.buttonSearch.Name = "buttonSearch";
+            Size size3 = new Size(0x7d, 0x17);
+            this.buttonSearch.Size = size3;
+            this.buttonSearch.TabIndex = 2;
+            this.buttonSearch.Text = "Search Network";
+            this.buttonSearch.UseVisualStyleBackColor = true;
+            this.buttonSearch.Click += new EventHandler(this.buttonSearch_Click);
+            this.buttonDefineServer.FlatStyle = FlatStyle.Flat;
+            Point point4 = new Point(3, 50);
+            this.buttonDefineServer.Location = point4;
+            this.buttonDefineServer.Name = "buttonDefineServer";
+            Size size4 = new Size(0x7d, 0x17);
+            this.buttonDefineServer.Size = size4;
+            this.buttonDefineServer.TabIndex = 3;
+            this.buttonDefineServer.Text = "Define Server";
+            this.buttonDefineServer.UseVisualStyleBackColor = true;
+            this.buttonDefineServer.Click += new EventHandler(this.buttonDefineServer_Click);
+            SizeF szf = new SizeF(96f, 96f);
+            base.AutoScaleDimensions = szf;
+            base.AutoScaleMode = AutoScaleMode.Dpi;
+            base.Controls.Add(this.buttonDefineServer);
+            base.Controls.Add(this.buttonSearch);
+            base.Controls.Add(this.labelListOfServers);
+            base.Controls.Add(this.dataGridViewServerList);
+            base.Name = "LicInstall2OptServer";
+            Size size5 = new Size(400, 0xef);
+            base.Size = size5;
+            base.Load += new EventHandler(this.LicInstall2OptServer_Load);
+            ((ISupportInitialize)this.dataGridViewServerList).EndInit();
+            base.ResumeLayout(false);
+            base.PerformLayout();
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NetworkServersFound()
+        {
+            return Module1.abe((LicenseWizardData*)this.m_pHelper);
+        }
+
+        public void SetFocus()
+        {
+            this.dataGridViewServerList.Focus();
+        }
+
+        /// <summary>
+        /// Assumes the server table has been created; before that this throws.
+        /// </summary>
+        public int NetworkServerCount()
+        {
+            return this.m_dtServers.Rows.Count;
+        }
+
+        private void SelectServerOnGrid(string currentServerName)
+        {
+            for (int num = 0; num < this.dataGridViewServerList.Rows.Count; num++)
+            {
+                // Exact, case-sensitive match on the Name cell; a row whose Name value is null
+                // would throw here. Stops at the first match, so with duplicate names the earliest
+                // row wins.
+                if (string.Compare(currentServerName, this.dataGridViewServerList.Rows[num].Cells["Name"].Value.ToString()) == 0)
+                {
+                    this.dataGridViewServerList.CurrentCell = this.dataGridViewServerList.Rows[num].Cells["Name"];
+                    this.dataGridViewServerList.Rows[num].Selected = true;
+                    break;
+                }
+            }
+        }
+
+        private void Sort()
+        {
+            this.dataGridViewServerList.Sort(this.dataGridViewServerList.Columns["Name"], ListSortDirection.Ascending);
+        }
+
+        /// <summary>
+        /// Sorts before deciding so the grid order is settled whenever buttons change; the next
+        /// step is enabled only while the server table has at least one row, and both the native
+        /// helper and the managed helper get the same flag.
+        /// </summary>
+        private unsafe void UpdateButtons()
+        {
+            this.Sort();
+            bool flag = this.m_dtServers.Rows.Count > 0;
+            Module1.abs((LicenseWizardData*)this.m_pHelper, flag);
+            this.m_pHelperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON3, flag);
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            // Managed components are released only on an explicit dispose; the finally still runs
+            // the base dispose if releasing them throws.
+            if (disposing)
+            {
+                try
+                {
+                    this.DisposeComponents();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+    }
+}

@@ -1,0 +1,1332 @@
+internal partial class Module1
+{
+    internal static unsafe std.et* ToAllocatorPtr(LayoutBlock24* block)
+    {
+        return (std.et*)block;
+    }
+
+    internal static unsafe void DeallocateRange(ClsProduct* first, ClsProduct* last, std.et* allocator)
+    {
+    }
+
+    internal static unsafe std.et* AsAllocatorFromContainer(Block24D* container)
+    {
+        return (std.et*)container;
+    }
+
+    internal static unsafe void FreeArray(std.et* allocator, ClsProduct* ptr, ulong count)
+    {
+        // ClsProduct elements are 4 bytes each (CopyProductInt moves one int), so a count of 5
+        // frees 20 bytes. count must equal the count used to allocate.
+        guh(ptr, count * 4ul);
+    }
+
+    internal static unsafe void ResetContainerBase(std._Container_base0* container)
+    {
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool IsNotSupported()
+    {
+        return false;
+    }
+
+    internal static unsafe ce.__l2.jh* SetProductFlags(ce.__l2.jh* holder, Platform.ProductInfo.ProductFlags* productsInUse)
+    {
+        *(Platform.ProductInfo.ProductFlags**)holder = productsInUse;
+        return holder;
+    }
+
+    internal static unsafe int* GetVectorBegin(std.jo* vector)
+    {
+        return *(int**)vector;
+    }
+
+    internal static unsafe int* PassThroughIntPtr(int* ptr)
+    {
+        return ptr;
+    }
+
+    internal static unsafe std.jr* CopyAssign(std.jr* target, std.jr* source)
+    {
+        return target;
+    }
+
+    internal static unsafe void DestroyIntRange(int* first, int* last, std.jy* allocator)
+    {
+    }
+
+    internal static unsafe std.jy* ToIntAllocator(std.jo* vector)
+    {
+        return (std.jy*)vector;
+    }
+
+    internal static unsafe void FreeIntArray(std.jy* allocator, int* ptr, ulong count)
+    {
+        // Int elements are 4 bytes, so count 5 frees 20 bytes.
+        guh(ptr, count * 4ul);
+    }
+
+    internal static unsafe std.jy* ToIntAllocatorFromKb(Block24E* block)
+    {
+        return (std.jy*)block;
+    }
+
+    internal static unsafe CRuntimeClass* GetRuntimeClass()
+    {
+        return klu();
+    }
+
+    internal static unsafe AFX_MSGMAP* GetChangePasswordMessageMap(CChangePasswordDlg* dialog)
+    {
+        return gvl();
+    }
+
+    internal static unsafe int OnHelpInfoChangePassword(CChangePasswordDlg* dialog, tagHELPINFO* helpInfo)
+    {
+        // Returning 1 tells MFC the help request was handled, so it is not passed on to the parent
+        // window.
+        gvm(dialog);
+        return 1;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool StringsEqual(ATL.dy* first, ATL.dy* second)
+    {
+        // Equal only when kle returns 0.
+        return kle(first, klj((ATL.es*)second)) == 0;
+    }
+
+    internal static unsafe int CreateDialogFromId(CDialog* dialog, uint templateId, CWnd* parentWindow)
+    {
+        // Template ids are 16-bit resource ids, so higher bits are dropped: 0x10065 becomes 0x65.
+        return gvq(dialog, (ulong)(ushort)templateId, parentWindow);
+    }
+
+    internal static unsafe void DumpObject(CObject* obj, CDumpContext* dumpContext)
+    {
+    }
+
+    internal static unsafe void NoOpObject(CObject* obj)
+    {
+    }
+
+    internal static unsafe void SerializeObject(CObject* obj, CArchive* archive)
+    {
+    }
+
+    internal static unsafe int ShowMessageBox(CWnd* window, char* text, char* caption, uint type)
+    {
+        return klk(window, text, caption, type);
+    }
+
+    internal static unsafe void DoDataExchange(CWnd* window, CDataExchange* dataExchange)
+    {
+    }
+
+    internal static unsafe void DeleteMemory(void* memory)
+    {
+        delete(memory);
+    }
+
+    internal static unsafe CRuntimeClass* GetRuntimeClassOf()
+    {
+        return klu();
+    }
+
+    internal static unsafe AFX_MSGMAP* GetCommuteMessageMap(CCommuteLicenseDlg* dialog)
+    {
+        return gws();
+    }
+
+    internal static unsafe int OnHelpInfoCommuteLicense(CCommuteLicenseDlg* dialog, tagHELPINFO* helpInfo)
+    {
+        // Returns 1 for the same reason as the change-password help handler.
+        gwv(dialog);
+        return 1;
+    }
+
+    internal static unsafe CommuteItem* ResetCommuteItem(CommuteItem* item)
+    {
+        // A CommuteItem is reset through FeatureItem's gwd, so it must start with a FeatureItem.
+        gwd((FeatureItem*)item);
+        return item;
+    }
+
+    /// <summary>
+    /// Always runs the FeatureItem destructor, then frees the 120-byte block only when bit 0 of
+    /// flags is set. With bit 0 clear, the memory stays with the caller. The pointer is returned in
+    /// both cases, and after a free it must not be dereferenced.
+    /// </summary>
+    internal static unsafe void* DeleteCommuteItem(CommuteItem* item, uint flags)
+    {
+        gxc((FeatureItem*)item);
+        if ((flags & 1u) != 0u)
+        {
+            delete(item, 120ul);
+        }
+        return item;
+    }
+
+    internal static unsafe void DestroyCommuteItem(CommuteItem* item)
+    {
+        // Runs only the FeatureItem destructor and never frees the memory.
+        gxc((FeatureItem*)item);
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool IteratorsEqual(std.lm* left, std.lm* right)
+    {
+        // Two iterators are equal only when they hold the same node pointer. The list they belong
+        // to is not compared.
+        return *(long*)left == *(long*)right;
+    }
+
+    internal static unsafe FeatureItem** GetNodeHeadPtr(std.lm* iterator)
+    {
+        // Each list node holds two pointer-sized links before its value, so the element sits 16
+        // bytes past the node address. The other +16 helpers below rely on the same layout.
+        return (FeatureItem**)(*(byte**)iterator + 16);
+    }
+
+    internal static unsafe std.lm* CopyIteratorFrom(AllocSource* source, std.lm* target)
+    {
+        *(long*)target = *(long*)source;
+        return target;
+    }
+
+    internal static unsafe std.lm* InitIteratorNode(std.lm* iterator, NodeLink* node, std.lo* list)
+    {
+        *(NodeLink**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe void ResetIteratorBase(std._Iterator_base0* iterator, void* container)
+    {
+    }
+
+    /// <summary>
+    /// A short read means the archive ran out of data. Cause 3 is CArchiveException::endOfFile, so
+    /// a partly filled buffer is never handed back as a normal result.
+    /// </summary>
+    internal static unsafe void ReadArchiveBytes(CArchive* archive, void* buffer, uint count)
+    {
+        if (kma(archive, buffer, count) != count)
+        {
+            // No bytes read so far are undone before the throw.
+            AfxThrowArchiveException(3, null);
+        }
+    }
+
+    internal static unsafe void ReleaseObject(CObject* obj)
+    {
+    }
+
+    internal static unsafe CObject* ToObjectPtr(CObject* obj)
+    {
+        return obj;
+    }
+
+    /// <summary>
+    /// Returns whole days, truncated toward zero: 90000 s gives 1, and −90000 s gives −1.
+    /// </summary>
+    internal static unsafe long GetTimeSpanDays(ATL.CTimeSpan* span)
+    {
+        return *(long*)span / 86400L;
+    }
+
+    internal static unsafe ATL.CTimeSpan* SetTimeSpanSeconds(ATL.CTimeSpan* span, long seconds)
+    {
+        *(long*)span = seconds;
+        return span;
+    }
+
+    /// <summary>
+    /// Combines the parts into total seconds. The sums are done in long so that large day counts
+    /// cannot overflow int. For example, 1 day, 2 h, 3 min and 4 s give 93784 seconds. The parts
+    /// are not range-checked, so 90 minutes simply adds 5400 seconds.
+    /// </summary>
+    internal static unsafe ATL.CTimeSpan* SetTimeSpanParts(ATL.CTimeSpan* span, int days, int hours, int minutes, int seconds)
+    {
+        *(long*)span = ((days * 24L + hours) * 60L + minutes) * 60L + seconds;
+        return span;
+    }
+
+    internal static unsafe long GetTimeSpanSeconds(ATL.CTimeSpan* span)
+    {
+        return *(long*)span;
+    }
+
+    internal static unsafe ATL.CTime* SetTimeFromSeconds(ATL.CTime* time, long seconds)
+    {
+        *(long*)time = seconds;
+        return time;
+    }
+
+    /// <summary>
+    /// _time64 with a null argument only returns the current time as seconds since the Unix epoch.
+    /// </summary>
+    internal static unsafe ATL.CTime* SetTimeToNow(ATL.CTime* time)
+    {
+        *(long*)time = _time64(null);
+        return time;
+    }
+
+    internal static unsafe int SetListItemData(CListCtrl* list, int item, ulong data)
+    {
+        // Mask 4 is LVIF_PARAM, so only the item's data value is written. The text and state stay
+        // unchanged.
+        return kmu(list, item, 0, 4u, null, 0, 0u, 0u, (long)data);
+    }
+
+    internal static unsafe int SetListItemText(CListCtrl* list, int item, char* text)
+    {
+        return gyx(list, 1u, item, text, 0u, 0u, 0, 0L);
+    }
+
+    internal static unsafe long SendMessage(HWND__* window, uint message, ulong wParam, long lParam)
+    {
+        return SendMessageW(window, message, wParam, lParam);
+    }
+
+    internal static unsafe void* AllocateAt(ulong size, void* where)
+    {
+        // Placement form: size is ignored and nothing is allocated. The caller's memory at where
+        // is used as is.
+        return where;
+    }
+
+    /// <summary>
+    /// Every path through this method throws, and none returns. 0x8007000E is E_OUTOFMEMORY, which
+    /// becomes an MFC memory exception. Any other value becomes an OLE exception that carries hr.
+    /// </summary>
+    internal static void ThrowIfFailed(int hr)
+    {
+        if (hr == unchecked((int)0x8007000E))
+        {
+            AfxThrowMemoryException();
+        }
+        AfxThrowOleException(hr);
+    }
+
+    internal static unsafe CRuntimeClass* GetRuntimeClassCreateCleaning()
+    {
+        return klu();
+    }
+
+    internal static unsafe AFX_MSGMAP* GetCleaningMessageMap(CreateCleaningDlg* dialog)
+    {
+        return gzm();
+    }
+
+    internal static unsafe void InitCreateCleaningDlg(CreateCleaningDlg* dialog)
+    {
+        gzp(dialog);
+        gzq(dialog);
+    }
+
+    internal static unsafe int GetLicenseOptionValue(CLicenseOption* option)
+    {
+        // The option's value is the first int stored in it.
+        return *(int*)option;
+    }
+
+    /// <summary>
+    /// Returns the one shared product table and builds it on first use. The 383040-byte block is
+    /// freed again if the constructor throws, so a failed build leaves nothing behind and the next
+    /// call tries again.
+    /// </summary>
+    internal static unsafe CProductTable* GetProductTable()
+    {
+        if (gtl == null)
+        {
+            CProductTable* memory = (CProductTable*)@new(383040ul);
+            bool constructed = false;
+            CProductTable* table;
+            try
+            {
+                // A null block from new leaves table null. gtl then stays null and is not cached,
+                // so every later call retries the allocation.
+                table = memory != null ? knv(memory) : null;
+                constructed = true;
+            }
+            finally
+            {
+                if (!constructed)
+                {
+                    delete(memory, 383040ul);
+                }
+            }
+            // gtl is set only after construction has finished, so a caller never gets a half-built
+            // table back.
+            gtl = table;
+        }
+        return gtl;
+    }
+
+    internal static unsafe Platform.ProductInfo.ProductFlags* CopyProductFlags(Platform.ProductInfo.ProductFlags* target, Platform.ProductInfo.ProductFlags* source)
+    {
+        njf((LayoutBlock24*)target, (LayoutBlock24*)source);
+        return target;
+    }
+
+    internal static unsafe void ClearLicenseInfo(LicenseInfo* info)
+    {
+        klb((ATL.dy*)info);
+    }
+
+    internal static unsafe pLicenseConfigCompare* ReturnConfigCompare(pLicenseConfigCompare* compare, pLicenseConfigCompare* function)
+    {
+        return compare;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool LicenseIteratorsEqual(std.md* left, std.md* right)
+    {
+        return *(long*)left == *(long*)right;
+    }
+
+    internal static unsafe CLicenseOption** GetLicenseOptionHead(std.me* iterator)
+    {
+        return (CLicenseOption**)(*(byte**)iterator + 16);
+    }
+
+    internal static unsafe void AssignLicenseOptionValue(ModuleState* list, CLicenseOption** value)
+    {
+        // The list's first field, its head node, is what hbd receives as the position.
+        hbd(list, *(ProfileLink**)list, value);
+    }
+
+    internal static unsafe std.me* CopyLicenseOptionIter(ModuleState* list, std.me* target)
+    {
+        *(long*)target = *(long*)list;
+        return target;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool LicenseNodeIteratorsEqual(std.eq* left, std.eq* right)
+    {
+        return *(long*)left == *(long*)right;
+    }
+
+    internal static unsafe CLicenseOption* GetLicenseOptionNode(std.eq* iterator)
+    {
+        return (CLicenseOption*)(*(byte**)iterator + 16);
+    }
+
+    internal static unsafe std.me* InitLicenseOptionIter(std.me* iterator, ProfileLink* node, std.mg* list)
+    {
+        *(ProfileLink**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe std.et* ForwardAllocator(std.et* allocator)
+    {
+        return allocator;
+    }
+
+    internal static unsafe ClsProduct* ExchangeProductPtr(ClsProduct** value, void** newValue)
+    {
+        // Stores the new value and returns the old one, as std::exchange does.
+        ClsProduct* previous = *value;
+        *value = *(ClsProduct**)newValue;
+        return previous;
+    }
+
+    internal static unsafe CLicenseOption** GetLicenseOptionPtrHead(std.md* iterator)
+    {
+        return (CLicenseOption**)(*(byte**)iterator + 16);
+    }
+
+    internal static unsafe std.md* InitLicenseIterNode(std.md* iterator, ProfileLink* node, std.mg* list)
+    {
+        *(ProfileLink**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe void ReleaseLicenseList(std.mg* list)
+    {
+    }
+
+    internal static unsafe ProfileHolder* ToLicenseHeadPtr(ModuleState* list)
+    {
+        return (ProfileHolder*)list;
+    }
+
+    internal static unsafe std.eq* CopyNodeIterator(std.ez* source, std.eq* target)
+    {
+        *(long*)target = *(long*)source;
+        return target;
+    }
+
+    internal static unsafe std.et* ReturnAllocatorArg(std.et* allocator, std.et* other)
+    {
+        return allocator;
+    }
+
+    internal static unsafe std.et* ToAllocatorPtrFromEr(LayoutBlock24* block)
+    {
+        return (std.et*)block;
+    }
+
+    internal static unsafe std.et* AssignAllocator(std.et* target, std.et* source)
+    {
+        return target;
+    }
+
+    internal static unsafe std.eq* InitNodeIter(std.eq* iterator, std.fe* node, std.ff* list)
+    {
+        *(std.fe**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe void DeallocateLicenseNodes(ProfileHolder* allocator, ProfileLink* ptr)
+    {
+        // Frees exactly one 24-byte node, whatever the allocator.
+        guh(ptr, 24ul);
+    }
+
+    internal static unsafe CLicenseOption** IdentityLicenseOptionPtr(CLicenseOption** value)
+    {
+        return value;
+    }
+
+    internal static unsafe ClsProduct** IdentityProductPtr(ClsProduct** value)
+    {
+        return value;
+    }
+
+    internal static unsafe ClsProduct* DereferenceProductPtr(ClsProduct** value)
+    {
+        return *value;
+    }
+
+    internal static unsafe std.et* IdentityAllocator(std.et* allocator)
+    {
+        return allocator;
+    }
+
+    internal static unsafe ClsProduct** IdentityProductPtrB(ClsProduct** value)
+    {
+        return value;
+    }
+
+    internal static unsafe ClsProduct** IdentityProductPtrC(ClsProduct** value)
+    {
+        return value;
+    }
+
+    internal static unsafe ClsProduct* DereferenceProductIter(ClsProduct** iterator)
+    {
+        return *iterator;
+    }
+
+    internal static unsafe ClsProduct* DereferenceProductSeek(ClsProduct** iterator)
+    {
+        return *iterator;
+    }
+
+    internal static unsafe std.ff* IdentityNodeBase(std.ff* value)
+    {
+        return value;
+    }
+
+    internal static unsafe ProfileHolder* ToLicenseHeadFromMj(Block16L* block)
+    {
+        return (ProfileHolder*)block;
+    }
+
+    /// <summary>
+    /// This is the same bound that GetMaxLicenseCount checks, so the size limit and the allocation
+    /// agree.
+    /// </summary>
+    internal static unsafe ulong GetLicenseMaxSize(ModuleState* list)
+    {
+        return 768614336404564650ul;
+    }
+
+    internal static unsafe std.ft* InitNodeHead(std.ft* head, std.fe* node, std.ff* list)
+    {
+        *(std.fe**)head = node;
+        return head;
+    }
+
+    internal static unsafe std.et* ToAllocatorFromEu(Block24D* block)
+    {
+        return (std.et*)block;
+    }
+
+    internal static unsafe CLicenseOption** IdentityLicenseOptionVal(CLicenseOption** value)
+    {
+        return value;
+    }
+
+    internal static unsafe void DestroyLicenseOption(ProfileHolder* allocator, CLicenseOption** ptr)
+    {
+    }
+
+    internal static unsafe void DeallocateLicenseNode(ProfileHolder* allocator, ProfileLink* ptr)
+    {
+        // Frees one 24-byte node.
+        guh(ptr, 24ul);
+    }
+
+    internal static unsafe void ConstructLicenseOption(ProfileHolder* allocator, CLicenseOption** ptr, CLicenseOption** value)
+    {
+        *ptr = *value;
+    }
+
+    internal static unsafe ClsProduct* IdentityProduct(ClsProduct* ptr)
+    {
+        return ptr;
+    }
+
+    internal static unsafe ClsProduct* IdentityProductVal(ClsProduct* value)
+    {
+        return value;
+    }
+
+    internal static unsafe void AssignNodePtr(ProfileLink** target, ProfileLink** source)
+    {
+        *target = *source;
+    }
+
+    internal static unsafe void ReleaseFx(std.fx* value)
+    {
+    }
+
+    /// <summary>
+    /// This is the same node limit as GetMaxLicenseCount uses for 24-byte nodes.
+    /// </summary>
+    internal static unsafe ulong GetLicenseMaxCount(ProfileHolder* allocator)
+    {
+        return 768614336404564650ul;
+    }
+
+    internal static unsafe ProfileHolder* ToLicenseHeadFromMc(ModuleState* list)
+    {
+        return (ProfileHolder*)list;
+    }
+
+    internal static unsafe ClsProduct* AllocateProducts(std.et* allocator, ulong* count)
+    {
+        // count is read through the pointer. Only its value is used, and it is not written back.
+        return AllocateProductArray(allocator, *count);
+    }
+
+    /// <summary>
+    /// This matches the limit in GetMaxProductCount for 4-byte elements.
+    /// </summary>
+    internal static unsafe ulong GetAllocatorMaxCount(LayoutBlock24* block)
+    {
+        return 4611686018427387903ul;
+    }
+
+    internal static unsafe ulong GetAllocatorMaxCountEt(std.et* allocator)
+    {
+        return 4611686018427387903ul;
+    }
+
+    internal static unsafe void DestroyLicenseOptionPtr(CLicenseOption** location)
+    {
+    }
+
+    internal static unsafe void DestroyNodePtr(ProfileLink** obj)
+    {
+    }
+
+    internal static unsafe CLicenseOption** AssignLicenseOptionPtr(CLicenseOption** location, CLicenseOption** value)
+    {
+        *location = *value;
+        return location;
+    }
+
+    internal static unsafe ClsProduct* IdentityProductArg(ClsProduct* value)
+    {
+        return value;
+    }
+
+    internal static unsafe void CopyProductInt(std.et* allocator, ClsProduct* ptr, ClsProduct* value)
+    {
+        *(int*)ptr = *(int*)value;
+    }
+
+    internal static unsafe ProfileLink** IdentityNodePtr(ProfileLink** value)
+    {
+        return value;
+    }
+
+    internal static unsafe ProfileLink** IdentityNodePtrB(ProfileLink** value)
+    {
+        return value;
+    }
+
+    internal static unsafe ProfileLink** AssignNodePtrB(ProfileLink** location, ProfileLink** value)
+    {
+        *location = *value;
+        return location;
+    }
+
+    internal static unsafe ProfileHolder* ToLicenseHeadFromMjNjh(Block16L* block)
+    {
+        return (ProfileHolder*)block;
+    }
+
+    internal static unsafe void DeallocateLicenseArray(ProfileHolder* allocator, ProfileLink* ptr, ulong count)
+    {
+        // Frees count 24-byte nodes: 3 nodes free 72 bytes.
+        guh(ptr, count * 24ul);
+    }
+
+    internal static unsafe ProfileLink* AllocateLicenseNodes(ProfileHolder* allocator, ulong count)
+    {
+        // The byte size is checked against the 24-byte node limit before allocating, so an
+        // oversized count reaches hec rather than a short block.
+        return (ProfileLink*)AllocateRawChecked(GetMaxLicenseCount(count));
+    }
+
+    internal static unsafe void DeallocateLicenseNodesN(ProfileHolder* allocator, ProfileLink* ptr, ulong count)
+    {
+        guh(ptr, count * 24ul);
+    }
+
+    internal static unsafe ClsProduct* AllocateProductArray(std.et* allocator, ulong count)
+    {
+        // The byte size is checked against the 4-byte element limit before allocating.
+        return (ClsProduct*)AllocateRawChecked(GetMaxProductCount(count));
+    }
+
+    internal static unsafe ClsProduct* AssignProductInt(ClsProduct* location, ClsProduct* value)
+    {
+        *(int*)location = *(int*)value;
+        return location;
+    }
+
+    /// <summary>
+    /// Turns a count of 24-byte nodes into bytes. 768614336404564650 is the largest count whose
+    /// product with 24 still fits in 64 bits (768614336404564650 × 24 = 18446744073709551600), and
+    /// any larger count goes to hec. For example, 10 nodes give 240 bytes.
+    /// </summary>
+    internal static ulong GetMaxLicenseCount(ulong count)
+    {
+        if (count > 768614336404564650ul)
+        {
+            hec();
+        }
+        return count * 24ul;
+    }
+
+    /// <summary>
+    /// Same rule for 4-byte elements. 4611686018427387903 × 4 = 18446744073709551612 is the last
+    /// multiple of 4 below 2^64. For example, 3 products give 12 bytes.
+    /// </summary>
+    internal static ulong GetMaxProductCount(ulong count)
+    {
+        if (count > 4611686018427387903ul)
+        {
+            hec();
+        }
+        return count * 4ul;
+    }
+
+    internal static unsafe void* AllocateRaw(ulong bytes)
+    {
+        return @new(bytes);
+    }
+
+    /// <summary>
+    /// A zero-byte request returns null without allocating, so an empty array comes back as null
+    /// rather than as a block. Requests of 4096 bytes or more go through hed instead of plain new.
+    /// </summary>
+    internal static unsafe void* AllocateRawChecked(ulong bytes)
+    {
+        if (bytes == 0ul)
+        {
+            return null;
+        }
+        if (bytes >= 4096ul)
+        {
+            return hed(bytes);
+        }
+        return @new(bytes);
+    }
+
+    internal static long GetMaxSignedLong()
+    {
+        return long.MaxValue;
+    }
+
+    internal static unsafe ulong* MaxUlongPtr(ulong* left, ulong* right)
+    {
+        // Returns the pointer to the smaller value, and left on a tie. The result points into one
+        // of the caller's own arguments and is not a copy.
+        return *right >= *left ? left : right;
+    }
+
+    internal static unsafe void ResetProxyImpl(std._Fake_proxy_ptr_impl* proxy)
+    {
+    }
+
+    internal static unsafe std._Fake_proxy_ptr_impl* InitProxyImpl(std._Fake_proxy_ptr_impl* proxy, std._Fake_allocator* allocator, std._Container_base0* container)
+    {
+        return proxy;
+    }
+
+    internal static unsafe void SwapContainerBase(std._Container_base0* container, std._Container_base0* other)
+    {
+    }
+
+    internal static unsafe void InitContainerBase(std._Container_base0* container, std._Fake_allocator* allocator)
+    {
+    }
+
+    internal static unsafe CRuntimeClass* GetRuntimeClassConfigure()
+    {
+        return klu();
+    }
+
+    internal static unsafe AFX_MSGMAP* GetDefinedServerMessageMap(ConfigureDefinedServerDlg* dialog)
+    {
+        return hex();
+    }
+
+    internal static unsafe void ResetDefinedServerDlg(ConfigureDefinedServerDlg* dialog)
+    {
+        knz((CDialog*)dialog);
+    }
+
+    internal static unsafe int OnHelpInfoDefinedServer(ConfigureDefinedServerDlg* dialog, tagHELPINFO* helpInfo)
+    {
+        // Returns 1 so MFC treats the help request as handled.
+        hfe(dialog);
+        return 1;
+    }
+
+    internal static ClsShowError CombineShowErrors(ClsShowError first, ClsShowError second)
+    {
+        // Bitwise OR: any flag set in either value is set in the result.
+        return first | second;
+    }
+
+    /// <summary>
+    /// Cuts the last path component in place. The result is nonzero only when something was
+    /// actually removed.
+    /// </summary>
+    internal static unsafe int RemoveFileSpec(char* path)
+    {
+        return PathRemoveFileSpecW(path);
+    }
+
+    internal static unsafe MatchingServercode* AssignServercode(MatchingServercode* target, ATL.dy* servercode)
+    {
+        kla((ATL.dy*)target, servercode);
+        return target;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool IsServerNameValid(ATL.dy* serverName)
+    {
+        return krt(serverName);
+    }
+
+    internal static unsafe CRuntimeClass* GetRuntimeClassConfigureLicense()
+    {
+        return klu();
+    }
+
+    internal static unsafe AFX_MSGMAP* GetLicenseServerMessageMap(CConfigureLicenseServerDlg* dialog)
+    {
+        return hgp();
+    }
+
+    internal static unsafe void CleanupLicenseServer(CConfigureLicenseServerDlg* dialog)
+    {
+        // The dialog argument is not used, so this cleanup is not tied to one dialog instance.
+        VLScleanup();
+    }
+
+    internal static unsafe int OnHelpInfoLicenseServer(CConfigureLicenseServerDlg* dialog, tagHELPINFO* helpInfo)
+    {
+        // Returns 1 so MFC treats the help request as handled.
+        hgu(dialog);
+        return 1;
+    }
+
+    internal static unsafe void SearchNetworkOnly(CConfigureLicenseServerDlg* dialog)
+    {
+        // Searches the network and skips every dongle.
+        hhg(dialog, NETWORK_SEARCH.SEARCH_NETWORK, DONGLE_SEARCH.NO_DONGLE_SEARCH);
+    }
+
+    internal static unsafe void SearchDonglesOnly(CConfigureLicenseServerDlg* dialog)
+    {
+        // Skips the network and searches all attached dongles.
+        hhg(dialog, NETWORK_SEARCH.NO_NETWORK_SEARCH, DONGLE_SEARCH.SEARCH_ALL_DONGLES);
+    }
+
+    internal static unsafe void ResetLicenseServerDlg(CConfigureLicenseServerDlg* dialog)
+    {
+        knz((CDialog*)dialog);
+    }
+
+    internal static unsafe uint SelectServerItem(CConfigureLicenseServerDlg* dialog, ServerItem* serverItem)
+    {
+        // Always passes true as the third argument to hhe.
+        return hhe(dialog, serverItem, true);
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool SearchServers(CConfigureLicenseServerDlg* dialog, NETWORK_SEARCH searchNetwork, DONGLE_SEARCH searchDongles)
+    {
+        // Unlike the two fixed searches above, this passes true as a fourth argument to hhg.
+        return hhg(dialog, searchNetwork, searchDongles, true);
+    }
+
+    internal static unsafe void InitPopupMenu(CConfigureLicenseServerDlg* dialog, CMenu* menu)
+    {
+        kqq((CWnd*)dialog);
+    }
+
+    internal static unsafe void ClearOfContainer(std.of* container)
+    {
+        hmg((std.ov*)container, (NodeBuffer*)container);
+    }
+
+    internal static unsafe void ReleaseOgString(ATL.og* path)
+    {
+        klb((ATL.dy*)path);
+    }
+
+    /// <summary>
+    /// Same pattern as DeleteCommuteItem, but the block freed when bit 0 is set is 104 bytes.
+    /// </summary>
+    internal static unsafe void* DeleteFeatureItem(FeatureItem* item, uint flags)
+    {
+        gxc(item);
+        if ((flags & 1u) != 0u)
+        {
+            delete(item, 104ul);
+        }
+        return item;
+    }
+
+    internal static unsafe void ReleaseServercode(MatchingServercode* servercode)
+    {
+        klb((ATL.dy*)servercode);
+    }
+
+    internal static unsafe MatchingServercode* AssignServercodeFrom(MatchingServercode* target, MatchingServercode* source)
+    {
+        kla((ATL.dy*)target, (ATL.dy*)source);
+        return target;
+    }
+
+    /// <summary>
+    /// The destination must have room for 260 wide characters. wcscpy_s fails instead of truncating
+    /// when the source plus its terminator is longer. It returns zero on success and an errno value
+    /// otherwise.
+    /// </summary>
+    internal static unsafe int CopyPathString(d.oh* destination, char* source)
+    {
+        return wcscpy_s((char*)destination, 260ul, source);
+    }
+
+    internal static unsafe std.oa* InitOaContainer(std.oa* iterator, MaxCountSource* container)
+    {
+        *(MaxCountSource**)iterator = container;
+        return iterator;
+    }
+
+    internal static unsafe std.oi* InitOiIterator(std.oi* target, std.ob* source)
+    {
+        *(long*)target = *(long*)source;
+        return target;
+    }
+
+    internal static unsafe std.oa* IdentityOa(std.oa* iterator)
+    {
+        return iterator;
+    }
+
+    internal static unsafe std.oi* InitOiIteratorB(std.oi* target, std.ob* source)
+    {
+        *(long*)target = *(long*)source;
+        return target;
+    }
+
+    internal static unsafe void ClearOj(std.oj* container)
+    {
+        hmg((std.ov*)container, (NodeBuffer*)container);
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool ConfigIteratorsEqual(ListHead* left, ListHead* right)
+    {
+        return *(long*)left == *(long*)right;
+    }
+
+    internal static unsafe ConfigureServerDetails** GetConfigHead(ListHead* iterator)
+    {
+        return (ConfigureServerDetails**)(*(byte**)iterator + 16);
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool ConfigKeysEqual(std.ok* left, std.ok* right)
+    {
+        return *(long*)left == *(long*)right;
+    }
+
+    internal static unsafe ConfigureServerDetails** GetConfigHeadOb(std.ob* iterator)
+    {
+        return (ConfigureServerDetails**)(*(byte**)iterator + 16);
+    }
+
+    internal static unsafe FeatureItem** GetFeatureHead(std.ol* iterator)
+    {
+        return (FeatureItem**)(*(byte**)iterator + 16);
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool ServerIteratorsEqual(std.om* left, std.om* right)
+    {
+        return *(long*)left == *(long*)right;
+    }
+
+    internal static unsafe ServerItem** GetServerHead(std.oo* iterator)
+    {
+        return (ServerItem**)(*(byte**)iterator + 16);
+    }
+
+    internal static unsafe void SetConfigDetails(MaxCountSource* list, ConfigureServerDetails** value)
+    {
+        hmh(list, *(NodeIterator**)list, value);
+    }
+
+    internal static unsafe ListHead* CopyConfigIter(MaxCountSource* list, ListHead* target)
+    {
+        *(long*)target = *(long*)list;
+        return target;
+    }
+
+    internal static unsafe std.ob* CopyConfigIterOb(MaxCountSource* list, std.ob* target)
+    {
+        *(long*)target = *(long*)list;
+        return target;
+    }
+
+    internal static unsafe void ClearConfigContainer(MaxCountSource* list)
+    {
+        hnj(list);
+    }
+
+    internal static unsafe void SetFeatureItems(AllocSource* list, FeatureItem** value)
+    {
+        hmo(list, *(NodeLink**)list, value);
+    }
+
+    internal static unsafe std.ol* CopyFeatureIterFrom(AllocSource* list, std.ol* target)
+    {
+        *(long*)target = *(long*)list;
+        return target;
+    }
+
+    internal static unsafe void ClearFeatureContainer(AllocSource* list)
+    {
+        hnm(list);
+    }
+
+    internal static unsafe std.oo* CopyServerIter(std.op* list, std.oo* target)
+    {
+        *(long*)target = *(long*)list;
+        return target;
+    }
+
+    internal static unsafe int RemoveFileSpecFromOg(ATL.og* path)
+    {
+        // PathRemoveFileSpecW only writes a new terminator into the raw buffer. The kmq call with
+        // -1 follows it and must stay after it.
+        int result = PathRemoveFileSpecW(klx((ATL.es*)path, krx((ATL.es*)path)));
+        kmq((ATL.es*)path, -1);
+        return result;
+    }
+
+    internal static unsafe ATL.og* AssignOgPath(ATL.og* path, char* pathText)
+    {
+        kla((ATL.dy*)path, pathText);
+        return path;
+    }
+
+    internal static unsafe std.ob* InitConfigNode(std.ob* iterator, NodeIterator* node, ListData* list)
+    {
+        *(NodeIterator**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe std.ol* InitFeatureNode(std.ol* iterator, NodeLink* node, std.lo* list)
+    {
+        *(NodeLink**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe std.oo* InitServerNode(std.oo* iterator, std.ot* node, std.ou* list)
+    {
+        *(std.ot**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe std.ok* InitConfigKeyNode(std.ok* iterator, NodeIterator* node, ListData* list)
+    {
+        *(NodeIterator**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe void NoOpConfigRange(std.ob* first, std.ob* last)
+    {
+    }
+
+    internal static unsafe ListData* IdentityOs(ListData* value)
+    {
+        return value;
+    }
+
+    internal static unsafe MaxCountSource* IdentityOe(MaxCountSource* value)
+    {
+        return value;
+    }
+
+    internal static unsafe void NoOpSwapOx(NodeAllocator* left, NodeAllocator* right)
+    {
+    }
+
+    internal static unsafe void InsertConfigRange(MaxCountSource* list, ListHead first, ListHead last)
+    {
+        hnx(list, first, last);
+    }
+
+    internal static unsafe ListHead* IdentityOd(ListHead* iterator)
+    {
+        return iterator;
+    }
+
+    internal static unsafe std.oa* IdentityOaB(std.oa* iterator)
+    {
+        return iterator;
+    }
+
+    internal static unsafe std.oa* IdentityOaC(std.oa* iterator)
+    {
+        return iterator;
+    }
+
+    internal static unsafe std.oa* InitOaContainerB(std.oa* iterator, MaxCountSource* container)
+    {
+        *(MaxCountSource**)iterator = container;
+        return iterator;
+    }
+
+    internal static unsafe std.ov* ToOvFromOj(std.oj* container)
+    {
+        return (std.ov*)container;
+    }
+
+    internal static unsafe NodeBuffer* ToOwFromOj(std.oj* container)
+    {
+        return (NodeBuffer*)container;
+    }
+
+    internal static unsafe ListHead* InitConfigIterNode(ListHead* iterator, NodeIterator* node, ListData* list)
+    {
+        *(NodeIterator**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe ConfigureServerDetails** GetConfigHeadOi(std.oi* iterator)
+    {
+        return (ConfigureServerDetails**)(*(byte**)iterator + 16);
+    }
+
+    internal static unsafe ConfigureServerDetails** GetConfigHeadOk(std.ok* iterator)
+    {
+        return (ConfigureServerDetails**)(*(byte**)iterator + 16);
+    }
+
+    internal static unsafe std.oi* CopyOiFromOb(std.ob* source, std.oi* target)
+    {
+        *(long*)target = *(long*)source;
+        return target;
+    }
+
+    internal static unsafe AllocPointer* IdentityPa(AllocPointer* pointer, AllocPointer* allocator)
+    {
+        return pointer;
+    }
+
+    internal static unsafe ServerItem** GetServerHeadOm(std.om* iterator)
+    {
+        return (ServerItem**)(*(byte**)iterator + 16);
+    }
+
+    internal static unsafe std.om* InitServerIterNode(std.om* iterator, std.ot* node, std.ou* list)
+    {
+        *(std.ot**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe NodeAllocator* ToOxFromOe(MaxCountSource* list)
+    {
+        return (NodeAllocator*)list;
+    }
+
+    internal static unsafe NodeAllocator* ToOxFromOeNji(MaxCountSource* list)
+    {
+        return (NodeAllocator*)list;
+    }
+
+    internal static unsafe AllocPointer* ToPaFromJg(AllocSource* list)
+    {
+        return (AllocPointer*)list;
+    }
+
+    internal static unsafe AllocPointer* AssignPa(AllocPointer* target, AllocPointer* source)
+    {
+        return target;
+    }
+
+    internal static unsafe std.oi* InitOiNode(std.oi* iterator, NodeIterator* node, ListData* list)
+    {
+        *(NodeIterator**)iterator = node;
+        return iterator;
+    }
+
+    internal static unsafe std.oa* IdentityOaArg(std.oa* value)
+    {
+        return value;
+    }
+
+    internal static unsafe std.oi* IdentityOiArg(std.oi* value)
+    {
+        return value;
+    }
+
+    internal static unsafe void DeallocateOwNode(NodeBuffer* allocator, ListNode* ptr)
+    {
+        // These nodes are 72 bytes, three times the 24-byte nodes above.
+        guh(ptr, 72ul);
+    }
+
+    internal static unsafe ConfigureServerDetails** IdentityDetailsPtr(ConfigureServerDetails** value)
+    {
+        return value;
+    }
+
+    internal static unsafe void NoOpConfigRange2(ListHead* first, ListHead* last)
+    {
+    }
+
+    internal static unsafe FeatureItem** IdentityFeaturePtr(FeatureItem** value)
+    {
+        return value;
+    }
+
+    internal static unsafe AllocPointer* IdentityPaArg(AllocPointer* value)
+    {
+        return value;
+    }
+
+    internal static unsafe std.lm* IdentityLmArg(std.lm* value)
+    {
+        return value;
+    }
+
+    internal static unsafe NodeLink* ExchangeNodePtr(NodeLink** value, NodeLink** newValue)
+    {
+        // Stores the new node pointer and returns the one it replaced.
+        NodeLink* previous = *value;
+        *value = *newValue;
+        return previous;
+    }
+
+    internal static unsafe ulong ExchangeUlong(ulong* value, ulong* newValue)
+    {
+        // Stores the new count and returns the one it replaced.
+        ulong previous = *value;
+        *value = *newValue;
+        return previous;
+    }
+
+    internal static unsafe MaxCountSource* IdentityOeArg(MaxCountSource* value)
+    {
+        return value;
+    }
+
+    internal static unsafe std.ov* IdentityOvArg(std.ov* value)
+    {
+        return value;
+    }
+
+    internal static unsafe void AssignOqPtr(NodeIterator** target, NodeIterator** source)
+    {
+        *target = *source;
+    }
+
+    internal static unsafe void DeallocateOxNodes(NodeAllocator* allocator, NodeIterator* ptr)
+    {
+        guh(ptr, 24ul);
+    }
+
+    internal static unsafe void AssignLnPtr(NodeLink** target, NodeLink** source)
+    {
+        *target = *source;
+    }
+
+    internal static unsafe void DeallocatePaNodes(AllocPointer* allocator, NodeLink* ptr)
+    {
+        guh(ptr, 24ul);
+    }
+
+    internal static unsafe void DeallocatePaNodesB(AllocPointer* allocator, NodeLink* ptr)
+    {
+        guh(ptr, 24ul);
+    }
+
+    internal static unsafe NodeBuffer* ToOwFromPg(Block16Y* block)
+    {
+        return (NodeBuffer*)block;
+    }
+
+    internal static unsafe NodeAllocator* ToOxFromOy(Block16O* block)
+    {
+        return (NodeAllocator*)block;
+    }
+
+    internal static unsafe NodeAllocator* ToOxFromOyNjk(Block16O* block)
+    {
+        return (NodeAllocator*)block;
+    }
+
+    internal static unsafe NodeIterator* AllocateOqNodes(NodeAllocator* allocator, ulong count)
+    {
+        // These nodes use the same 24-byte sizing as license nodes.
+        return (NodeIterator*)AllocateRawChecked(GetMaxLicenseCount(count));
+    }
+
+    internal static unsafe NodeAllocator* IdentityOx(NodeAllocator* allocator)
+    {
+        return allocator;
+    }
+
+    internal static unsafe AllocPointer* ToPaFromOz(Block16P* block)
+    {
+        return (AllocPointer*)block;
+    }
+
+    internal static unsafe void NoOpLoLn(std.lo* list, NodeLink* ptr)
+    {
+    }
+
+    internal static unsafe NodeLink* AllocateLnNodes(AllocPointer* allocator, ulong count)
+    {
+        // These nodes use the same 24-byte sizing as license nodes.
+        return (NodeLink*)AllocateRawChecked(GetMaxLicenseCount(count));
+    }
+}

@@ -1,0 +1,75 @@
+namespace GalroFen.Utilities;
+
+/// <summary>
+/// Members after EdgeCam take consecutive values (AlphaCam 2, Radan 3 and so on). Inserting or
+/// reordering a member shifts every later value, so new products are added at the end.
+/// </summary>
+public struct ClsConfigProduct {
+	[System.Flags]
+	public enum Product {
+		/// <summary>
+		/// None is -1, so every bit is set, while AllProducts is 0, with no bits set.
+		/// </summary>
+		None = -1,
+		EdgeCam = 1,
+		AlphaCam,
+		Radan,
+		e2i,
+		BendCNC,
+		Radbend,
+		Logistics,
+		SurfcamTraditional,
+		WorkXplore,
+		Surfcam,
+		PEPS,
+		WorkNC,
+		VISI,
+		CabinetVision,
+		WorkPlan,
+		Regression,
+		SMIRT,
+		AlphacamDesigner,
+		EdgecamDesigner,
+		SurfcamDesigner,
+		WorkNCDesigner,
+		VISIDesigner,
+		RadanDesigner,
+		MachiningStrategist,
+		EdgeCamInspect,
+		MachiningStrategistDesigner,
+		SMIRTDesigner,
+		FASYS,
+		FASYSDesigner,
+		NCSIMUL,
+		NGP,
+		REcreate,
+		Designer,
+		VISIChina,
+		EdgeCamChina,
+		AlphaCamChina,
+		RadanChina,
+		e2iChina,
+		BendCNCChina,
+		RadbendChina,
+		LogisticsChina,
+		SurfcamTraditionalChina,
+		WorkXploreChina,
+		WorkNCChina,
+		CabinetVisionChina,
+		WorkPlanChina,
+		SMIRTChina,
+		MachiningStrategistChina,
+		FASYSChina,
+		NCSIMULChina,
+		REcreateChina,
+		DesignerChina,
+		Javelin,
+		WorkNCDental,
+		ESPRIT_EDGE,
+		DigitalTwin,
+		WorkNCDentalChina,
+		ESPRIT_EDGEChina,
+		DigitalTwinChina,
+		AllProducts = 0
+	}
+}
