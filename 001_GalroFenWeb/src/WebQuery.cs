@@ -99,8 +99,8 @@ namespace GalroFen.Web
 		public void AddExpiryParam(DateTime date)
 		{
 			// The date is sent as eight digits with no time part, for example 5 March 2024 becomes
-			// "20240305". Custom format strings keep these digits the same under any culture.
-			AddParameter("Expiry", date.ToString("yyyyMMdd"));
+			// "20240305". The invariant culture keeps these Gregorian digits under any current culture.
+			AddParameter("Expiry", date.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
 		}
 		#endregion
 	}
