@@ -70,6 +70,26 @@ public struct ClsConfigProduct {
 		WorkNCDentalChina,
 		ESPRIT_EDGEChina,
 		DigitalTwinChina,
+		// No product check; set explicitly, since an unvalued member here would take the next value.
+		All = 0,
 		AllProducts = 0
+	}
+
+	/// <summary>
+	/// Whether the installed products named in the settings (Products, names separated by commas)
+	/// include the product; All needs no product.
+	/// </summary>
+	public static bool ProductFlagsContain(int product) {
+		if (product == (int)Product.All) {
+			return true;
+		}
+		string products = ClsConfig.GetString(null, "Products") ?? "";
+		foreach (string name in products.Split(',')) {
+			Product installed;
+			if (System.Enum.TryParse(name.Trim(), true, out installed) && (int)installed == product) {
+				return true;
+			}
+		}
+		return false;
 	}
 }

@@ -6,7 +6,7 @@ using GalroFen.Utilities;
 using ATL;
 
 namespace GalroFen.Utilities {
-	public struct ClsConfig {
+	public partial struct ClsConfig {
 		/// <summary>
 		/// Always reports RmsOnly; NotSet and Legacy never come from here.
 		/// </summary>

@@ -141,6 +141,8 @@ namespace GalroFen.MessageBubble
 
         public void FilterValidMessages ()
         {
+            // A recalled notice is deleted for good, its file and its settings.
+            mMessageList.FindAll (item => item.DeleteNeeded).ForEach (item => item.Delete ());
             mMessageList.RemoveAll (item => !item.IsValid ());
         }
 
