@@ -60,6 +60,14 @@ namespace LicenseWizard
         }
 
         /// <summary>
+        /// Each time the page is shown it names the key or server whose licence failed, and why.
+        /// </summary>
+        public override unsafe void OnShowPanel()
+        {
+            Functions.WriteServerDetails(this.m_pHelper, this.richServerDetails);
+        }
+
+        /// <summary>
         /// The thread is aborted before the components are disposed.
         /// </summary>
         private void DisposeComponents()

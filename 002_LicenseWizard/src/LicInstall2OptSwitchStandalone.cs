@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace LicenseWizard
 {
-	public partial class LicInstall2OptSwitchStandalone : UserControl
+	public partial class SwitchStandalonePanel : LicenseWizardPanel
 	{
 		private Label labelSelectServer;
 		private ErrorProvider errorProvider1;
@@ -23,7 +23,7 @@ namespace LicenseWizard
 		bool m_init = false;
 		LicenseList m_licenseList;
 
-		public unsafe LicInstall2OptSwitchStandalone(LicenseWizardHelper* helper, LicenseWizardHelperManaged helperManaged)
+		public unsafe SwitchStandalonePanel(LicenseWizardHelper* helper, LicenseWizardHelperManaged helperManaged)
 		{
 			m_pHelper = helper;
 			m_pHelperManaged = helperManaged;
@@ -78,7 +78,7 @@ namespace LicenseWizard
 			this.labelSelectServer.Name = "labelSelectServer";
 			this.labelSelectServer.Size = new System.Drawing.Size(255, 13);
 			this.labelSelectServer.TabIndex = 34;
-			this.labelSelectServer.Text = "_Select your USB security device from the list below:";
+			this.labelSelectServer.Text = "Select your USB security device from the list below:";
 			// 
 			// errorProvider1
 			// 
@@ -102,7 +102,7 @@ namespace LicenseWizard
 			this.buttonRefresh.Name = "buttonRefresh";
 			this.buttonRefresh.Size = new System.Drawing.Size(92, 23);
 			this.buttonRefresh.TabIndex = 38;
-			this.buttonRefresh.Text = "_Refresh";
+			this.buttonRefresh.Text = "Refresh";
 			this.buttonRefresh.UseVisualStyleBackColor = true;
 			this.buttonRefresh.Click += new System.EventHandler(this.buttonRefresh_Click);
 			// 

@@ -16,6 +16,8 @@ public class LicenseList : UserControl
   private IContainer components;
   private DataGridView dataGridView1;
 
+  public LicenseList() => this.InitializeComponent();
+
   [HandleProcessCorruptedStateExceptions]
   protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
   {

@@ -312,6 +312,7 @@ namespace LicenseWizard
 		private unsafe void HelpButton_Click(object sender, CancelEventArgs e)
 		{
 			Module1.abn(m_pHelper);
+			e.Cancel = true;
 			GC.KeepAlive(this);
 		}
 
@@ -727,6 +728,7 @@ namespace LicenseWizard
 			{
 				m_helperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON2, false);
 				m_cancelled = true;
+				m_delayclose = true;
 				flag = true;
 			}
 			// The fix-problem panel's worker is stopped on both paths, whether or not the form

@@ -70,7 +70,6 @@ internal partial class Module1
 	internal static extern uint wWinMainCRTStartup();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern AFX_MODULE_STATE* AfxGetModuleState();
 
@@ -78,83 +77,61 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern ServerEntry* tr(ServerEntry* p0, ServerEntry* p1, ServerEntry* p2);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern char* aja(CStringData* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, ServerEntry* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void ajc(sbyte* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void _invoke_watson(char* p0, char* p1, char* p2, uint p3, ulong p4);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void* @new(ulong p0);
-
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void __std_exception_destroy(__std_exception_data* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void ajd(ServerEntry* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern CStringData* aje(CStringData* p0, IAtlStringMgr* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern IAtlStringMgr* AfxGetStringManager();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void ajf(CStringData* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern ServerEntry* ajg(ServerEntry* p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, char* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void ajh(void* p0, ulong p1);
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void delete(void* p0, ulong p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -165,7 +142,6 @@ internal partial class Module1
 	internal unsafe static extern ServerEntry* ajj(ServerEntry* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static extern bool ajk(CStringData* p0);
@@ -175,7 +151,6 @@ internal partial class Module1
 	internal unsafe static extern void ajl(CLSProfile.Profile* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void ajm(CStringList* p0);
 
@@ -203,14 +178,12 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern void ajp(ClsProduct p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int _wtoi(char* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern ServerEntry* ajq(ServerEntry* p0, ServerEntry* p1, char* p2, int* p3);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -227,7 +200,6 @@ internal partial class Module1
 	internal static extern ClsProduct aju();
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void ajv(CWinApp* p0, char* p1);
 
@@ -240,74 +212,49 @@ internal partial class Module1
 	internal unsafe static extern LogFunction* ajx(LogFunction* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2, ServerEntry* p3, ServerEntry* p4);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int ajy(CWinApp* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void ajz(CWinApp* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern CWinApp* aka(CWinApp* p0, char* p1);
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void akb();
-
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[SuppressUnmanagedCodeSecurity]
-	internal static extern void akc();
-
-	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, sbyte* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int akd(ServerEntry* p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern ServerEntry* ajg(ServerEntry* p0, ServerEntry* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	internal unsafe static extern void delete(void* p0);
-
-	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern ServerEntry* ake(ServerEntry* p0, ServerEntry* p1, int p2);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int akf(ServerEntry* p0, char* p1, int p2);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern ServerEntry* akg(ServerEntry* p0, sbyte* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void akh(CStringData* p0, int p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int wcscpy_s(char* p0, ulong p1, char* p2);
@@ -332,17 +279,14 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern char* akk(sbyte* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern char* SysAllocString(char* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern uint SysStringLen(char* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern char* SysAllocStringByteLen(sbyte* p0, uint p1);
@@ -351,7 +295,6 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern void _com_issue_error(int p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void SysFreeString(char* p0);
@@ -404,7 +347,6 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern int MessageBoxW(HWND__* p0, char* p1, char* p2, uint p3);
 
 	[SuppressUnmanagedCodeSecurity]
@@ -417,7 +359,6 @@ internal partial class Module1
 	internal unsafe static extern bool akx(ServerEntry* p0, uint* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern HWND__* GetDesktopWindow();
 
@@ -429,7 +370,6 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern ServerEntry* aky(ServerEntry* p0, ServerEntry* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern char* _wcsdup(char* p0);
@@ -440,11 +380,9 @@ internal partial class Module1
 	internal unsafe static extern bool akz(ServerEntry* p0, ServerEntry* p1, ServerEntry* p2, ServerEntry* p3);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, IAtlStringMgr* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void ala(CStringData* p0, char* p1, int p2, char* p3, int p4);
@@ -454,46 +392,37 @@ internal partial class Module1
 	internal unsafe static extern ServerEntry* alb(ServerEntry* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void alc(CException* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void __CxxUnregisterExceptionObject(void* p0, int p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern int __CxxQueryExceptionSize();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int __CxxDetectRethrow(void* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int __CxxRegisterExceptionObject(void* p0, void* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void ald(CStdioFile* p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void ale(CStdioFile* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern CStdioFile* alf(CStdioFile* p0, char* p1, uint p2);
@@ -576,17 +505,14 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern ServerEntry* akg(ServerEntry* p0, CStringData* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern IAtlStringMgr* aly(ServerEntry* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern ServerEntry* alz(ServerEntry* p0, ServerEntry* p1, int p2, int p3);
 
 	[SuppressUnmanagedCodeSecurity]
@@ -622,7 +548,6 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern CStringList* amg(CStringList* p0, long p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -631,60 +556,48 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern int ami(ServerEntry* p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern ServerEntry* ajg(ServerEntry* p0, sbyte* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int PathRemoveFileSpecW(char* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int PathAppendW(char* p0, char* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void ajh(void* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void free(void* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int amj(CStringData* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern char* amk(CStringData* p0, int p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int* _errno();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern void _invalid_parameter_noinfo();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int aml(char* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, sbyte* p1, IAtlStringMgr* p2);
@@ -695,45 +608,36 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void* SetClipboardData(uint p0, void* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void* GlobalAlloc(uint p0, ulong p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern int EmptyClipboard();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int GlobalUnlock(void* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void* GlobalLock(void* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void* GetClipboardData(uint p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int OpenClipboard(HWND__* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern int CloseClipboard();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern int IsClipboardFormatAvailable(uint p0);
@@ -759,32 +663,24 @@ internal partial class Module1
 	internal unsafe static extern ClsDate* amr(ClsDate* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int ReleaseDC(HWND__* p0, HDC__* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int GetDeviceCaps(HDC__* p0, int p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern HDC__* GetDC(HWND__* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal static extern float ceilf(float p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal unsafe static extern ServerEntry* ams(CLicenseProfile* p0, ServerEntry* p1);
-
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern void amt(CLicenseProfile* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -807,11 +703,6 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal unsafe static extern CLS_Password* amy(CLS_Password* p0);
-
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool amz(CLicenseProfile* p0, ClsProduct p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -855,7 +746,6 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern void anh();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern char* ani(CStringData* p0);
@@ -912,15 +802,12 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern ServerEntry* anu(CFileDialog* p0, ServerEntry* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void anv(CFolderPickerDialog* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern CFolderPickerDialog* anw(CFolderPickerDialog* p0, char* p1, uint p2, CWnd* p3, uint p4, int p5);
@@ -991,7 +878,6 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void aoi(ServerEntry* p0, ServerEntry* p1, ServerEntry* p2);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int aoj(ServerEntry* p0, uint p1);
@@ -1012,53 +898,43 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void aon(CAtlComModule* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void* LocalFree(void* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void AfxThrowArchiveException(int p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern void AfxThrowMemoryException();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern void AfxThrowOleException(int p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal static extern void AfxThrowInvalidArgException();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern uint aoo(CArchive* p0, void* p1, uint p2);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void aop(CArchive* p0, void* p1, uint p2);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern ulong aoq(CArchive* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void aor(CArchive* p0, ulong p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void aos(CStringData* p0);
 
@@ -1075,7 +951,6 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal unsafe static extern void aov(ServerEntry* p0, CStringList* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int CloseHandle(void* p0);
@@ -1103,13 +978,11 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static extern bool aoy(CSafeNetHelper* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void aoz(CStringList* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern uint WaitForSingleObject(void* p0, uint p1);
 
@@ -1143,26 +1016,21 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern ServerEntry* akg(ServerEntry* p0, char* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern char* apg(CStringData* p0, int p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern int VarUdateFromDate(double p0, uint p1, UDATE* p2);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int SystemTimeToVariantTime(_SYSTEMTIME* p0, double* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int RegCloseKey(HKEY__* p0);
 
@@ -1170,109 +1038,88 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern ServerEntry* aph();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern ulong wcsftime(char* p0, ulong p1, char* p2, tm* p3);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern uint GetTimeZoneInformation(_TIME_ZONE_INFORMATION* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int RegOpenKeyExW(HKEY__* p0, char* p1, uint p2, uint p3, HKEY__** p4);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int VariantTimeToSystemTime(double p0, _SYSTEMTIME* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int RegQueryValueExW(HKEY__* p0, char* p1, uint* p2, uint* p3, byte* p4, uint* p5);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int api(ServerEntry* p0, char* p1, char* p2);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void apj(CStringData* p0, CStringData* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern CHttpFile* apk(CHttpConnection* p0, int p1, char* p2, char* p3, ulong p4, char** p5, char* p6, uint p7);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern HINSTANCE__* GetModuleHandleW(char* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern CInternetSession* apl(CInternetSession* p0, char* p1, ulong p2, uint p3, char* p4, char* p5, uint p6);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern CStdioFile* apm(CInternetSession* p0, char* p1, ulong p2, uint p3, char* p4, uint p5);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern CHttpConnection* apn(CInternetSession* p0, char* p1, uint p2, ushort p3, char* p4, char* p5);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void apo(CInternetSession* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern int app(CHttpFile* p0, char* p1, uint p2, void* p3, uint p4);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern uint FormatMessageW(uint p0, void* p1, uint p2, uint p3, char* p4, uint p5, sbyte** p6);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int AfxParseURL(char* p0, uint* p1, ServerEntry* p2, ServerEntry* p3, ushort* p4);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern int apq(CInternetFile* p0, uint p1, void* p2, uint p3, uint p4);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern void** __current_exception_context();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern void terminate();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void** __current_exception();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -1281,17 +1128,14 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal static extern void _cexit();
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern void Sleep(uint p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal static extern void abort();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]

@@ -4,7 +4,7 @@ namespace Garrolor.Automation.Scripting;
 
 // JS can't use this dotnet type and will display an empty object in JS so we add it here 
 // so it can be used in 'location().pathname'
-internal readonly struct JSLocation {
+public readonly struct JSLocation {
 
   /// <summary>
   /// Holds only the path, which scripts read through pathname.

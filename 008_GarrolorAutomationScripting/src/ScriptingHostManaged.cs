@@ -131,7 +131,7 @@ namespace Garrolor.Automation.Scripting
               @"
                 (function () {
                     let js = JSON.stringify;
-                    let isClr = v => v.toString() === '[object HostObject]';
+                    let isClr = v => v != null && typeof v.ToString === 'function';
                     JSON.stringify = (v, r, s ) => isClr(v) ? ExtendedHostFunctions.dotnetJsonStringify(v) : js(v, r, s);
                 })()
 ");
@@ -154,7 +154,7 @@ namespace Garrolor.Automation.Scripting
                 // The requested assembly name is mapped to a file through the assembly load paths.
                 // Any failure returns null, which tells the runtime this handler could not resolve
                 // it so other handlers or the normal load failure can follow.
-                return Assembly.Load(_assemblyPathResolver.ResolvePath(args.Name));
+                return Assembly.LoadFrom(_assemblyPathResolver.ResolvePath(args.Name));
             }
             catch
             {
@@ -339,6 +339,12 @@ namespace Garrolor.Automation.Scripting
             return Evaluate(expression, ModuleEvaluationSettings.None);
         }
 
+        // The path is called from script, so a dotted path such as 'a.b.c' calls c as a method of a.b.
+        private object InvokePath(string functionName, params object[] args)
+        {
+            return ((ScriptObject)ScriptEngine.Evaluate($"(...args) => {functionName}(...args)")).Invoke(false, args);
+        }
+
         /// <summary>
         /// Invoke a JavaScript function by its javascript variable path with provided parameters.
         /// </summary>
@@ -361,9 +367,9 @@ namespace Garrolor.Automation.Scripting
 
             try
             {
-                // A dotted path such as 'a.b.c' is resolved by the engine. A missing function
-                // surfaces as a ScriptEngineException, which ends up in the failed result.
-                var result = ScriptEngine.Invoke(functionName, args);
+                // A missing function surfaces as a ScriptEngineException, which ends up in the
+                // failed result.
+                var result = InvokePath(functionName, args);
                 if (result is IFormattable r && typeof(TResult).IsAssignableFrom(typeof(string)))
                 {
                     var res = r.ToString(null, CultureInfo.InvariantCulture);
@@ -401,7 +407,7 @@ namespace Garrolor.Automation.Scripting
 
             try
             {
-                var result = ScriptEngine.Invoke(functionName, args);
+                var result = InvokePath(functionName, args);
 
                 return new Result(true, string.Empty, result);
             }
@@ -438,14 +444,14 @@ namespace Garrolor.Automation.Scripting
                 // one argument.
                 if (args is IEnumerable<object> argsEnumb)
                 {
-                    var result = ScriptEngine.Invoke(functionName, argsEnumb.ToArray());
+                    var result = InvokePath(functionName, argsEnumb.ToArray());
                     return new Result(true, string.Empty, result);
                 }
                 else 
                 {
                     // Any other value, including null, is handed to Invoke as the params array
                     // argument.
-                    var result = ScriptEngine.Invoke(functionName, args);
+                    var result = InvokePath(functionName, args);
                     return new Result(true, string.Empty, result);
                 }
             }
@@ -476,7 +482,7 @@ namespace Garrolor.Automation.Scripting
 
             try
             {
-                var resolvedPath = _scriptPathResolver.ResolvePath(scriptPath);
+                var resolvedPath = Path.GetFullPath(_scriptPathResolver.ResolvePath(scriptPath));
                 // The resolved location is exposed to the running script as the global "script"
                 // variable. It is cleared after Execute returns, so it only describes the file
                 // that is currently running.
@@ -548,7 +554,7 @@ namespace Garrolor.Automation.Scripting
             {
                 // The document is read from disk once, here. After registration the engine serves
                 // it from memory under the given identifier.
-                var path = _scriptPathResolver.ResolvePath(documentPath);
+                var path = Path.GetFullPath(_scriptPathResolver.ResolvePath(documentPath));
                 var script = File.ReadAllText(path);
 
                 var documentInfo = new DocumentInfo(new Uri(path));

@@ -1,0 +1,161 @@
+// Stand-in declarations for the C runtime, C++ exception and STL names that Module1's
+// module-load, exit-list and container glue refers to. Nothing in the wizard calls that glue;
+// these only let it compile. Functions are declared extern like Module1's own imports.
+#pragma warning disable CS0169, CS0626
+using System;
+using System.Runtime.CompilerServices;
+using System.Security;
+using CrtImplementationDetails;
+
+public struct __std_exception_data { }
+public struct _s__ThrowInfo { }
+public struct _EXCEPTION_POINTERS { }
+public struct tm { }
+public struct Progress { private int m_value; }
+public struct LanguageSupport { private long m_handle; }
+public struct StringHandle { private long m_handle; }
+
+public struct PlacementNewA { public struct __clr_placement_new_t { } }
+public struct PlacementNewB { public struct __clr_placement_new_t { } }
+public struct PlacementNewC { public struct __clr_placement_new_t { } }
+
+namespace std
+{
+	public struct ERROR { }
+	public struct StdContainer { }
+	public struct StdBlock8E { private long m_pointer; }
+	public struct StdBlock16F { }
+	public struct StdBlock24A { }
+	public struct StdBlock24B { }
+	public struct StdBlock24C { }
+	public struct StdBlock72 { }
+	public struct Allocator24 { }
+	public struct Allocator24A { }
+	public struct Allocator72 { }
+	public struct _stringstream { }
+}
+
+namespace Interop
+{
+	internal struct InteropStandIn { }
+}
+
+namespace CrtImplementationDetails
+{
+	internal class ModuleLoadException : Exception
+	{
+		public ModuleLoadException(string message) : base(message) { }
+		public ModuleLoadException(string message, Exception innerException) : base(message, innerException) { }
+	}
+
+	internal class ModuleLoadExceptionHandlerException : ModuleLoadException
+	{
+		public Exception NestedException;
+
+		public ModuleLoadExceptionHandlerException(string message, Exception innerException, Exception nestedException) : base(message, innerException)
+		{
+			NestedException = nestedException;
+		}
+	}
+
+	internal class ModuleUninitializer
+	{
+		internal static readonly ModuleUninitializer _ModuleUninitializer = new ModuleUninitializer();
+
+		internal void AddHandler(EventHandler handler)
+		{
+			AppDomain.CurrentDomain.DomainUnload += handler;
+		}
+	}
+
+	internal class ThisModule { }
+
+	internal enum __scrt_native_startup_state
+	{
+		uninitialized,
+		initializing,
+		initialized
+	}
+}
+
+internal partial class Module1
+{
+	internal static uint __scrt_native_dllmain_reason;
+	internal static __scrt_native_startup_state __scrt_current_native_startup_state;
+	internal static bool xa;
+	internal static bool xc;
+	internal static bool xf;
+	internal static bool xi;
+	internal static int xd;
+	internal unsafe static delegate*<void>* xu;
+	internal unsafe static delegate*<void>* xy;
+	internal static ulong xv;
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe static extern void zj(std.StdContainer* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe static extern void ach(std.ERROR* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe static extern void acu(_bstr_t_data* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe static extern void adn(std.StdBlock24C* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe static extern void adu(std.StdBlock16F* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe static extern int _atexit_m(delegate*<void> p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void aef();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern bool ahf();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern bool ahg();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void ahj();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal unsafe static extern void ahx(LanguageSupport* p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void aia();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _app_exit_callback();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void _exit_callback();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void aim(object p0);
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern object ain();
+
+	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[SuppressUnmanagedCodeSecurity]
+	internal static extern void aio();
+}
