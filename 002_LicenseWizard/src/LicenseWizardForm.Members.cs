@@ -211,6 +211,8 @@ namespace LicenseWizard
 				if (m_Page == LicenseWizardHelperManaged.PAGES.UPDATE_FROM_INTERNET)
 				{
 					m_panelUpdateFromInternet.UpdateLicensesAsync();
+					// A close meanwhile waits for this worker too (CloseForm, UpdateLicensesCompleteNext).
+					m_thread = m_panelUpdateFromInternet.m_thread;
 				}
 				else
 				{

@@ -711,6 +711,10 @@ namespace LicenseWizard
 				ButtonDisplay(button2, BUTTON_TYPE.CANCEL);
 				ButtonDisplay(button3, BUTTON_TYPE.NEXT);
 			}
+			if (m_delayclose && delegateCloseForm != null)
+			{
+				delegateCloseForm();
+			}
 		}
 
 		/// <summary>
@@ -722,9 +726,8 @@ namespace LicenseWizard
 		{
 			bool flag = false;
 			Thread thread = m_thread;
-			// Only the exact Running state counts. A worker blocked in a wait reports
-			// WaitSleepJoin, and the form closes straight away.
-			if (thread != null && thread.ThreadState == ThreadState.Running)
+			// A worker waiting on the licensing service is alive too (WaitSleepJoin), so it counts.
+			if (thread != null && thread.IsAlive)
 			{
 				m_helperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON2, false);
 				m_cancelled = true;

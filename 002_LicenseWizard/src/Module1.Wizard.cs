@@ -70,11 +70,14 @@ internal partial class Module1
 		FreeObject(&a->m_keys);
 		FreeObject(&a->m_servers);
 		FreeObject(&a->m_definedServers);
-		ServerEntry* entries = &a->m_selectedKey;
-		for (ServerEntry* entry = entries; entry <= &a->m_clsPath; entry++)
-		{
-			FreeEntry(entry);
-		}
+		FreeEntry(&a->m_selectedKey);
+		FreeEntry(&a->m_selectedServer);
+		FreeEntry(&a->m_serverCode);
+		FreeEntry(&a->m_lockCode);
+		FreeEntry(&a->m_recoveryCode);
+		FreeEntry(&a->m_licenseFile);
+		FreeEntry(&a->m_lastError);
+		FreeEntry(&a->m_clsPath);
 		if ((flags & 1) != 0)
 		{
 			delete(a, (ulong)sizeof(LicenseWizardHelper));

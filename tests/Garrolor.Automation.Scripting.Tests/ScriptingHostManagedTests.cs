@@ -143,7 +143,8 @@ namespace Garrolor.Automation.Scripting.Tests
             builder.DefineDynamicModule("ScriptProbeLib").DefineType("ScriptProbeLib.Probe", TypeAttributes.Public).CreateType();
             builder.Save(Path.Combine(m_dir, "ScriptProbeLib.dll"));
             host.AddAssemblyLoadPath(m_dir);
-            Assert.Equal("ScriptProbeLib.Probe", host.Evaluate("ExtendedHostFunctions.type('ScriptProbeLib.Probe', 'ScriptProbeLib').FullName").ResultValue);
+            Assert.Equal("Probe", host.AddType(Type.GetType("ScriptProbeLib.Probe, ScriptProbeLib")).ResultValue);
+            Assert.Equal("object", host.Evaluate("typeof new Probe()").ResultValue);
         }
 
         [SkippableFact]

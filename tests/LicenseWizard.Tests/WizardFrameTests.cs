@@ -108,11 +108,11 @@ namespace LicenseWizard.Tests
 			File.Delete(help);
 			m_form.Controls["buttonMenu"].ContextMenuStrip.Items["licenseManagerToolStripMenuItem"].PerformClick();
 			ClickPanel("buttonStandalone");
-			CancelEventArgs help_ = new CancelEventArgs();
-			typeof(Form).GetMethod("OnHelpButtonClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_form, new object[] { help_ });
+			CancelEventArgs helpArgs = new CancelEventArgs();
+			typeof(Form).GetMethod("OnHelpButtonClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_form, new object[] { helpArgs });
 			Assert.StartsWith("LicenseManager", WaitForLine(manager));
 			Assert.Contains("LicenseWizard.chm::/switch_standalone_key.htm", WaitForLine(help));
-			Assert.True(help_.Cancel);
+			Assert.True(helpArgs.Cancel);
 		}
 
 		[Fact]
