@@ -76,6 +76,7 @@ public class MessageBubbleTests : IDisposable {
 		Assert.True(message.OtherMessages);
 		message.MessageShown();
 		list.OnMessagesDisplayed();
+		Assert.True(System.Threading.Tasks.Task.Run(list.OnMessagesDisplayed).Wait(5000));
 		Assert.True(ClsConfig.get_MessageLastDisplayTime(news) > DateTime.Now.AddMinutes(-1));
 		Assert.True(ClsConfig.LastMessageDisplayTime > DateTime.Now.AddMinutes(-1));
 		Assert.Empty(Build(true, true));
@@ -103,11 +104,18 @@ public class MessageBubbleTests : IDisposable {
 		string dated = Notice("<ExpiryStartDate>" + Day(-1) + "</ExpiryStartDate><ExpiryEndDate>" + Day(1) + "</ExpiryEndDate>");
 		Notice("<ExpiryStartDate>" + Day(1) + "</ExpiryStartDate><ExpiryEndDate>" + Day(5) + "</ExpiryEndDate>");
 		Notice("<ExpiryStartDate>" + Day(-5) + "</ExpiryStartDate><ExpiryEndDate>" + Day(-1) + "</ExpiryEndDate>");
+		Notice("<ExpiryEndDate>" + Day(-1) + "</ExpiryEndDate>");
+		Notice("<ExpiryStartDate>" + Day(3) + "</ExpiryStartDate>");
 		string inRange = Notice("<VersionFrom>2026.1</VersionFrom><VersionTo>" + Versioning.MajorVersion + "</VersionTo>");
 		Notice("<VersionFrom>2026.3</VersionFrom>");
 		string installed = Notice("<Product>Radan</Product>");
 		Notice("<Product>AlphaCam</Product>");
-		Assert.Equal(new[] { dated, inRange, installed }.OrderBy(id => id), Ids(Build(true, false)).OrderBy(id => id));
+		m_settings.Set(null, "ProductVersion", "2026.1.610");
+		Notice("<Product>Radan</Product><VersionFrom>2027.1</VersionFrom><VersionTo>2028.3</VersionTo>");
+		Notice("<Product>Radan</Product><VersionFrom>2020.1</VersionFrom><VersionTo>2021.1</VersionTo>");
+		string around = Notice("<Product>Radan</Product><VersionFrom>2025.3</VersionFrom><VersionTo>2027.1</VersionTo>");
+		string within = Notice("<Product>Radan</Product><VersionFrom>2026.0</VersionFrom><VersionTo>2026.5</VersionTo>");
+		Assert.Equal(new[] { dated, inRange, installed, around, within }.OrderBy(id => id), Ids(Build(true, false)).OrderBy(id => id));
 	}
 
 	[Fact]

@@ -138,8 +138,8 @@ namespace GalroFen.MessageBubble
 								}
 							}
 						}
-						else if ((pVersion.Major >= mVersion.Start.Major && pVersion.Minor >= mVersion.Start.Minor) ||
-							(pVersion.Major <= mVersion.End.Major && pVersion.Minor <= mVersion.End.Minor))
+						else if (new Version(pVersion.Major, pVersion.Minor) >= new Version(mVersion.Start.Major, mVersion.Start.Minor) &&
+							new Version(pVersion.Major, pVersion.Minor) <= new Version(mVersion.End.Major, mVersion.End.Minor))
 						{ // within the range
 							isOk = true;
 						}

@@ -110,10 +110,12 @@ namespace GalroFen.MessageBubble
             // display time.
             DateTime viewTime = DateTime.Now;
             ClsConfig.LastMessageDisplayTime = viewTime;
-            System.Threading.Monitor.Enter (mMessageList);
-            foreach (MessageItem item in mMessageList)
+            lock (mMessageList)
             {
-                item.MessageShown (viewTime);
+                foreach (MessageItem item in mMessageList)
+                {
+                    item.MessageShown (viewTime);
+                }
             }
         }
 

@@ -43,8 +43,8 @@ namespace GalroFen.MessageBubble
             }
 
             mDate = new Expiry <DateTime> (notice.ExpiryStartDate, notice.ExpiryEndDate);
-            // If either date bound is open-ended, the whole date filter is dropped.
-            if (mDate.Start == DateTime.MinValue || mDate.End == DateTime.MaxValue)
+            // The date filter is dropped only when both bounds are open-ended.
+            if (mDate.Start == DateTime.MinValue && mDate.End == DateTime.MaxValue)
                 mDate = null;
 
             mVersion = new Expiry <Version> (notice.VersionFrom, notice.VersionTo);
