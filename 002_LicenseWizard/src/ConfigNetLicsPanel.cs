@@ -134,7 +134,7 @@ namespace LicenseWizard
       this.keyListView.HideSelection = false;
       this.keyListView.Location = new System.Drawing.Point(5, 5);
       this.keyListView.Name = "keyListView";
-      this.groupKey.Size = new System.Drawing.Size(93, 86);
+      this.keyListView.Size = new System.Drawing.Size(93, 86);
       this.keyListView.TabStop = false;
       this.keyListView.UseCompatibleStateImageBehavior = false;
       //

@@ -472,7 +472,6 @@ namespace LicenseWizard
 
 		private void AppendText(string text, Color color)
 		{
-			color = Color.Black;
 			richTextBox1.SelectionStart = richTextBox1.TextLength;
 			richTextBox1.SelectionLength = 0;
 			richTextBox1.SelectionColor = color;

@@ -27,7 +27,7 @@ namespace Garrolor.Automation.Scripting
              @"
                 (function () {
                     let js = JSON.stringify;
-                    let isClr = v => v.toString() === '[object HostObject]';
+                    let isClr = v => v != null && v.toString() === '[object HostObject]';
                     JSON.stringify = (v, r, s ) => isClr(v) ? ExtendedHostFunctions.dotnetJsonStringify(v) : js(v, r, s);
                 })()
 ";

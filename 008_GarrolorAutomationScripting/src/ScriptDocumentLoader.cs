@@ -24,7 +24,7 @@ namespace Garrolor.Automation.Scripting;
 
         public override async Task<Document> LoadDocumentAsync(DocumentSettings settings, DocumentInfo? sourceInfo, string specifier, DocumentCategory category, DocumentContextCallback contextCallback)
         {
-            // Resolution tries the specifier's own folder first and then the importing document's
+            // Resolution tries the importing document's folder first and then the specifier's own
             // folder, so relative imports work from the importer's location.
             var additionalResolvePaths = new List<string>();
             
@@ -32,7 +32,7 @@ namespace Garrolor.Automation.Scripting;
                 (Path.GetDirectoryName(specifier));
 
             if (sourceInfo != null && ((DocumentInfo)sourceInfo).Uri != null)
-                additionalResolvePaths.Add(Path.GetDirectoryName(((DocumentInfo)sourceInfo).Uri.LocalPath));
+                additionalResolvePaths.Insert(0, Path.GetDirectoryName(((DocumentInfo)sourceInfo).Uri.LocalPath));
 
             // ResolvePath throws FileNotFoundException when nothing matches, so a failed import
             // surfaces here as that exception.

@@ -68,7 +68,9 @@ namespace Garrolor.Automation.Scripting
 
         /// <summary>
         /// Folders are tried in order: additionalFolders first, then Paths, and the first hit wins.
-        /// An existing path as given is returned unchanged and not made absolute.
+        /// Without additionalFolders, an existing path as given is returned unchanged and not made
+        /// absolute; with them, a relative path is looked for in those folders and not in the
+        /// process's current directory first.
         /// </summary>
         public string ResolvePath(string path, IEnumerable<string> additionalFolders)
         {
@@ -77,7 +79,7 @@ namespace Garrolor.Automation.Scripting
                 throw new ArgumentException("Argument path must describe a file path", nameof(path));
             }
 
-            if (File.Exists(path))
+            if (!additionalFolders.Any() && File.Exists(path))
             {
                 return path;
             }

@@ -213,10 +213,11 @@ namespace Garrolor.Automation.Scripting
                 return;
             }
 
-            // The engine is released only on the explicit Dispose path. A false disposing argument
-            // just marks the object as disposed.
+            // The engine and the assembly resolve handler are released only on the explicit Dispose
+            // path. A false disposing argument just marks the object as disposed.
             if (disposing)
             {
+                AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomain_AssemblyResolve;
                 ScriptEngine.Dispose();
             }
 
@@ -925,8 +926,8 @@ namespace Garrolor.Automation.Scripting
                 // The user delegate is stored so the getter returns exactly what was assigned.
                 _continuationCallback = value;
 
-                // Sets the callback that the script engine uses
-                ScriptEngine.ContinuationCallback = new Microsoft.ClearScript.ContinuationCallback(() =>
+                // Sets the callback that the script engine uses; null clears it
+                ScriptEngine.ContinuationCallback = value == null ? null : new Microsoft.ClearScript.ContinuationCallback(() =>
                 {
                     return _continuationCallback();
                 });

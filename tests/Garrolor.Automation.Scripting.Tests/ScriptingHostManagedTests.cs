@@ -112,14 +112,19 @@ namespace Garrolor.Automation.Scripting.Tests
             var host = NewHost(ScriptingHostSettings.EnableModules);
             WriteFile("lib/twice.js", "export const twice = x => x * 2;");
             WriteFile("app/util/three.js", "export const three = () => 3;");
-            string main = WriteFile("app/main.js", "import { twice } from 'twice'; import { three } from './util/three';\n" +
-                "globalThis.answer = twice(three()) + ' ' + script.pathname;");
+            // A module of the same name in the working directory must not win over the one beside the script.
+            string peer = "peer" + Guid.NewGuid().ToString("N");
+            WriteFile("app/" + peer + ".js", "export const where = 'beside';");
+            File.WriteAllText(peer + ".js", "export const where = 'cwd';");
+            string main = WriteFile("app/main.js", "import { twice } from 'twice'; import { three } from './util/three'; import { where } from './" + peer + "';\n" +
+                "globalThis.answer = twice(three()) + ' ' + where + ' ' + script.pathname;");
             host.AddIncludePath(Path.Combine(m_dir, "lib"));
 
             var result = host.ExecuteScript(Path.GetRelativePath(Directory.GetCurrentDirectory(), main), Module);
+            File.Delete(peer + ".js");
 
             Assert.True(result.Succeeded, result.StatusText);
-            Assert.Equal("6 " + main, host.GetVariable("answer").ResultValue);
+            Assert.Equal("6 beside " + main, host.GetVariable("answer").ResultValue);
         }
 
         [SkippableFact]

@@ -96,7 +96,7 @@ namespace ApplicationInsightsHelper
                 {
                     return;
                 }
-                EventLog log = new EventLog("Application");
+                using EventLog log = new EventLog("Application");
                 // Reusing "Application" as the source avoids registering a new event source, which
                 // needs admin rights; any failure here falls to the catch below and also skips
                 // both file writes.
@@ -189,13 +189,14 @@ namespace ApplicationInsightsHelper
                 string osBuildVersion = "";
                 string osReleaseId = "";
 
-                var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
+                using var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
 
                 try
                 {
                     // If several rows were returned the last one wins; the caption is followed by
                     // the version, e.g. "Microsoft Windows 10 Pro 10.0.19045".
-                    foreach (ManagementObject queryObj in searcher.Get())
+                    using var results = searcher.Get();
+                    foreach (ManagementObject queryObj in results)
                     {
                         osVersion = queryObj["Caption"].ToString();
                         osBuildVersion = queryObj["Version"].ToString();
@@ -210,7 +211,7 @@ namespace ApplicationInsightsHelper
                     // The registry read runs even after WMI succeeds and overwrites osBuildVersion
                     // with the major.minor.build form; a missing value such as ReleaseId throws
                     // and leaves later fields empty.
-                    RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion", false);
+                    using RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion", false);
                     if (rk != null)
                     {
                         osProductName = rk.GetValue("ProductName").ToString();
@@ -303,8 +304,9 @@ namespace ApplicationInsightsHelper
                 try
                 {
                     tc.Context.Properties.Add("ProcessorCount", Environment.ProcessorCount.ToString());
-                    var mos = new ManagementObjectSearcher("select * from Win32_Processor");
-                    var processor = mos.Get().Cast<ManagementObject>().First();
+                    using var mos = new ManagementObjectSearcher("select * from Win32_Processor");
+                    using var processors = mos.Get();
+                    var processor = processors.Cast<ManagementObject>().First();
                     tc.Context.Properties.Add("ProcessorType", processor["Name"].ToString());
                 }
                 catch { }
@@ -314,8 +316,9 @@ namespace ApplicationInsightsHelper
                     // Cores are summed across all processor sockets, unlike ProcessorType, which
                     // uses only the first.
                     var cores = 0;
-                    var mos = new ManagementObjectSearcher("Select * from Win32_Processor");
-                    foreach (var item in mos.Get())
+                    using var mos = new ManagementObjectSearcher("Select * from Win32_Processor");
+                    using var processors = mos.Get();
+                    foreach (var item in processors)
                     {
                         cores += int.Parse(item["NumberOfCores"].ToString());
                     }

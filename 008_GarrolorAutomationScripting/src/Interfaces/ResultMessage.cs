@@ -33,9 +33,10 @@ namespace Garrolor.Automation.Scripting.Interfaces
             Text.Equals(other.Text, StringComparison.CurrentCulture);
 
         /// <summary>
-        /// The tuple hash accepts a null Text, unlike Equals.
+        /// The text is hashed with the current culture, as Equals compares it; a null Text hashes
+        /// as 0, unlike Equals.
         /// </summary>
-        public override int GetHashCode() => (Type, Text).GetHashCode();
+        public override int GetHashCode() => (Type, Text == null ? 0 : StringComparer.CurrentCulture.GetHashCode(Text)).GetHashCode();
 
         public static bool operator ==(ResultMessage left, ResultMessage right) => left.Equals(right);
 
