@@ -56,20 +56,20 @@ namespace GalroFen.MessageBubble
                 {
                     DirectoryInfo folder = new DirectoryInfo (FileLocation.LicenseFolder);
                     // Only files carrying the stored-notice extension are loaded as notices.
-                    FileInfo[] logFiles = folder.GetFiles ("*" + StoredMessageItem.FileExtension);
-                    foreach (FileInfo logFile in logFiles)
+                    FileInfo[] noticeFiles = folder.GetFiles ("*" + StoredMessageItem.FileExtension);
+                    foreach (FileInfo noticeFile in noticeFiles)
                     {
                         // An unreadable file is logged and skipped, and the remaining files still
                         // load.
                         try
                         {
-                            MessageItem item = new StoredMessageItem (logFile);
+                            MessageItem item = new StoredMessageItem (noticeFile);
                             mMessageList.Add (item);
                         }
 
                         catch (System.Exception err)
                         {
-                            Console.WriteLine ("Failed reading message {0}: {1}", logFile.ToString (), err.ToString ());
+                            Console.WriteLine ("Failed reading message {0}: {1}", noticeFile.ToString (), err.ToString ());
                         }
                     }
                 }
