@@ -70,8 +70,7 @@ namespace GalroFen.MessageBubble
             {
                 // Valid unless the message shares any flag with the ignored types. For example,
                 // News|Events (12) with Events ignored gives 12 & 8 = 8, which makes it invalid.
-                var ignore = FilterSettings.IgnoreTypes;
-                if ((mType & ignore) == 0)
+                if ((mType & FilterSettings.IgnoreTypes) == 0)
                     return true;
                 return false;
             }
