@@ -80,8 +80,8 @@ namespace ApplicationInsightsHelper
                 // effect until restart.
                 if (isTraceEnabled == TraceStatus.UNSET)
                 {
-                    string traceEnabledEnCar = (string) Environment.GetEnvironmentVariable("HAL_ANALYTICS_TRACE");
-                    if (traceEnabledEnCar != null && traceEnabledEnCar == "1")
+                    string traceEnabledEnvVar = (string) Environment.GetEnvironmentVariable("HAL_ANALYTICS_TRACE");
+                    if (traceEnabledEnvVar != null && traceEnabledEnvVar == "1")
                     {
                         isTraceEnabled = TraceStatus.ENABLED;
                     }
@@ -165,12 +165,12 @@ namespace ApplicationInsightsHelper
                 // telemetry sent through the active configuration aimed at the same resource.
                 TelemetryConfiguration.Active.InstrumentationKey = key;
 
-                // Despite the variable name this is SHA-256, giving a 64-character hex user id.
-                var sha1 = SHA256.Create();
+                // SHA-256, giving a 64-character hex user id.
+                var sha256 = SHA256.Create();
                 tc.InstrumentationKey = key;
                 // Raw user and machine names never leave the machine; the same user on the same
                 // machine and server code always hashes to the same id.
-                tc.Context.User.Id = GetHash(sha1, Environment.UserName + ":" + Environment.MachineName + ":" + servercode);
+                tc.Context.User.Id = GetHash(sha256, Environment.UserName + ":" + Environment.MachineName + ":" + servercode);
                 tc.Context.User.AccountId = servercode;
 
                 // A new session id on every Open, so each Open/Close pair counts as one session.
