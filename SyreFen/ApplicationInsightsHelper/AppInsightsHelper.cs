@@ -48,15 +48,13 @@ namespace ApplicationInsightsHelper
         public static string GetLogPath()
         {
             string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string path = Path.Combine(localAppData, "Garrolor", "HAL", "HalAnalytics.log");
-            return path;
+            return Path.Combine(localAppData, "Garrolor", "HAL", "HalAnalytics.log");
         }
 
         public static string GetUnitTestLogPath()
         {
             string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string path = Path.Combine(localAppData, "Garrolor", "HAL", "HalAnalyticsUnitTest.log");
-            return path;
+            return Path.Combine(localAppData, "Garrolor", "HAL", "HalAnalyticsUnitTest.log");
         }
 
         enum TraceStatus
@@ -80,7 +78,7 @@ namespace ApplicationInsightsHelper
                 // effect until restart.
                 if (isTraceEnabled == TraceStatus.UNSET)
                 {
-                    string traceEnabledEnvVar = (string) Environment.GetEnvironmentVariable("HAL_ANALYTICS_TRACE");
+                    string traceEnabledEnvVar = Environment.GetEnvironmentVariable("HAL_ANALYTICS_TRACE");
                     if (traceEnabledEnvVar != null && traceEnabledEnvVar == "1")
                     {
                         isTraceEnabled = TraceStatus.ENABLED;
