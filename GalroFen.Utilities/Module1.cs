@@ -99,7 +99,7 @@ internal unsafe partial class Module1 {
 		}
 	}
 
-	internal static ClsTrace* bse() {
+	internal static ClsTrace* AcquireTrace() {
 		lock (s_lock) {
 			if (s_trace == null) {
 				s_trace = (ClsTrace*)@new((ulong)sizeof(ClsTrace));
@@ -112,7 +112,7 @@ internal unsafe partial class Module1 {
 		}
 	}
 
-	internal static void bsd(ClsTrace* trace) {
+	internal static void ReleaseTrace(ClsTrace* trace) {
 		lock (s_lock) {
 			trace->m_refCount--;
 			if (trace->m_refCount <= 0) {
@@ -124,7 +124,7 @@ internal unsafe partial class Module1 {
 		}
 	}
 
-	internal static void bsb(uint mask) {
+	internal static void SetLoggingMask(uint mask) {
 		lock (s_lock) {
 			if (s_trace != null) {
 				s_trace->m_mask = mask;
@@ -133,7 +133,7 @@ internal unsafe partial class Module1 {
 		}
 	}
 
-	internal static void bsa([MarshalAs(UnmanagedType.U1)] bool alwaysLog) {
+	internal static void SetAlwaysLog([MarshalAs(UnmanagedType.U1)] bool alwaysLog) {
 		lock (s_lock) {
 			if (s_trace != null) {
 				s_trace->m_alwaysLog = alwaysLog ? 1 : 0;

@@ -86,14 +86,14 @@ namespace GalroFen.Utilities {
 
 		public unsafe ClsTraceManaged() {
 			m_pClsTrace = null;
-			m_pClsTrace = Module1.bse();
+			m_pClsTrace = Module1.AcquireTrace();
 			GC.KeepAlive((object)this);
 		}
 
 		private unsafe void ReleaseTrace() {
 			ClsTrace* ptr = m_pClsTrace;
 			if (ptr != null) {
-				Module1.bsd(ptr);
+				Module1.ReleaseTrace(ptr);
 				m_pClsTrace = null;
 			}
 		}
@@ -103,8 +103,8 @@ namespace GalroFen.Utilities {
 				// 131071 is 0x1FFFF, the OR of every LoggingType flag from ERROR1 through
 				// DEBUG_INFO, so every category is enabled; nothing happens when no trace handle
 				// was obtained.
-				Module1.bsb(131071u);
-				Module1.bsa(true);
+				Module1.SetLoggingMask(131071u);
+				Module1.SetAlwaysLog(true);
 			}
 			GC.KeepAlive((object)this);
 		}
@@ -113,7 +113,7 @@ namespace GalroFen.Utilities {
 			if (disposing) {
 				ClsTrace* ptr = m_pClsTrace;
 				if (ptr != null) {
-					Module1.bsd(ptr);
+					Module1.ReleaseTrace(ptr);
 					m_pClsTrace = null;
 				}
 			}
