@@ -142,31 +142,31 @@ internal unsafe partial class Module1 {
 		}
 	}
 
-	internal static CLS_Password* btp(CLS_Password* password) {
+	internal static CLS_Password* ConstructPassword(CLS_Password* password) {
 		password->m_fileName = AllocString(Path.Combine(FileLocation.LicenseFolder, PasswordFileName));
 		password->m_password = AllocString(null);
 		password->m_commuteAllowed = 0;
 		return password;
 	}
 
-	internal static void bto(CLS_Password* password) {
+	internal static void DestroyPassword(CLS_Password* password) {
 		FreeString(password->m_fileName);
 		FreeString(password->m_password);
 	}
 
-	internal static bool btm(CLS_Password* password) {
+	internal static bool GetCommuteAllowed(CLS_Password* password) {
 		return password->m_commuteAllowed != 0;
 	}
 
-	internal static void btl(CLS_Password* password, [MarshalAs(UnmanagedType.U1)] bool allowed) {
+	internal static void SetCommuteAllowed(CLS_Password* password, [MarshalAs(UnmanagedType.U1)] bool allowed) {
 		password->m_commuteAllowed = allowed ? 1 : 0;
 	}
 
-	internal static bool btk(CLS_Password* password) {
+	internal static bool IsPasswordSet(CLS_Password* password) {
 		return !string.IsNullOrEmpty(GetString(password->m_password));
 	}
 
-	internal static bool btj(CLS_Password* password) {
+	internal static bool IsFilePresent(CLS_Password* password) {
 		return File.Exists(GetString(password->m_fileName));
 	}
 
@@ -174,7 +174,7 @@ internal unsafe partial class Module1 {
 	/// Reads the "Password=" and "CommuteAllowed=" lines; 0 when read, 1 when the file is missing or
 	/// unreadable.
 	/// </summary>
-	internal static int bti(CLS_Password* password) {
+	internal static int ParsePasswordFile(CLS_Password* password) {
 		string[] lines;
 		try {
 			lines = File.ReadAllLines(GetString(password->m_fileName));
@@ -197,7 +197,7 @@ internal unsafe partial class Module1 {
 	/// <summary>
 	/// 0 when written, 1 when the file cannot be written.
 	/// </summary>
-	internal static int bth(CLS_Password* password) {
+	internal static int WritePasswordFile(CLS_Password* password) {
 		try {
 			File.WriteAllLines(GetString(password->m_fileName), new string[] {
 				"Password=" + GetString(password->m_password),
@@ -248,10 +248,10 @@ namespace GalroFen.Utilities {
 		/// <summary>
 		/// Destroys and frees the native password once; later calls do nothing.
 		/// </summary>
-		private unsafe void cbj() {
+		private unsafe void ReleasePassword() {
 			CLS_Password* ptr = mPassword;
 			if (ptr != null) {
-				Module1.bto(ptr);
+				Module1.DestroyPassword(ptr);
 				Module1.delete((void*)ptr, 24ul);
 				mPassword = null;
 			}

@@ -179,7 +179,7 @@ namespace GalroFen.Utilities {
 			CLS_Password* _result;
 			try {
 				if (memory != null) {
-					CLS_Password* constructed = Module1.btp(memory);
+					CLS_Password* constructed = Module1.ConstructPassword(memory);
 					flag = true;
 					_result = constructed;
 				} else {
@@ -197,13 +197,13 @@ namespace GalroFen.Utilities {
 		}
 
 		private void FinalizePassword() {
-			cbj();
+			ReleasePassword();
 		}
 
 		public unsafe bool CommuteAllowed {
 			[return: MarshalAs(UnmanagedType.U1)]
 			get {
-				bool _result = Module1.btm(mPassword);
+				bool _result = Module1.GetCommuteAllowed(mPassword);
 				// KeepAlive keeps this object reachable until the native call has returned.
 				GC.KeepAlive((object)this);
 				return _result;
@@ -211,7 +211,7 @@ namespace GalroFen.Utilities {
 
 			[param: MarshalAs(UnmanagedType.U1)]
 			set {
-				Module1.btl(mPassword, value);
+				Module1.SetCommuteAllowed(mPassword, value);
 				GC.KeepAlive((object)this);
 			}
 		}
@@ -219,7 +219,7 @@ namespace GalroFen.Utilities {
 		public unsafe bool IsPasswordSet {
 			[return: MarshalAs(UnmanagedType.U1)]
 			get {
-				bool _result = Module1.btk(mPassword);
+				bool _result = Module1.IsPasswordSet(mPassword);
 				GC.KeepAlive((object)this);
 				return _result;
 			}
@@ -228,27 +228,27 @@ namespace GalroFen.Utilities {
 		public unsafe bool IsFilePresent {
 			[return: MarshalAs(UnmanagedType.U1)]
 			get {
-				bool _result = Module1.btj(mPassword);
+				bool _result = Module1.IsFilePresent(mPassword);
 				GC.KeepAlive((object)this);
 				return _result;
 			}
 		}
 
 		public unsafe int ParsePasswordFile() {
-			int _result = Module1.bti(mPassword);
+			int _result = Module1.ParsePasswordFile(mPassword);
 			GC.KeepAlive((object)this);
 			return _result;
 		}
 
 		public unsafe int WritePasswordFile() {
-			int _result = Module1.bth(mPassword);
+			int _result = Module1.WritePasswordFile(mPassword);
 			GC.KeepAlive((object)this);
 			return _result;
 		}
 
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
-			cbj();
+			ReleasePassword();
 		}
 
 		public void Dispose() {
