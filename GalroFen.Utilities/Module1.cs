@@ -211,19 +211,19 @@ internal unsafe partial class Module1 {
 		return 0;
 	}
 
-	internal static RequestCache* btw(RequestCache* cache) {
+	internal static RequestCache* ConstructRequestCache(RequestCache* cache) {
 		RegistryKey key = ClsConfig.CreateKey("RequestCache");
 		cache->m_key = GCHandle.ToIntPtr(GCHandle.Alloc(key)).ToInt64();
 		cache->m_sent = Convert.ToInt32(key.GetValue("Sent", 0));
 		return cache;
 	}
 
-	internal static void bts(RequestCache* cache, [MarshalAs(UnmanagedType.U1)] bool sent) {
+	internal static void SetSent(RequestCache* cache, [MarshalAs(UnmanagedType.U1)] bool sent) {
 		cache->m_sent = sent ? 1 : 0;
 		((RegistryKey)GCHandle.FromIntPtr(new IntPtr(cache->m_key)).Target).SetValue("Sent", cache->m_sent);
 	}
 
-	internal static void btv(RequestCache* cache) {
+	internal static void DestroyRequestCache(RequestCache* cache) {
 		GCHandle handle = GCHandle.FromIntPtr(new IntPtr(cache->m_key));
 		((RegistryKey)handle.Target).Close();
 		handle.Free();

@@ -267,7 +267,7 @@ namespace GalroFen.Utilities {
 				// Setting Sent has no effect when allocation returned null.
 				RequestCache* ptr = m_pCache;
 				if (ptr != null) {
-					Module1.bts(ptr, value);
+					Module1.SetSent(ptr, value);
 				}
 				GC.KeepAlive((object)this);
 			}
@@ -281,7 +281,7 @@ namespace GalroFen.Utilities {
 			RequestCache* _result;
 			try {
 				if (memory != null) {
-					RequestCache* constructed = Module1.btw(memory);
+					RequestCache* constructed = Module1.ConstructRequestCache(memory);
 					flag = true;
 					_result = constructed;
 				} else {
@@ -304,7 +304,7 @@ namespace GalroFen.Utilities {
 			RequestCache* ptr = m_pCache;
 			if (ptr != null) {
 				ptr2 = ptr;
-				Module1.btv(ptr2);
+				Module1.DestroyRequestCache(ptr2);
 				Module1.delete((void*)ptr2, 32ul);
 				m_pCache = null;
 			}
