@@ -39,7 +39,7 @@ internal struct RequestCache {
 }
 
 namespace ATL {
-	internal unsafe struct dm {
+	internal unsafe struct CStringW {
 		internal char* m_pszData;
 	}
 }
@@ -51,11 +51,11 @@ internal unsafe partial class Module1 {
 
 	private static ClsTrace* s_trace;
 
-	private static ATL.dm* s_majorVersion;
+	private static ATL.CStringW* s_majorVersion;
 
-	private static ATL.dm* s_displayVersion;
+	private static ATL.CStringW* s_displayVersion;
 
-	private static ATL.dm* s_buildStamp;
+	private static ATL.CStringW* s_buildStamp;
 
 	internal static void* @new(ulong size) {
 		return Marshal.AllocHGlobal((IntPtr)(long)size).ToPointer();
@@ -65,33 +65,33 @@ internal unsafe partial class Module1 {
 		Marshal.FreeHGlobal((IntPtr)pointer);
 	}
 
-	internal static ClsProduct brn() {
+	internal static ClsProduct GetProductNumber() {
 		return (ClsProduct)ClsConfig.GetInt(null, "ProductNumber");
 	}
 
-	internal static char* brq(ATL.dm* text) {
+	internal static char* GetStringData(ATL.CStringW* text) {
 		return text->m_pszData;
 	}
 
-	internal static void* bue() {
+	internal static void* GetMajorVersion() {
 		return VersionString(ref s_majorVersion, ClsVersion.version.MAJOR_VERSION_STRING);
 	}
 
-	internal static void* bud() {
+	internal static void* GetDisplayVersion() {
 		return VersionString(ref s_displayVersion, ClsVersion.version.DISPLAY_VERSION_STRING);
 	}
 
-	internal static void* buc() {
+	internal static void* GetBuildStamp() {
 		return VersionString(ref s_buildStamp, ClsVersion.version.BUILD_STAMP_STRING);
 	}
 
 	/// <summary>
 	/// The version strings are made once and live as long as the process, as static native strings do.
 	/// </summary>
-	private static ATL.dm* VersionString(ref ATL.dm* slot, string text) {
+	private static ATL.CStringW* VersionString(ref ATL.CStringW* slot, string text) {
 		lock (s_lock) {
 			if (slot == null) {
-				ATL.dm* created = (ATL.dm*)@new((ulong)sizeof(ATL.dm));
+				ATL.CStringW* created = (ATL.CStringW*)@new((ulong)sizeof(ATL.CStringW));
 				created->m_pszData = (char*)Marshal.StringToHGlobalUni(text).ToPointer();
 				slot = created;
 			}

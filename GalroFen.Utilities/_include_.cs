@@ -16,7 +16,7 @@ namespace GalroFen.Utilities {
 
 		public static ClsProduct ProductNumber {
 			get {
-				return Module1.brn();
+				return Module1.GetProductNumber();
 			}
 		}
 
@@ -325,15 +325,15 @@ namespace GalroFen.Utilities {
 
 	public struct Versioning {
 		public static unsafe string MajorVersion {
-			get { return new string(Module1.brq((ATL.dm*)Module1.bue())); }
+			get { return new string(Module1.GetStringData((ATL.CStringW*)Module1.GetMajorVersion())); }
 		}
 
 		public static unsafe string DisplayVersion {
-			get { return new string(Module1.brq((ATL.dm*)Module1.bud())); }
+			get { return new string(Module1.GetStringData((ATL.CStringW*)Module1.GetDisplayVersion())); }
 		}
 
 		public static unsafe string BuildStamp {
-			get { return new string(Module1.brq((ATL.dm*)Module1.buc())); }
+			get { return new string(Module1.GetStringData((ATL.CStringW*)Module1.GetBuildStamp())); }
 		}
 	}
 }
