@@ -252,7 +252,7 @@ namespace GalroFen.Utilities {
 			CLS_Password* ptr = mPassword;
 			if (ptr != null) {
 				Module1.DestroyPassword(ptr);
-				Module1.delete((void*)ptr, 24ul);
+				Module1.delete(ptr, 24ul);
 				mPassword = null;
 			}
 		}

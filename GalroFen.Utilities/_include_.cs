@@ -87,7 +87,7 @@ namespace GalroFen.Utilities {
 		public unsafe ClsTraceManaged() {
 			m_pClsTrace = null;
 			m_pClsTrace = Module1.AcquireTrace();
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 		}
 
 		private unsafe void ReleaseTrace() {
@@ -106,7 +106,7 @@ namespace GalroFen.Utilities {
 				Module1.SetLoggingMask(131071u);
 				Module1.SetAlwaysLog(true);
 			}
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 		}
 
 		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
@@ -121,8 +121,8 @@ namespace GalroFen.Utilities {
 
 		public void Dispose() {
 			Dispose(true);
-			GC.SuppressFinalize((object)this);
-			GC.KeepAlive((object)this);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -188,12 +188,12 @@ namespace GalroFen.Utilities {
 				}
 			} catch {
 				if (!flag) {
-					Module1.delete((void*)memory, 24ul);
+					Module1.delete(memory, 24ul);
 				}
 				throw;
 			}
 			mPassword = _result;
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 		}
 
 		private void FinalizePassword() {
@@ -205,14 +205,14 @@ namespace GalroFen.Utilities {
 			get {
 				bool _result = Module1.GetCommuteAllowed(mPassword);
 				// KeepAlive keeps this object reachable until the native call has returned.
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return _result;
 			}
 
 			[param: MarshalAs(UnmanagedType.U1)]
 			set {
 				Module1.SetCommuteAllowed(mPassword, value);
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace GalroFen.Utilities {
 			[return: MarshalAs(UnmanagedType.U1)]
 			get {
 				bool _result = Module1.IsPasswordSet(mPassword);
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return _result;
 			}
 		}
@@ -229,20 +229,20 @@ namespace GalroFen.Utilities {
 			[return: MarshalAs(UnmanagedType.U1)]
 			get {
 				bool _result = Module1.IsFilePresent(mPassword);
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 				return _result;
 			}
 		}
 
 		public unsafe int ParsePasswordFile() {
 			int _result = Module1.ParsePasswordFile(mPassword);
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 			return _result;
 		}
 
 		public unsafe int WritePasswordFile() {
 			int _result = Module1.WritePasswordFile(mPassword);
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 			return _result;
 		}
 
@@ -253,8 +253,8 @@ namespace GalroFen.Utilities {
 
 		public void Dispose() {
 			Dispose(true);
-			GC.SuppressFinalize((object)this);
-			GC.KeepAlive((object)this);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
 		}
 	}
 
@@ -269,7 +269,7 @@ namespace GalroFen.Utilities {
 				if (ptr != null) {
 					Module1.SetSent(ptr, value);
 				}
-				GC.KeepAlive((object)this);
+				GC.KeepAlive(this);
 			}
 		}
 
@@ -290,12 +290,12 @@ namespace GalroFen.Utilities {
 				}
 			} catch {
 				if (!flag) {
-					Module1.delete((void*)memory, 32ul);
+					Module1.delete(memory, 32ul);
 				}
 				throw;
 			}
 			m_pCache = _result;
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 		}
 
 		private unsafe void ReleaseCache() {
@@ -305,7 +305,7 @@ namespace GalroFen.Utilities {
 			if (ptr != null) {
 				ptr2 = ptr;
 				Module1.DestroyRequestCache(ptr2);
-				Module1.delete((void*)ptr2, 32ul);
+				Module1.delete(ptr2, 32ul);
 				m_pCache = null;
 			}
 		}
@@ -318,8 +318,8 @@ namespace GalroFen.Utilities {
 
 		public void Dispose() {
 			Dispose(true);
-			GC.SuppressFinalize((object)this);
-			GC.KeepAlive((object)this);
+			GC.SuppressFinalize(this);
+			GC.KeepAlive(this);
 		}
 	}
 
