@@ -179,9 +179,8 @@ namespace GalroFen.Utilities {
 			CLS_Password* _result;
 			try {
 				if (memory != null) {
-					CLS_Password* constructed = Module1.ConstructPassword(memory);
+					_result = Module1.ConstructPassword(memory);
 					flag = true;
-					_result = constructed;
 				} else {
 					_result = null;
 					flag = true;
@@ -281,9 +280,8 @@ namespace GalroFen.Utilities {
 			RequestCache* _result;
 			try {
 				if (memory != null) {
-					RequestCache* constructed = Module1.ConstructRequestCache(memory);
+					_result = Module1.ConstructRequestCache(memory);
 					flag = true;
-					_result = constructed;
 				} else {
 					_result = null;
 					flag = true;
@@ -299,13 +297,11 @@ namespace GalroFen.Utilities {
 		}
 
 		private unsafe void ReleaseCache() {
-			RequestCache* ptr2;
 			// Clearing the pointer makes a second Dispose do nothing.
 			RequestCache* ptr = m_pCache;
 			if (ptr != null) {
-				ptr2 = ptr;
-				Module1.DestroyRequestCache(ptr2);
-				Module1.delete(ptr2, 32ul);
+				Module1.DestroyRequestCache(ptr);
+				Module1.delete(ptr, 32ul);
 				m_pCache = null;
 			}
 		}
