@@ -51,9 +51,9 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
   }
 
   [HandleProcessCorruptedStateExceptions]
-  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       try
       {
@@ -62,7 +62,7 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
       }
       finally
       {
-        base.Dispose(A_0);
+        base.Dispose(disposing);
       }
     }
     else

@@ -19,9 +19,9 @@ public class LicenseList : UserControl
   public LicenseList() => this.InitializeComponent();
 
   [HandleProcessCorruptedStateExceptions]
-  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       try
       {
@@ -30,7 +30,7 @@ public class LicenseList : UserControl
       }
       finally
       {
-        base.Dispose(A_0);
+        base.Dispose(disposing);
       }
     }
     else

@@ -46,9 +46,9 @@ public partial class StandaloneNetworkPanel : LicenseWizardPanel
   }
 
   [HandleProcessCorruptedStateExceptions]
-  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       try
       {
@@ -57,7 +57,7 @@ public partial class StandaloneNetworkPanel : LicenseWizardPanel
       }
       finally
       {
-        base.Dispose(A_0);
+        base.Dispose(disposing);
       }
     }
     else
