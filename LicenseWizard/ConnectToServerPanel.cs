@@ -35,17 +35,17 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
     this.m_pHelperManaged = helperManaged;
     this.m_AllowEvents = false;
     this.m_init = false;
-    bool flag = false;
+    bool initialized = false;
     try
     {
       this.InitializeComponent();
-      flag = true;
+      initialized = true;
     }
     finally
     {
       // A failed InitializeComponent disposes the partly built control instead of leaving its
       // handles alive.
-      if (!flag)
+      if (!initialized)
         base.Dispose(true);
     }
   }

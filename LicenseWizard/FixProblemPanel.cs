@@ -32,18 +32,18 @@ namespace LicenseWizard
             this.m_pHelperManaged = helperManaged;
             this.m_AllowEvents = false;
             this.m_LicensesFound = false;
-            bool flag = false;
+            bool initialized = false;
             try
             {
                 this.InitializeComponent();
                 this.m_LicenseControls = new LicenseControls();
                 // While this stays null, AbortThread does nothing.
                 this.m_initThread = null;
-                flag = true;
+                initialized = true;
             }
             finally
             {
-                if (!flag)
+                if (!initialized)
                 {
                     base.Dispose(true);
                 }

@@ -24,7 +24,7 @@ namespace LicenseWizard
         private bool m_AllowEvents;
 
         /// <summary>
-        /// If InitializeComponent or Init throws, flag stays false and the finally disposes the
+        /// If InitializeComponent or Init throws, initialized stays false and the finally disposes the
         /// half-built control before the exception leaves the constructor.
         /// </summary>
         public unsafe InstallFromFilePanel(LicenseWizardHelper* helper, LicenseWizardHelperManaged helperManaged)
@@ -32,16 +32,16 @@ namespace LicenseWizard
             this.m_pHelper = helper;
             this.m_pHelperManaged = helperManaged;
             this.m_AllowEvents = false;
-            bool flag = false;
+            bool initialized = false;
             try
             {
                 this.InitializeComponent();
                 this.Init();
-                flag = true;
+                initialized = true;
             }
             finally
             {
-                if (!flag)
+                if (!initialized)
                 {
                     base.Dispose(true);
                 }

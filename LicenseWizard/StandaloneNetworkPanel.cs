@@ -29,18 +29,18 @@ public partial class StandaloneNetworkPanel : LicenseWizardPanel
     this.m_pHelper = helper;
     this.m_pHelperManaged = helperManaged;
     this.m_AllowEvents = false;
-    bool flag = false;
+    bool initialized = false;
     try
     {
       this.InitializeComponent();
       this.Init();
-      flag = true;
+      initialized = true;
     }
     finally
     {
       // If InitializeComponent or Init throws, the partly built control is disposed before the
       // exception leaves the constructor.
-      if (!flag)
+      if (!initialized)
         base.Dispose(true);
     }
   }

@@ -38,16 +38,16 @@ namespace LicenseWizard
             this.m_AllowEvents = false;
             this.m_init = false;
             this.m_LicenseControls = licenseControls;
-            bool flag = false;
+            bool initialized = false;
             try
             {
                 this.InitializeComponent();
                 this.Init();
-                flag = true;
+                initialized = true;
             }
             finally
             {
-                if (!flag)
+                if (!initialized)
                 {
                     base.Dispose(true);
                 }
