@@ -165,29 +165,29 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
   /// </summary>
   private void SelectServerOnGrid(string currentServerName)
   {
-    int index1 = 0;
+    int index = 0;
     if (0 < this.dataGridViewServerList.Rows.Count)
     {
       while (true)
       {
-        DataGridViewRow row = this.dataGridViewServerList.Rows[index1];
+        DataGridViewRow row = this.dataGridViewServerList.Rows[index];
         string str1 = "Name";
-        string str2 = row.Cells[str1].Value.ToString();
-        if (string.Compare(currentServerName, str2) != 0)
+        string name = row.Cells[str1].Value.ToString();
+        if (string.Compare(currentServerName, name) != 0)
         {
-          ++index1;
-          if (index1 < this.dataGridViewServerList.Rows.Count)
+          ++index;
+          if (index < this.dataGridViewServerList.Rows.Count)
             continue;
           break;
         }
         break;
       }
-      // After a full pass without a match, index1 equals the row count, so nothing is selected.
-      if (index1 < this.dataGridViewServerList.Rows.Count)
+      // After a full pass without a match, index equals the row count, so nothing is selected.
+      if (index < this.dataGridViewServerList.Rows.Count)
       {
         string index2 = "Name";
-        this.dataGridViewServerList.CurrentCell = this.dataGridViewServerList.Rows[index1].Cells[index2];
-        this.dataGridViewServerList.Rows[index1].Selected = true;
+        this.dataGridViewServerList.CurrentCell = this.dataGridViewServerList.Rows[index].Cells[index2];
+        this.dataGridViewServerList.Rows[index].Selected = true;
       }
     }
     GC.KeepAlive((object) this);
@@ -208,9 +208,9 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
   private unsafe void UpdateButtons()
   {
     this.Sort();
-    bool flag = this.m_dtServers.Rows.Count > 0;
-    LicenseWizardData.SetNetworkServersFound((LicenseWizardData*) this.m_pHelper, flag);
-    this.m_pHelperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON3, flag);
+    bool found = this.m_dtServers.Rows.Count > 0;
+    LicenseWizardData.SetNetworkServersFound((LicenseWizardData*) this.m_pHelper, found);
+    this.m_pHelperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON3, found);
     GC.KeepAlive((object) this);
   }
 }

@@ -149,15 +149,15 @@ namespace LicenseWizard
 
         private void SelectServerOnGrid(string currentServerName)
         {
-            for (int num = 0; num < this.dataGridViewServerList.Rows.Count; num++)
+            for (int index = 0; index < this.dataGridViewServerList.Rows.Count; index++)
             {
                 // Exact, case-sensitive match on the Name cell; a row whose Name value is null
                 // would throw here. Stops at the first match, so with duplicate names the earliest
                 // row wins.
-                if (string.Compare(currentServerName, this.dataGridViewServerList.Rows[num].Cells["Name"].Value.ToString()) == 0)
+                if (string.Compare(currentServerName, this.dataGridViewServerList.Rows[index].Cells["Name"].Value.ToString()) == 0)
                 {
-                    this.dataGridViewServerList.CurrentCell = this.dataGridViewServerList.Rows[num].Cells["Name"];
-                    this.dataGridViewServerList.Rows[num].Selected = true;
+                    this.dataGridViewServerList.CurrentCell = this.dataGridViewServerList.Rows[index].Cells["Name"];
+                    this.dataGridViewServerList.Rows[index].Selected = true;
                     break;
                 }
             }
@@ -176,9 +176,9 @@ namespace LicenseWizard
         private unsafe void UpdateButtons()
         {
             this.Sort();
-            bool flag = this.m_dtServers.Rows.Count > 0;
-            Module1.abs((LicenseWizardData*)this.m_pHelper, flag);
-            this.m_pHelperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON3, flag);
+            bool found = this.m_dtServers.Rows.Count > 0;
+            Module1.abs((LicenseWizardData*)this.m_pHelper, found);
+            this.m_pHelperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON3, found);
         }
 
         [HandleProcessCorruptedStateExceptions]

@@ -142,13 +142,13 @@ public partial class LicenseControls
   [return: MarshalAs(UnmanagedType.U1)]
   public bool InvokeRequired()
   {
-    bool flag1 = false;
+    bool formInvokeRequired = false;
     Form form = this.s_form;
     if (form != null)
-      flag1 = form.InvokeRequired;
+      formInvokeRequired = form.InvokeRequired;
     GC.KeepAlive((object) this);
     int num;
-    if (!flag1 && !this.m_forceInvoke)
+    if (!formInvokeRequired && !this.m_forceInvoke)
     {
       num = 0;
     }
@@ -190,14 +190,14 @@ public partial class LicenseControls
           string key2 = keyValuePair.Key;
           Button button2 = this.m_buttonDictionary[key2];
           GC.KeepAlive((object) this);
-          bool flag1 = button2.Enabled;
+          bool enabled = button2.Enabled;
           string key3 = keyValuePair.Key;
           Button button3 = this.m_buttonDictionary[key3];
           GC.KeepAlive((object) this);
-          bool flag2 = button3.Visible;
+          bool visible = button3.Visible;
           // A button counts as shown if it is either enabled or visible. Restore always brings it
           // back as ON, so a button that was visible but disabled comes back as ON.
-          if (!flag1 && !flag2)
+          if (!enabled && !visible)
           {
             buttonInfo.mode = LicenseControls.DISPLAYMODE.NONE;
           }

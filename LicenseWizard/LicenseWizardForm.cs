@@ -284,12 +284,12 @@ namespace LicenseWizard
 		/// </summary>
 		private void button5_Click(object sender, EventArgs e)
 		{
-			LicenseWizardHelperManaged.PAGES mPage = m_Page;
-			if (mPage != LicenseWizardHelperManaged.PAGES.SWITCH_STANDALONE_KEY)
+			LicenseWizardHelperManaged.PAGES page = m_Page;
+			if (page != LicenseWizardHelperManaged.PAGES.SWITCH_STANDALONE_KEY)
 			{
-				if (mPage != LicenseWizardHelperManaged.PAGES.SELECT_PROFILE)
+				if (page != LicenseWizardHelperManaged.PAGES.SELECT_PROFILE)
 				{
-					if (mPage != LicenseWizardHelperManaged.PAGES.CONFIGURE_PROFILE)
+					if (page != LicenseWizardHelperManaged.PAGES.CONFIGURE_PROFILE)
 					{
 						SetPage(LicenseWizardHelperManaged.PAGES.BACK);
 					}
@@ -723,7 +723,7 @@ namespace LicenseWizard
 		/// </summary>
 		private void CloseForm()
 		{
-			bool flag = false;
+			bool workerRunning = false;
 			Thread thread = m_thread;
 			// A worker waiting on the licensing service is alive too (WaitSleepJoin), so it counts.
 			if (thread != null && thread.IsAlive)
@@ -731,12 +731,12 @@ namespace LicenseWizard
 				m_helperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON2, false);
 				m_cancelled = true;
 				m_delayclose = true;
-				flag = true;
+				workerRunning = true;
 			}
 			// The fix-problem panel's worker is stopped on both paths, whether or not the form
 			// closes now.
 			m_panelFixProblem.AbortThread();
-			if (!flag)
+			if (!workerRunning)
 			{
 				Close();
 			}
@@ -749,11 +749,11 @@ namespace LicenseWizard
 		private static void UpdateLicensesThread(object obj)
 		{
 			LicenseWizardForm form = (LicenseWizardForm)obj;
-			bool flag = form.UpdateLicenses();
+			bool result = form.UpdateLicenses();
 			// Either delegate may be null. In that case nothing is posted for it.
 			if (form.delegateUpdateLicensesComplete != null)
 			{
-				object[] args = new object[1] { flag };
+				object[] args = new object[1] { result };
 				form.BeginInvoke(form.delegateUpdateLicensesComplete, args);
 			}
 			if (form.m_delayclose && form.delegateCloseForm != null)

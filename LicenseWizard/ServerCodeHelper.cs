@@ -17,25 +17,25 @@ public class ServerCodeHelper
     bool flag = true;
     keys.numericKey = "";
     keys.backSpace = false;
-    bool flag2 = false;
-    bool flag3 = false;
+    bool isNumericKey = false;
+    bool backSpace = false;
     char c = e.KeyChar;
-    string empty2;
+    string numericKey;
     if (char.IsDigit(c))
     {
       char ch = c;
-      empty2 = ch.ToString();
+      numericKey = ch.ToString();
     }
     else
-      empty2 = "";
+      numericKey = "";
     if (char.IsControl(c))
-      flag3 = c == '\b';
-    if (empty2 != "" || flag3 == flag)
+      backSpace = c == '\b';
+    if (numericKey != "" || backSpace == flag)
     {
-      flag2 = true;
-      keys.numericKey = empty2;
-      keys.backSpace = flag3;
+      isNumericKey = true;
+      keys.numericKey = numericKey;
+      keys.backSpace = backSpace;
     }
-    return flag2;
+    return isNumericKey;
   }
 }
