@@ -197,7 +197,7 @@ namespace LicenseWizard
     #endregion
     private unsafe void treeLicenses_NodeMouseClick(object sender, System.Windows.Forms.TreeNodeMouseClickEventArgs e)
     {
-       TreeLicense pLi = (TreeLicense)e.Node.Tag as TreeLicense;
+       TreeLicense pLi = e.Node.Tag as TreeLicense;
       if (pLi != null)
       {
         int rightBorder;

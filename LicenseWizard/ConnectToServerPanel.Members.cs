@@ -26,7 +26,7 @@ public partial class ConnectToServerPanel
 
   private unsafe void buttonDefineServer_Click(object sender, EventArgs e)
   {
-    string name = Functions.DefineServer((IWin32Window) this.FindForm(), this.m_pHelper);
+    string name = Functions.DefineServer(this.FindForm(), this.m_pHelper);
     if (name.Length > 0)
       Module1.SetEntry(&this.m_pHelper->m_selectedServer, name);
     this.RefreshServers();
@@ -41,11 +41,11 @@ public partial class ConnectToServerPanel
     string selected = Module1.GetEntry(&this.m_pHelper->m_selectedServer);
     this.m_AllowEvents = false;
     this.m_dtServers = this.m_pHelperManaged.CreateServerDataTable(true, CONNECTION_TYPE.CONNECTION_TYPE_NETWORK);
-    this.dataGridViewServerList.DataSource = (object) this.m_dtServers;
+    this.dataGridViewServerList.DataSource = this.m_dtServers;
     this.UpdateButtons();
     this.SelectServerOnGrid(selected);
     this.m_AllowEvents = true;
-    this.dataGridViewServerList_SelectionChanged((object) this, EventArgs.Empty);
+    this.dataGridViewServerList_SelectionChanged(this, EventArgs.Empty);
   }
 
   /// <summary>

@@ -123,10 +123,10 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
     this.buttonDefineServer.Click += new EventHandler(this.buttonDefineServer_Click);
     this.AutoScaleDimensions = new SizeF(96f, 96f);
     this.AutoScaleMode = AutoScaleMode.Dpi;
-    this.Controls.Add((Control) this.buttonDefineServer);
-    this.Controls.Add((Control) this.buttonSearch);
-    this.Controls.Add((Control) this.labelListOfServers);
-    this.Controls.Add((Control) this.dataGridViewServerList);
+    this.Controls.Add(this.buttonDefineServer);
+    this.Controls.Add(this.buttonSearch);
+    this.Controls.Add(this.labelListOfServers);
+    this.Controls.Add(this.dataGridViewServerList);
     this.Name = "ConnectToServerPanel";
     this.Size = new Size(400, 239);
     this.Load += new EventHandler(this.ConnectToServerPanel_Load);
@@ -142,20 +142,20 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
   public unsafe bool NetworkServersFound()
   {
     bool found = LicenseWizardData.GetNetworkServersFound((LicenseWizardData*) this.m_pHelper);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
     return found;
   }
 
   public void SetFocus()
   {
     this.dataGridViewServerList.Focus();
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   public int NetworkServerCount()
   {
     int count = this.m_dtServers.Rows.Count;
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
     return count;
   }
 
@@ -190,7 +190,7 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
         this.dataGridViewServerList.Rows[index].Selected = true;
       }
     }
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   private void Sort()
@@ -198,7 +198,7 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
     string index = "Name";
     // Requires a grid column called "Name"; without one the Columns lookup yields null.
     this.dataGridViewServerList.Sort(this.dataGridViewServerList.Columns[index], ListSortDirection.Ascending);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   /// <summary>
@@ -211,6 +211,6 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
     bool found = this.m_dtServers.Rows.Count > 0;
     LicenseWizardData.SetNetworkServersFound((LicenseWizardData*) this.m_pHelper, found);
     this.m_pHelperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON3, found);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 }

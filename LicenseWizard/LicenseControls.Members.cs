@@ -26,7 +26,7 @@ public partial class LicenseControls
     LicenseControls.BUTTON_TYPE type,
     LicenseControls.DISPLAYMODE displayMode)
   {
-    button.Tag = (object) type;
+    button.Tag = type;
     button.Text = LicenseControls.ButtonText((int) type);
     button.Enabled = (displayMode & LicenseControls.DISPLAYMODE.ENABLED) != 0;
     button.Visible = (displayMode & LicenseControls.DISPLAYMODE.VISIBLE) != 0;

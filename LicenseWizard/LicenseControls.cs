@@ -33,10 +33,10 @@ public partial class LicenseControls
   public void PostRichTextBox(RichTextBox richTextBox, string msgTxt)
   {
     if (richTextBox.InvokeRequired)
-      richTextBox.BeginInvoke((Delegate) new LicenseControls.RichTextBoxDelegate((box, text) => box.AppendText(text)), (object) richTextBox, (object) msgTxt);
+      richTextBox.BeginInvoke(new LicenseControls.RichTextBoxDelegate((box, text) => box.AppendText(text)), richTextBox, msgTxt);
     else
       richTextBox.AppendText(msgTxt);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   /// <summary>
@@ -83,7 +83,7 @@ public partial class LicenseControls
     LicenseControls.DISPLAYMODE displayMode)
   {
     if (button.InvokeRequired)
-      button.BeginInvoke((Delegate) new LicenseControls.ButtonDisplayDelegate((controls, target, buttonType, mode) => controls.ButtonDisplay(target, buttonType, mode)), (object) this, (object) button, (object) type, (object) displayMode);
+      button.BeginInvoke(new LicenseControls.ButtonDisplayDelegate((controls, target, buttonType, mode) => controls.ButtonDisplay(target, buttonType, mode)), this, button, type, displayMode);
     else
       this.ButtonDisplay(button, type, displayMode);
   }
@@ -94,27 +94,27 @@ public partial class LicenseControls
     LicenseControls.DISPLAYMODE displayMode)
   {
     Button button = this.m_buttonDictionary[buttonName];
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
     this.PostButtonDisplay(button, type, displayMode);
   }
 
   public void PostButtonDisplay(string buttonName, LicenseControls.BUTTON_TYPE type)
   {
     Button button = this.m_buttonDictionary[buttonName];
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
     this.PostButtonDisplay(button, type, LicenseControls.DISPLAYMODE.ON);
   }
 
   public void RegisterButton(string buttonName, Button button)
   {
     this.m_buttonDictionary.Add(buttonName, button);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   public Button GetButton(string buttonName)
   {
     Button button = this.m_buttonDictionary[buttonName];
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
     return button;
   }
 
@@ -132,7 +132,7 @@ public partial class LicenseControls
     Form form = this.s_form;
     if (form != null)
       form.BeginInvoke(@delegate, args);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   /// <summary>
@@ -146,7 +146,7 @@ public partial class LicenseControls
     Form form = this.s_form;
     if (form != null)
       formInvokeRequired = form.InvokeRequired;
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
     int num;
     if (!formInvokeRequired && !this.m_forceInvoke)
     {
@@ -175,7 +175,7 @@ public partial class LicenseControls
       buttonInfo.name = keyValuePair.Key;
       string key1 = keyValuePair.Key;
       Button button1 = this.m_buttonDictionary[key1];
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
       int num = (int) (LicenseControls.BUTTON_TYPE) button1.Tag;
       int tag = num;
       buttonInfo.type = (LicenseControls.BUTTON_TYPE) num;
@@ -189,11 +189,11 @@ public partial class LicenseControls
         default:
           string key2 = keyValuePair.Key;
           Button button2 = this.m_buttonDictionary[key2];
-          GC.KeepAlive((object) this);
+          GC.KeepAlive(this);
           bool enabled = button2.Enabled;
           string key3 = keyValuePair.Key;
           Button button3 = this.m_buttonDictionary[key3];
-          GC.KeepAlive((object) this);
+          GC.KeepAlive(this);
           bool visible = button3.Visible;
           // A button counts as shown if it is either enabled or visible. Restore always brings it
           // back as ON, so a button that was visible but disabled comes back as ON.
@@ -211,7 +211,7 @@ public partial class LicenseControls
             this.m_buttonInfo.Push(buttonInfo);
             string key4 = keyValuePair.Key;
             Button button4 = this.m_buttonDictionary[key4];
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
             LicenseControls.BUTTON_TYPE type = buttonInfo.type;
             this.PostButtonDisplay(button4, type, LicenseControls.DISPLAYMODE.NONE);
             continue;
@@ -219,7 +219,7 @@ public partial class LicenseControls
           continue;
       }
     }
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   /// <summary>
@@ -232,7 +232,7 @@ public partial class LicenseControls
     {
       string name = buttonInfo.name;
       Button button = this.m_buttonDictionary[name];
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
       this.PostButtonDisplay(button, buttonInfo.type, buttonInfo.mode);
     }
   }
@@ -245,18 +245,18 @@ public partial class LicenseControls
   {
     if (this.InvokeRequired())
     {
-      richTextBox.BeginInvoke((Delegate) new LicenseControls.ClearTextDelegate(box =>
+      richTextBox.BeginInvoke(new LicenseControls.ClearTextDelegate(box =>
       {
         box.Text = "";
         box.Update();
-      }), (object) richTextBox);
+      }), richTextBox);
     }
     else
     {
       richTextBox.Text = "";
       richTextBox.Update();
     }
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   /// <summary>
@@ -276,11 +276,11 @@ public partial class LicenseControls
     if (this.m_errorProvider != null)
     {
       if (this.InvokeRequired())
-        control.BeginInvoke((Delegate) new LicenseControls.SetErrorDelegate((provider, target, text) => provider.SetError(target, text)), (object) this.m_errorProvider, (object) control, (object) value);
+        control.BeginInvoke(new LicenseControls.SetErrorDelegate((provider, target, text) => provider.SetError(target, text)), this.m_errorProvider, control, value);
       else
         this.m_errorProvider.SetError(control, value);
     }
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   public enum BUTTON_TYPE

@@ -70,7 +70,7 @@ public class LicenseList : UserControl
     this.dataGridView1.SelectionChanged += new EventHandler(this.dataGridView1_SelectionChanged);
     this.AutoScaleDimensions = new SizeF(96f, 96f);
     this.AutoScaleMode = AutoScaleMode.Dpi;
-    this.Controls.Add((Control) this.dataGridView1);
+    this.Controls.Add(this.dataGridView1);
     this.Name = nameof (LicenseList);
     this.Size = new Size(400, 187);
     ((ISupportInitialize) this.dataGridView1).EndInit();
@@ -83,6 +83,6 @@ public class LicenseList : UserControl
   private void dataGridView1_SelectionChanged(object sender, EventArgs e)
   {
     this.dataGridView1.ClearSelection();
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 }

@@ -87,8 +87,8 @@ public partial class StandaloneNetworkPanel : LicenseWizardPanel
     this.buttonStandalone.Click += new EventHandler(this.buttonStandalone_Click);
     this.AutoScaleDimensions = new SizeF(6f, 13f);
     this.AutoScaleMode = AutoScaleMode.Font;
-    this.Controls.Add((Control) this.buttonNetwork);
-    this.Controls.Add((Control) this.buttonStandalone);
+    this.Controls.Add(this.buttonNetwork);
+    this.Controls.Add(this.buttonStandalone);
     this.Name = "LicInstall2Opt0";
     this.Size = new Size(400, 239);
     this.ResumeLayout(false);
@@ -101,13 +101,13 @@ public partial class StandaloneNetworkPanel : LicenseWizardPanel
     LicenseWizardData.SetLicenseType((LicenseWizardData*) this.m_pHelper, (LicenseWizardData.LICENSE_TYPE) LicenseWizardData.eLocal);
     this.m_pHelperManaged.SetPage(LicenseWizardHelperManaged.PAGES.SWITCH_STANDALONE_KEY);
     // Keeps the panel reachable until the native pointer has been used.
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 
   private unsafe void buttonNetwork_Click(object sender, EventArgs e)
   {
     LicenseWizardData.SetLicenseType((LicenseWizardData*) this.m_pHelper, (LicenseWizardData.LICENSE_TYPE) LicenseWizardData.eNetwork);
     this.m_pHelperManaged.SetPage(LicenseWizardHelperManaged.PAGES.CONNECT_TO_SERVER);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
 }
