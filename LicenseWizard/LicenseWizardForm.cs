@@ -319,8 +319,7 @@ namespace LicenseWizard
 		private void buttonMenu_Click(object sender, EventArgs e)
 		{
 			// Shows the menu at the cursor rather than anchored to the button.
-			Point mousePosition = MousePosition;
-			contextMenuStrip.Show(mousePosition);
+			contextMenuStrip.Show(MousePosition);
 			GC.KeepAlive(this);
 		}
 
@@ -447,8 +446,7 @@ namespace LicenseWizard
 
 		private void AppendText(string text)
 		{
-			Color black = Color.Black;
-			AppendText(text, black);
+			AppendText(text, Color.Black);
 			GC.KeepAlive(this);
 		}
 
@@ -476,8 +474,7 @@ namespace LicenseWizard
 			richTextBox1.SelectionLength = 0;
 			richTextBox1.SelectionColor = color;
 			richTextBox1.AppendText(text);
-			Color foreColor = richTextBox1.ForeColor;
-			richTextBox1.SelectionColor = foreColor;
+			richTextBox1.SelectionColor = richTextBox1.ForeColor;
 			richTextBox1.Update();
 			GC.KeepAlive(this);
 		}
@@ -500,12 +497,10 @@ namespace LicenseWizard
 		private void DisplayCurrentControl(LicenseWizardPanel control)
 		{
 			SuspendLayout();
-			LicenseWizardPanel currentControl = m_currentControl;
-			if (currentControl != null)
+			if (m_currentControl != null)
 			{
-				currentControl.OnHidePanel();
-				LicenseWizardPanel previousControl = m_currentControl;
-				panelDataRight.Controls.Remove(previousControl);
+				m_currentControl.OnHidePanel();
+				panelDataRight.Controls.Remove(m_currentControl);
 				m_currentControl = null;
 			}
 			if (control != null)
@@ -517,16 +512,12 @@ namespace LicenseWizard
 			if (m_currentControl == null)
 			{
 				labelSplit.Visible = false;
-				Size size = new Size(770, 240);
-				Size size2 = LicenseWizardHelperManaged.DPIScaling(size);
-				richTextBox1.Size = size2;
+				richTextBox1.Size = LicenseWizardHelperManaged.DPIScaling(new Size(770, 240));
 			}
 			else
 			{
 				labelSplit.Visible = true;
-				Size size3 = new Size(333, 240);
-				Size size4 = LicenseWizardHelperManaged.DPIScaling(size3);
-				richTextBox1.Size = size4;
+				richTextBox1.Size = LicenseWizardHelperManaged.DPIScaling(new Size(333, 240));
 			}
 			// Layout is suspended across the swap so the remove, add and resize are laid out once.
 			ResumeLayout(false);
@@ -683,8 +674,7 @@ namespace LicenseWizard
 
 		private void RegisterLicenseControls()
 		{
-			LicenseControls licenseControls = new LicenseControls();
-			m_LicenseControls = licenseControls;
+			m_LicenseControls = new LicenseControls();
 			m_LicenseControls.RegisterButton("button2", button2);
 			m_LicenseControls.RegisterButton("button3", button3);
 			m_LicenseControls.RegisterButton("button4", button4);
@@ -698,8 +688,7 @@ namespace LicenseWizard
 		{
 			// A new Thread is a foreground thread by default, so a running update keeps the
 			// process alive after the form closes.
-			Thread thread = new Thread(UpdateLicensesThread);
-			m_thread = thread;
+			m_thread = new Thread(UpdateLicensesThread);
 			m_thread.Start(this);
 		}
 
