@@ -171,8 +171,7 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
       while (true)
       {
         DataGridViewRow row = this.dataGridViewServerList.Rows[index];
-        string str1 = "Name";
-        string name = row.Cells[str1].Value.ToString();
+        string name = row.Cells["Name"].Value.ToString();
         if (string.Compare(currentServerName, name) != 0)
         {
           ++index;
@@ -185,8 +184,7 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
       // After a full pass without a match, index equals the row count, so nothing is selected.
       if (index < this.dataGridViewServerList.Rows.Count)
       {
-        string index2 = "Name";
-        this.dataGridViewServerList.CurrentCell = this.dataGridViewServerList.Rows[index].Cells[index2];
+        this.dataGridViewServerList.CurrentCell = this.dataGridViewServerList.Rows[index].Cells["Name"];
         this.dataGridViewServerList.Rows[index].Selected = true;
       }
     }
@@ -195,9 +193,8 @@ public partial class ConnectToServerPanel : LicenseWizardPanel
 
   private void Sort()
   {
-    string index = "Name";
     // Requires a grid column called "Name"; without one the Columns lookup yields null.
-    this.dataGridViewServerList.Sort(this.dataGridViewServerList.Columns[index], ListSortDirection.Ascending);
+    this.dataGridViewServerList.Sort(this.dataGridViewServerList.Columns["Name"], ListSortDirection.Ascending);
     GC.KeepAlive(this);
   }
 

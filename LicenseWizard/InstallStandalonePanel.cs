@@ -134,13 +134,12 @@ namespace LicenseWizard
         }
 
         /// <summary>
-        /// The argument is inverted into ReadOnly: bEnabled true gives num 0 and ReadOnly(false),
-        /// and bEnabled false gives num 1 and ReadOnly(true).
+        /// The argument is inverted into ReadOnly: bEnabled true gives ReadOnly(false), and
+        /// bEnabled false gives ReadOnly(true).
         /// </summary>
         public void ServerCodeControlEnabled([MarshalAs(UnmanagedType.U1)] bool bEnabled)
         {
-            byte num = bEnabled ? ((byte) 0) : ((byte) 1);
-            this.m_servercode.ReadOnly(num != 0);
+            this.m_servercode.ReadOnly(!bEnabled);
         }
 
         /// <summary>
@@ -149,8 +148,7 @@ namespace LicenseWizard
         /// </summary>
         public override void OnHidePanel()
         {
-            string str = "";
-            if (this.m_servercode.GetServerCode() != str)
+            if (this.m_servercode.GetServerCode() != "")
             {
                 this.ParseData();
             }

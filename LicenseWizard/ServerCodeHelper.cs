@@ -14,7 +14,6 @@ public class ServerCodeHelper
   [return: MarshalAs(UnmanagedType.U1)]
   public bool GetNumericKeyPress(LicenseUIKeys keys, KeyPressEventArgs e)
   {
-    bool flag = true;
     keys.numericKey = "";
     keys.backSpace = false;
     bool isNumericKey = false;
@@ -23,14 +22,13 @@ public class ServerCodeHelper
     string numericKey;
     if (char.IsDigit(c))
     {
-      char ch = c;
-      numericKey = ch.ToString();
+      numericKey = c.ToString();
     }
     else
       numericKey = "";
     if (char.IsControl(c))
       backSpace = c == '\b';
-    if (numericKey != "" || backSpace == flag)
+    if (numericKey != "" || backSpace)
     {
       isNumericKey = true;
       keys.numericKey = numericKey;
