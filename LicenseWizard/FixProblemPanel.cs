@@ -73,10 +73,9 @@ namespace LicenseWizard
         private void DisposeComponents()
         {
             this.AbortThread();
-            System.ComponentModel.Container components = this.components;
-            if (components != null)
+            if (this.components != null)
             {
-                components.Dispose();
+                this.components.Dispose();
             }
         }
 
@@ -113,10 +112,9 @@ namespace LicenseWizard
         /// </summary>
         public void AbortThread()
         {
-            Thread initThread = this.m_initThread;
-            if (initThread != null)
+            if (this.m_initThread != null)
             {
-                initThread.Abort();
+                this.m_initThread.Abort();
             }
         }
 

@@ -50,10 +50,9 @@ namespace LicenseWizard
 
         private void DisposeComponents()
         {
-            IContainer components = this.components;
-            if (components != null)
+            if (this.components != null)
             {
-                components.Dispose();
+                this.components.Dispose();
             }
         }
 

@@ -44,10 +44,9 @@ namespace LicenseWizard
 
         private void DisposeComponents()
         {
-            Container container = this.components;
-            if (container != null)
+            if (this.components != null)
             {
-                container.Dispose();
+                this.components.Dispose();
             }
         }
 

@@ -56,10 +56,9 @@ namespace LicenseWizard
 
         private void DisposeComponents()
         {
-            IContainer components = this.components;
-            if (components != null)
+            if (this.components != null)
             {
-                components.Dispose();
+                this.components.Dispose();
             }
         }
 
