@@ -147,16 +147,7 @@ public partial class LicenseControls
     if (form != null)
       formInvokeRequired = form.InvokeRequired;
     GC.KeepAlive(this);
-    int num;
-    if (!formInvokeRequired && !this.m_forceInvoke)
-    {
-      num = 0;
-    }
-    else
-    {
-      num = 1;
-    }
-    return num != 0;
+    return formInvokeRequired || this.m_forceInvoke;
   }
 
   public void ForceInvoke([MarshalAs(UnmanagedType.U1)] bool invoke) => this.m_forceInvoke = invoke;
@@ -173,13 +164,10 @@ public partial class LicenseControls
     {
       LicenseControls.ButtonInfo buttonInfo = new LicenseControls.ButtonInfo();
       buttonInfo.name = keyValuePair.Key;
-      string key1 = keyValuePair.Key;
-      Button button1 = this.m_buttonDictionary[key1];
+      Button button1 = this.m_buttonDictionary[keyValuePair.Key];
       GC.KeepAlive(this);
-      int num = (int) (LicenseControls.BUTTON_TYPE) button1.Tag;
-      int tag = num;
-      buttonInfo.type = (LicenseControls.BUTTON_TYPE) num;
-      switch ((LicenseControls.BUTTON_TYPE) tag)
+      buttonInfo.type = (LicenseControls.BUTTON_TYPE) button1.Tag;
+      switch (buttonInfo.type)
       {
         // Cancel and Help are never recorded or switched off, so they stay as they are during the
         // download.
@@ -187,12 +175,10 @@ public partial class LicenseControls
         case LicenseControls.BUTTON_TYPE.HELP:
           continue;
         default:
-          string key2 = keyValuePair.Key;
-          Button button2 = this.m_buttonDictionary[key2];
+          Button button2 = this.m_buttonDictionary[keyValuePair.Key];
           GC.KeepAlive(this);
           bool enabled = button2.Enabled;
-          string key3 = keyValuePair.Key;
-          Button button3 = this.m_buttonDictionary[key3];
+          Button button3 = this.m_buttonDictionary[keyValuePair.Key];
           GC.KeepAlive(this);
           bool visible = button3.Visible;
           // A button counts as shown if it is either enabled or visible. Restore always brings it
@@ -209,11 +195,9 @@ public partial class LicenseControls
           if (buttonInfo.mode != LicenseControls.DISPLAYMODE.NONE)
           {
             this.m_buttonInfo.Push(buttonInfo);
-            string key4 = keyValuePair.Key;
-            Button button4 = this.m_buttonDictionary[key4];
+            Button button4 = this.m_buttonDictionary[keyValuePair.Key];
             GC.KeepAlive(this);
-            LicenseControls.BUTTON_TYPE type = buttonInfo.type;
-            this.PostButtonDisplay(button4, type, LicenseControls.DISPLAYMODE.NONE);
+            this.PostButtonDisplay(button4, buttonInfo.type, LicenseControls.DISPLAYMODE.NONE);
             continue;
           }
           continue;
@@ -230,8 +214,7 @@ public partial class LicenseControls
   {
     foreach (LicenseControls.ButtonInfo buttonInfo in this.m_buttonInfo)
     {
-      string name = buttonInfo.name;
-      Button button = this.m_buttonDictionary[name];
+      Button button = this.m_buttonDictionary[buttonInfo.name];
       GC.KeepAlive(this);
       this.PostButtonDisplay(button, buttonInfo.type, buttonInfo.mode);
     }
