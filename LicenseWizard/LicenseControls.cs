@@ -15,7 +15,7 @@ public partial class LicenseControls
   /// </summary>
   private readonly Dictionary<string, Button> m_buttonDictionary = new Dictionary<string, Button>();
   private RichTextBox m_richTextBox;
-  private Form s_form;
+  private Form m_form;
   private ErrorProvider m_errorProvider;
   private bool m_forceInvoke;
   /// <summary>
@@ -122,14 +122,14 @@ public partial class LicenseControls
 
   public RichTextBox GetRichTextBox() => this.m_richTextBox;
 
-  public void RegisterForm(Form form) => this.s_form = form;
+  public void RegisterForm(Form form) => this.m_form = form;
 
   /// <summary>
   /// With no registered form, the delegate is dropped without running.
   /// </summary>
   public void BeginInvoke(Delegate @delegate, object[] args)
   {
-    Form form = this.s_form;
+    Form form = this.m_form;
     if (form != null)
       form.BeginInvoke(@delegate, args);
     GC.KeepAlive(this);
@@ -143,7 +143,7 @@ public partial class LicenseControls
   public bool InvokeRequired()
   {
     bool formInvokeRequired = false;
-    Form form = this.s_form;
+    Form form = this.m_form;
     if (form != null)
       formInvokeRequired = form.InvokeRequired;
     GC.KeepAlive(this);
