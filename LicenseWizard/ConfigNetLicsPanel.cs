@@ -29,7 +29,7 @@ namespace LicenseWizard
     private unsafe CLicenseProfile* m_pProfileManager;
     private List<TreeLicense> m_pTreeLicenses;
     private unsafe CLicenseList* m_pOtherProductLicenses;
-    unsafe private ServerEntry* m_pDisplayedServer;
+    unsafe private CString* m_pDisplayedServer;
     bool m_bRefreshTree;
     private ClsProduct m_product;
     public unsafe ConfigNetLicsPanel(LicenseWizardHelper* helper, LicenseWizardHelperManaged helperManaged, CLicenseProfile* profileManager, ClsProduct product)

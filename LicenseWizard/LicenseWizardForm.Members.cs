@@ -266,7 +266,7 @@ namespace LicenseWizard
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 		private unsafe bool LicenseTest(bool showResult, bool maintenance, bool fixOnFailure)
 		{
-			ServerEntry* target = m_pHelper->m_data.mLicenseType == LicenseWizardData.LICENSE_TYPE.NETWORK ? &m_pProfileManager->m_server : &m_pHelper->m_selectedKey;
+			CString* target = m_pHelper->m_data.mLicenseType == LicenseWizardData.LICENSE_TYPE.NETWORK ? &m_pProfileManager->m_server : &m_pHelper->m_selectedKey;
 			LicenseResult result = LocalLicenseSystem.TestLicense(Module1.GetEntry(target), (int)m_product, maintenance);
 			if (!result.Granted)
 			{

@@ -98,7 +98,7 @@ internal partial class Module1
 		delete(a, (ulong)sizeof(CLicenseProfile));
 	}
 
-	internal unsafe static string GetEntry(ServerEntry* entry)
+	internal unsafe static string GetEntry(CString* entry)
 	{
 		if (*(long*)entry == 0)
 		{
@@ -107,7 +107,7 @@ internal partial class Module1
 		return GetHandleString((StringHandle*)entry) ?? "";
 	}
 
-	internal unsafe static void SetEntry(ServerEntry* entry, string value)
+	internal unsafe static void SetEntry(CString* entry, string value)
 	{
 		if (*(long*)entry == 0)
 		{
@@ -116,7 +116,7 @@ internal partial class Module1
 		SetHandleString((StringHandle*)entry, value);
 	}
 
-	internal unsafe static void FreeEntry(ServerEntry* entry)
+	internal unsafe static void FreeEntry(CString* entry)
 	{
 		if (*(long*)entry != 0)
 		{
@@ -167,9 +167,9 @@ internal partial class Module1
 	/// The licence server chosen on the server page for a network licence, else the USB key
 	/// chosen on the standalone key page; null while none is chosen.
 	/// </summary>
-	internal unsafe static ServerEntry* abs(LicenseWizardHelper* a)
+	internal unsafe static CString* abs(LicenseWizardHelper* a)
 	{
-		ServerEntry* selected = a->m_data.mLicenseType == LicenseWizardData.LICENSE_TYPE.NETWORK ? &a->m_selectedServer : &a->m_selectedKey;
+		CString* selected = a->m_data.mLicenseType == LicenseWizardData.LICENSE_TYPE.NETWORK ? &a->m_selectedServer : &a->m_selectedKey;
 		if (GetEntry(selected).Length == 0)
 		{
 			return null;

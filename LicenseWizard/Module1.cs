@@ -75,7 +75,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* tr(ServerEntry* p0, ServerEntry* p1, ServerEntry* p2);
+	internal unsafe static extern CString* tr(CString* p0, CString* p1, CString* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -83,7 +83,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, ServerEntry* p1);
+	internal unsafe static extern CString* ajb(CString* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -107,7 +107,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern void ajd(ServerEntry* p0);
+	internal unsafe static extern void ajd(CString* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -123,11 +123,11 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* ajg(ServerEntry* p0, char* p1);
+	internal unsafe static extern CString* ajg(CString* p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, char* p1);
+	internal unsafe static extern CString* ajb(CString* p0, char* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -135,11 +135,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* aji(ServerEntry* p0, ServerEntry* p1, ServerEntry* p2);
+	internal unsafe static extern CString* aji(CString* p0, CString* p1, CString* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* ajj(ServerEntry* p0);
+	internal unsafe static extern CString* ajj(CString* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -164,11 +164,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void InitLanguageTranslation(PO_TYPE p0, ServerEntry* p1);
+	internal unsafe static extern void InitLanguageTranslation(PO_TYPE p0, CString* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void InitLanguageTranslation(ServerEntry* p0);
+	internal unsafe static extern void InitLanguageTranslation(CString* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -184,11 +184,11 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* ajq(ServerEntry* p0, ServerEntry* p1, char* p2, int* p3);
+	internal unsafe static extern CString* ajq(CString* p0, CString* p1, char* p2, int* p3);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void ajr(LogFunction* p0, ClsTrace.LoggingType p1, ServerEntry* p2);
+	internal unsafe static extern void ajr(LogFunction* p0, ClsTrace.LoggingType p1, CString* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -209,7 +209,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern LogFunction* ajx(LogFunction* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2, ServerEntry* p3, ServerEntry* p4);
+	internal unsafe static extern LogFunction* ajx(LogFunction* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2, CString* p3, CString* p4);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -225,31 +225,31 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, sbyte* p1);
+	internal unsafe static extern CString* ajb(CString* p0, sbyte* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern int akd(ServerEntry* p0, char* p1);
+	internal unsafe static extern int akd(CString* p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* ajg(ServerEntry* p0, ServerEntry* p1);
+	internal unsafe static extern CString* ajg(CString* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0);
+	internal unsafe static extern CString* ajb(CString* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* ake(ServerEntry* p0, ServerEntry* p1, int p2);
+	internal unsafe static extern CString* ake(CString* p0, CString* p1, int p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern int akf(ServerEntry* p0, char* p1, int p2);
+	internal unsafe static extern int akf(CString* p0, char* p1, int p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* akg(ServerEntry* p0, sbyte* p1);
+	internal unsafe static extern CString* akg(CString* p0, sbyte* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -265,7 +265,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* aki(ServerEntry* p0, ServerEntry* p1);
+	internal unsafe static extern CString* aki(CString* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -273,7 +273,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* akj();
+	internal unsafe static extern CString* akj();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -301,7 +301,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* akl();
+	internal unsafe static extern CString* akl();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -310,15 +310,15 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* akn(ServerEntry* p0);
+	internal unsafe static extern CString* akn(CString* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* ako(ServerEntry* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
+	internal unsafe static extern CString* ako(CString* p0, [MarshalAs(UnmanagedType.U1)] bool p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern uint akp(CSafeNetHelper* p0, ServerId* p1, ServerEntry* p2);
+	internal unsafe static extern uint akp(CSafeNetHelper* p0, ServerId* p1, CString* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -331,7 +331,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern CDongle* aks(CDongle.DongleType p0, uint p1, int* p2, ServerEntry* p3, CLicenseList* p4, ProductDetails* p5, CachedDongleData** p6, [MarshalAs(UnmanagedType.U1)] bool p7);
+	internal unsafe static extern CDongle* aks(CDongle.DongleType p0, uint p1, int* p2, CString* p3, CLicenseList* p4, ProductDetails* p5, CachedDongleData** p6, [MarshalAs(UnmanagedType.U1)] bool p7);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -351,12 +351,12 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* akw(LicenseUtils* p0, ServerEntry* p1, ServerEntry* p2);
+	internal unsafe static extern CString* akw(LicenseUtils* p0, CString* p1, CString* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool akx(ServerEntry* p0, uint* p1);
+	internal unsafe static extern bool akx(CString* p0, uint* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -368,7 +368,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* aky(ServerEntry* p0, ServerEntry* p1);
+	internal unsafe static extern CString* aky(CString* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -377,11 +377,11 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool akz(ServerEntry* p0, ServerEntry* p1, ServerEntry* p2, ServerEntry* p3);
+	internal unsafe static extern bool akz(CString* p0, CString* p1, CString* p2, CString* p3);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, IAtlStringMgr* p1);
+	internal unsafe static extern CString* ajb(CString* p0, IAtlStringMgr* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -389,7 +389,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* alb(ServerEntry* p0);
+	internal unsafe static extern CString* alb(CString* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -429,12 +429,12 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* alg(ServerEntry* p0);
+	internal unsafe static extern CString* alg(CString* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool ali(ServerEntry* p0, CStringList* p1, ServerEntry* p2);
+	internal unsafe static extern bool ali(CString* p0, CStringList* p1, CString* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -460,11 +460,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* alo(LicenseUtils* p0, ServerEntry* p1);
+	internal unsafe static extern CString* alo(LicenseUtils* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerItem* alp(LicenseUtils* p0, ServerEntry* p1);
+	internal unsafe static extern ServerItem* alp(LicenseUtils* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -487,7 +487,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool alu(LicenseUtils* p0, ServerEntry* p1, ServerEntry* p2);
+	internal unsafe static extern bool alu(LicenseUtils* p0, CString* p1, CString* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -501,28 +501,28 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool alx(ServerEntry* p0, ServerEntry* p1, ServerEntry* p2);
+	internal unsafe static extern bool alx(CString* p0, CString* p1, CString* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* akg(ServerEntry* p0, CStringData* p1);
+	internal unsafe static extern CString* akg(CString* p0, CStringData* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern IAtlStringMgr* aly(ServerEntry* p0);
+	internal unsafe static extern IAtlStringMgr* aly(CString* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* alz(ServerEntry* p0, ServerEntry* p1, int p2, int p3);
+	internal unsafe static extern CString* alz(CString* p0, CString* p1, int p2, int p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool ama(CSafeNetHelper* p0, ServerId* p1, ServerEntry* p2);
+	internal unsafe static extern bool ama(CSafeNetHelper* p0, ServerId* p1, CString* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* amb(LicenseUtils* p0, ServerEntry* p1, ServerId* p2, ServerEntry* p3);
+	internal unsafe static extern CString* amb(LicenseUtils* p0, CString* p1, ServerId* p2, CString* p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -556,11 +556,11 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern int ami(ServerEntry* p0, char* p1);
+	internal unsafe static extern int ami(CString* p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* ajg(ServerEntry* p0, sbyte* p1);
+	internal unsafe static extern CString* ajg(CString* p0, sbyte* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -600,11 +600,11 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ServerEntry* ajb(ServerEntry* p0, sbyte* p1, IAtlStringMgr* p2);
+	internal unsafe static extern CString* ajb(CString* p0, sbyte* p1, IAtlStringMgr* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* amm(ServerEntry* p0, ServerEntry* p1);
+	internal unsafe static extern CString* amm(CString* p0, CString* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -644,7 +644,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* amn(ClsDate* p0, ServerEntry* p1);
+	internal unsafe static extern CString* amn(ClsDate* p0, CString* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -680,7 +680,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* ams(CLicenseProfile* p0, ServerEntry* p1);
+	internal unsafe static extern CString* ams(CLicenseProfile* p0, CString* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -706,7 +706,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* ClsErrorMessage(ServerEntry* p0, int p1);
+	internal unsafe static extern CString* ClsErrorMessage(CString* p0, int p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -735,7 +735,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void ang(LogFunction* p0, ServerEntry* p1, [MarshalAs(UnmanagedType.U1)] bool p2);
+	internal unsafe static extern void ang(LogFunction* p0, CString* p1, [MarshalAs(UnmanagedType.U1)] bool p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -769,7 +769,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* ann(ServerEntry* p0, CLicenseOption* p1);
+	internal unsafe static extern CString* ann(CString* p0, CLicenseOption* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -782,7 +782,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern void anp(CLicenseProfile* p0, ServerEntry* p1);
+	internal unsafe static extern void anp(CLicenseProfile* p0, CString* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -794,15 +794,15 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern void ans(CLicenseProfile* p0, ServerEntry* p1);
+	internal unsafe static extern void ans(CLicenseProfile* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern void ant(CLicenseProfile* p0, ServerEntry* p1);
+	internal unsafe static extern void ant(CLicenseProfile* p0, CString* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* anu(CFileDialog* p0, ServerEntry* p1);
+	internal unsafe static extern CString* anu(CFileDialog* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -814,7 +814,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern ServerEntry* anx(CLicenseProfile* p0, ServerEntry* p1);
+	internal unsafe static extern CString* anx(CLicenseProfile* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -868,19 +868,19 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void akv(char* p0, uint p1, int p2, ServerEntry* p3);
+	internal unsafe static extern void akv(char* p0, uint p1, int p2, CString* p3);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern std.ERROR* aoh(std.ERROR* p0, ServerEntry* p1);
+	internal unsafe static extern std.ERROR* aoh(std.ERROR* p0, CString* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void aoi(ServerEntry* p0, ServerEntry* p1, ServerEntry* p2);
+	internal unsafe static extern void aoi(CString* p0, CString* p1, CString* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern int aoj(ServerEntry* p0, uint p1);
+	internal unsafe static extern int aoj(CString* p0, uint p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -940,16 +940,16 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern int aot(LicenseUtils* p0, ServerEntry* p1);
+	internal unsafe static extern int aot(LicenseUtils* p0, CString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool aou(ServerEntry* p0, ServerEntry* p1, int* p2);
+	internal unsafe static extern bool aou(CString* p0, CString* p1, int* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal unsafe static extern void aov(ServerEntry* p0, CStringList* p1);
+	internal unsafe static extern void aov(CString* p0, CStringList* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -966,12 +966,12 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool aow(CSafeNetHelper* p0, ServerEntry* p1, ServerEntry* p2);
+	internal unsafe static extern bool aow(CSafeNetHelper* p0, CString* p1, CString* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool aox(CSafeNetHelper* p0, ServerEntry* p1, ServerEntry* p2);
+	internal unsafe static extern bool aox(CSafeNetHelper* p0, CString* p1, CString* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -997,26 +997,26 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool apc(CXmlParser* p0, ServerEntry* p1);
+	internal unsafe static extern bool apc(CXmlParser* p0, CString* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern bool apd(CXmlParser* p0, ServerEntry* p1, ServerEntry* p2);
+	internal unsafe static extern bool apd(CXmlParser* p0, CString* p1, CString* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern bool ape(CXmlParser* p0, ServerEntry* p1, ServerEntry* p2, ServerEntry* p3);
+	internal unsafe static extern bool ape(CXmlParser* p0, CString* p1, CString* p2, CString* p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool apf(CXmlParser* p0, ServerEntry* p1, CStringList* p2);
+	internal unsafe static extern bool apf(CXmlParser* p0, CString* p1, CStringList* p2);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* akg(ServerEntry* p0, char* p1);
+	internal unsafe static extern CString* akg(CString* p0, char* p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -1036,7 +1036,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern ServerEntry* aph();
+	internal unsafe static extern CString* aph();
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1060,7 +1060,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern int api(ServerEntry* p0, char* p1, char* p2);
+	internal unsafe static extern int api(CString* p0, char* p1, char* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1100,7 +1100,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern int AfxParseURL(char* p0, uint* p1, ServerEntry* p2, ServerEntry* p3, ushort* p4);
+	internal unsafe static extern int AfxParseURL(char* p0, uint* p1, CString* p2, CString* p3, ushort* p4);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -1253,7 +1253,7 @@ internal partial class Module1
 
 	internal unsafe static void DestroyValueBlock(AtlValueBlock8* a)
 	{
-		ajd((ServerEntry*)a);
+		ajd((CString*)a);
 	}
 
 	internal unsafe static void DestroyError(std.ERROR* a)

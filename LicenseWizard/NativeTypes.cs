@@ -6,7 +6,7 @@
 /// <summary>
 /// A native CString slot: 8 bytes holding a GCHandle to the managed string.
 /// </summary>
-public struct ServerEntry
+public struct CString
 {
 	private long m_handle;
 }
@@ -86,24 +86,24 @@ public struct LicenseWizardHelper
 	public ValueBlock8 m_definedServers;
 
 	/// <summary>USB key chosen on the standalone key page ("" until chosen).</summary>
-	public ServerEntry m_selectedKey;
+	public CString m_selectedKey;
 
 	/// <summary>Licence server chosen on the server page ("" until chosen).</summary>
-	public ServerEntry m_selectedServer;
+	public CString m_selectedServer;
 
-	public ServerEntry m_serverCode;
+	public CString m_serverCode;
 
-	public ServerEntry m_lockCode;
+	public CString m_lockCode;
 
-	public ServerEntry m_recoveryCode;
+	public CString m_recoveryCode;
 
-	public ServerEntry m_licenseFile;
+	public CString m_licenseFile;
 
 	/// <summary>Message of the last refused licence test, install or update.</summary>
-	public ServerEntry m_lastError;
+	public CString m_lastError;
 
 	/// <summary>Folder of the licence programs (licence manager, help viewer, help file).</summary>
-	public ServerEntry m_clsPath;
+	public CString m_clsPath;
 }
 
 /// <summary>
@@ -113,12 +113,12 @@ public struct CLicenseProfile
 {
 	public enum TakeType { }
 
-	public ServerEntry m_server;
+	public CString m_server;
 
-	public ServerEntry m_profile;
+	public CString m_profile;
 
 	/// <summary>Message of the last refused activation.</summary>
-	public ServerEntry m_lastError;
+	public CString m_lastError;
 
 	/// <summary>Dictionary&lt;string, int&gt;: licence code to the state saved on the configure page.</summary>
 	public ValueBlock8 m_licenses;
