@@ -119,7 +119,7 @@ namespace LicenseWizard
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool NetworkServersFound()
         {
-            return Module1.abe((LicenseWizardData*)this.m_pHelper);
+            return Module1.GetNetworkServersFound((LicenseWizardData*)this.m_pHelper);
         }
 
         public void SetFocus()
@@ -165,7 +165,7 @@ namespace LicenseWizard
         {
             this.Sort();
             bool found = this.m_dtServers.Rows.Count > 0;
-            Module1.abs((LicenseWizardData*)this.m_pHelper, found);
+            Module1.SetNetworkServersFound((LicenseWizardData*)this.m_pHelper, found);
             this.m_pHelperManaged.EnableButton(LicenseWizardHelperManaged.BUTTONS.BUTTON3, found);
         }
 

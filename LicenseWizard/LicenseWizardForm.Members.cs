@@ -194,7 +194,7 @@ namespace LicenseWizard
 				if (m_Page == LicenseWizardHelperManaged.PAGES.CONNECT_TO_SERVER)
 				{
 					// Connects to the server selected on the page; nothing happens while none is.
-					if (Module1.abs(m_pHelper) != null)
+					if (Module1.GetSelectedServerOrKey(m_pHelper) != null)
 					{
 						SetPage(LicenseWizardHelperManaged.PAGES.SELECT_PROFILE);
 					}
@@ -222,7 +222,7 @@ namespace LicenseWizard
 			case BUTTON_TYPE.INSTALL:
 				if (m_Page == LicenseWizardHelperManaged.PAGES.FIX_PROBLEM)
 				{
-					SetPage(Module1.aab((LicenseWizardData*)(void*)m_pHelper) ? LicenseWizardHelperManaged.PAGES.MANUAL_INSTALL_OPTIONS : LicenseWizardHelperManaged.PAGES.INSTALL_STANDALONE);
+					SetPage(Module1.UsesCurrentLicense((LicenseWizardData*)(void*)m_pHelper) ? LicenseWizardHelperManaged.PAGES.MANUAL_INSTALL_OPTIONS : LicenseWizardHelperManaged.PAGES.INSTALL_STANDALONE);
 				}
 				else if (m_Page == LicenseWizardHelperManaged.PAGES.INSTALL_FROM_FILE)
 				{

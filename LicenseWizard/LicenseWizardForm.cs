@@ -187,8 +187,8 @@ namespace LicenseWizard
 		}
 
 		/// <summary>
-		/// Shutdown order: the designer components go first. Then exactly one of akc (cancelled) or
-		/// akb (not cancelled) runs, chosen by m_cancelled. The wizard panels are disposed after
+		/// Shutdown order: the designer components go first. Then exactly one of SetExitCodeCancelled (cancelled) or
+		/// SetExitCodeClosed (not cancelled) runs, chosen by m_cancelled. The wizard panels are disposed after
 		/// that. base.Dispose sits in finally so the window handle is released even if any of these
 		/// steps throws.
 		/// </summary>
@@ -207,11 +207,11 @@ namespace LicenseWizard
 					// is running, so a close that interrupts an update takes the cancel path.
 					if (m_cancelled)
 					{
-						Module1.akc();
+						Module1.SetExitCodeCancelled();
 					}
 					else
 					{
-						Module1.akb();
+						Module1.SetExitCodeClosed();
 					}
 					if (m_panelConnectOption != null)
 					{
@@ -311,7 +311,7 @@ namespace LicenseWizard
 
 		private unsafe void HelpButton_Click(object sender, CancelEventArgs e)
 		{
-			Module1.abn(m_pHelper);
+			Module1.ShowHelp(m_pHelper);
 			e.Cancel = true;
 			GC.KeepAlive(this);
 		}
@@ -325,13 +325,13 @@ namespace LicenseWizard
 
 		private unsafe void licenseManagerToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			Module1.aby(m_pHelper);
+			Module1.StartLicenseManager(m_pHelper);
 			GC.KeepAlive(this);
 		}
 
 		private unsafe void aboutToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			Module1.abz(m_pHelper);
+			Module1.ShowAbout(m_pHelper);
 			GC.KeepAlive(this);
 		}
 
@@ -400,10 +400,10 @@ namespace LicenseWizard
 
 		private unsafe void ParseServerCodeData()
 		{
-			// The standalone panel is used only when aab is false and the page is not
+			// The standalone panel is used only when UsesCurrentLicense is false and the page is not
 			// MANUAL_INSTALL_OPTIONS. IsValidated uses the same test, so validation and parsing
 			// always hit the same panel.
-			if (!Module1.aab((LicenseWizardData*)(void*)m_pHelper) && m_Page != LicenseWizardHelperManaged.PAGES.MANUAL_INSTALL_OPTIONS)
+			if (!Module1.UsesCurrentLicense((LicenseWizardData*)(void*)m_pHelper) && m_Page != LicenseWizardHelperManaged.PAGES.MANUAL_INSTALL_OPTIONS)
 			{
 				m_panelInstallStandalone.ParseData();
 			}
@@ -417,7 +417,7 @@ namespace LicenseWizard
 		[return: MarshalAs(UnmanagedType.U1)]
 		private unsafe bool IsValidated()
 		{
-			if (!Module1.aab((LicenseWizardData*)(void*)m_pHelper) && m_Page != LicenseWizardHelperManaged.PAGES.MANUAL_INSTALL_OPTIONS)
+			if (!Module1.UsesCurrentLicense((LicenseWizardData*)(void*)m_pHelper) && m_Page != LicenseWizardHelperManaged.PAGES.MANUAL_INSTALL_OPTIONS)
 			{
 				bool result = m_panelInstallStandalone.IsValidated();
 				GC.KeepAlive(this);
@@ -596,8 +596,8 @@ namespace LicenseWizard
 			switch (tag)
 			{
 			case BUTTON_TYPE.ACTIVATE:
-				// Both ACTIVATE and CONNECT do nothing when abs returns null.
-				if (Module1.abs(m_pHelper) != null)
+				// Both ACTIVATE and CONNECT do nothing when GetSelectedServerOrKey returns null.
+				if (Module1.GetSelectedServerOrKey(m_pHelper) != null)
 				{
 					FinishWithTest();
 				}
@@ -606,7 +606,7 @@ namespace LicenseWizard
 				SetPage(LicenseWizardHelperManaged.PAGES.BACK);
 				break;
 			case BUTTON_TYPE.CONNECT:
-				if (Module1.abs(m_pHelper) != null)
+				if (Module1.GetSelectedServerOrKey(m_pHelper) != null)
 				{
 					SetPage(LicenseWizardHelperManaged.PAGES.SELECT_PROFILE);
 				}
@@ -626,10 +626,10 @@ namespace LicenseWizard
 			switch (tag)
 			{
 			case BUTTON_TYPE.ACTIVATE:
-				// amt and the final test run only when amz succeeds for the current product.
-				if (Module1.amz(m_pProfileManager, m_product))
+				// SaveProfile and the final test run only when ActivateProfile succeeds for the current product.
+				if (Module1.ActivateProfile(m_pProfileManager, m_product))
 				{
-					Module1.amt(m_pProfileManager);
+					Module1.SaveProfile(m_pProfileManager);
 					FinishWithTest();
 				}
 				break;

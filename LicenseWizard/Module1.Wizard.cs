@@ -15,7 +15,7 @@ using Microsoft.Win32;
 internal partial class Module1
 {
 	/// <summary>
-	/// The wizard's exit code: 0 after Close or Finish (akb), 1 after Cancel (akc).
+	/// The wizard's exit code: 0 after Close or Finish (SetExitCodeClosed), 1 after Cancel (SetExitCodeCancelled).
 	/// </summary>
 	internal static int ExitCode;
 
@@ -44,12 +44,12 @@ internal partial class Module1
 		delete(p0);
 	}
 
-	internal static void akb()
+	internal static void SetExitCodeClosed()
 	{
 		ExitCode = 0;
 	}
 
-	internal static void akc()
+	internal static void SetExitCodeCancelled()
 	{
 		ExitCode = 1;
 	}
@@ -65,7 +65,7 @@ internal partial class Module1
 	/// Destructor of the helper: frees its strings and lists, and the helper itself when bit 0 of
 	/// flags is set.
 	/// </summary>
-	internal unsafe static void abo(LicenseWizardHelper* a, ulong count, uint flags)
+	internal unsafe static void DestroyHelper(LicenseWizardHelper* a, ulong count, uint flags)
 	{
 		FreeObject(&a->m_keys);
 		FreeObject(&a->m_servers);
@@ -158,7 +158,7 @@ internal partial class Module1
 	/// panel.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool aab(LicenseWizardData* a)
+	internal unsafe static bool UsesCurrentLicense(LicenseWizardData* a)
 	{
 		return IsCurrentLicense(a);
 	}
@@ -167,7 +167,7 @@ internal partial class Module1
 	/// The licence server chosen on the server page for a network licence, else the USB key
 	/// chosen on the standalone key page; null while none is chosen.
 	/// </summary>
-	internal unsafe static CString* abs(LicenseWizardHelper* a)
+	internal unsafe static CString* GetSelectedServerOrKey(LicenseWizardHelper* a)
 	{
 		CString* selected = a->m_data.mLicenseType == LicenseWizardData.LICENSE_TYPE.NETWORK ? &a->m_selectedServer : &a->m_selectedKey;
 		if (GetEntry(selected).Length == 0)
@@ -177,13 +177,13 @@ internal partial class Module1
 		return selected;
 	}
 
-	internal unsafe static void abs(LicenseWizardData* a, [MarshalAs(UnmanagedType.U1)] bool found)
+	internal unsafe static void SetNetworkServersFound(LicenseWizardData* a, [MarshalAs(UnmanagedType.U1)] bool found)
 	{
 		LicenseWizardData.SetNetworkServersFound(a, found);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool abe(LicenseWizardData* a)
+	internal unsafe static bool GetNetworkServersFound(LicenseWizardData* a)
 	{
 		return LicenseWizardData.GetNetworkServersFound(a);
 	}
@@ -191,7 +191,7 @@ internal partial class Module1
 	/// <summary>
 	/// Title-bar help: opens the help viewer on the topic of the page on show.
 	/// </summary>
-	internal unsafe static void abn(LicenseWizardHelper* a)
+	internal unsafe static void ShowHelp(LicenseWizardHelper* a)
 	{
 		string helpFile = Path.Combine(GetEntry(&a->m_clsPath), "LicenseWizard.chm");
 		string topic = a->m_page.ToString().ToLowerInvariant() + ".htm";
@@ -201,7 +201,7 @@ internal partial class Module1
 	/// <summary>
 	/// "License Manager" menu: starts the licence manager program.
 	/// </summary>
-	internal unsafe static void aby(LicenseWizardHelper* a)
+	internal unsafe static void StartLicenseManager(LicenseWizardHelper* a)
 	{
 		StartProgram(a, "LicenseManager.exe", "");
 	}
@@ -222,7 +222,7 @@ internal partial class Module1
 	/// <summary>
 	/// "About" menu: a dialog with the version strings.
 	/// </summary>
-	internal unsafe static void abz(LicenseWizardHelper* a)
+	internal unsafe static void ShowAbout(LicenseWizardHelper* a)
 	{
 		using (Form about = new Form())
 		{
@@ -254,7 +254,7 @@ internal partial class Module1
 	/// later, by the licence test.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool amz(CLicenseProfile* p0, ClsProduct p1)
+	internal unsafe static bool ActivateProfile(CLicenseProfile* p0, ClsProduct p1)
 	{
 		string server = GetEntry(&p0->m_server);
 		string profile = GetEntry(&p0->m_profile);
@@ -266,7 +266,7 @@ internal partial class Module1
 	/// <summary>
 	/// Saves the activated server and profile in the product's settings.
 	/// </summary>
-	internal unsafe static void amt(CLicenseProfile* p0)
+	internal unsafe static void SaveProfile(CLicenseProfile* p0)
 	{
 		using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\" + ClsVersion.version.REGISTRY_COMPANY + "\\" + ClsVersion.version.PRODUCT_ATTRIBUTE + "\\LicenseWizard"))
 		{

@@ -1248,7 +1248,7 @@ internal partial class Module1
 
 	internal unsafe static void ReleaseHelper(LicenseWizardHelper* a)
 	{
-		abo(a, 0uL, 1u);
+		DestroyHelper(a, 0uL, 1u);
 	}
 
 	internal unsafe static void DestroyValueBlock(AtlValueBlock8* a)
