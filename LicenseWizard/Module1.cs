@@ -1476,10 +1476,10 @@ internal partial class Module1
 	internal static bool NeedsInitialization()
 	{
 		int result;
-		// Initialization is needed in two cases: the first check holds and xc is not yet set, or
-		// the second holds, xi is not set and native startup is still uninitialized. Otherwise
+		// Initialization is needed in two cases: the first check holds and InitializedPerProcess is not yet set, or
+		// the second holds, InitializedNative is not set and native startup is still uninitialized. Otherwise
 		// nothing is done.
-		if ((ahf() && !xc) || (ahg() && !xi && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized))
+		if ((HasPerProcess() && !InitializedPerProcess) || (HasNative() && !InitializedNative && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized))
 		{
 			result = 1;
 		}
@@ -1493,7 +1493,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsModuleInitialized()
 	{
-		return xa;
+		return ModuleInitialized;
 	}
 
 	internal unsafe static void ResetUnloadRegistered()
@@ -1559,19 +1559,19 @@ internal partial class Module1
 	internal unsafe static int DefaultDomainExit(void* cookie)
 	{
 		// The order matters. Exit callbacks run first, then the flags are cleared. The native
-		// state is reset only when xf shows native startup was done from here, so a second call
+		// state is reset only when InitializedNativeFromCCTOR shows native startup was done from here, so a second call
 		// skips _cexit.
 		_exit_callback();
-		xc = false;
-		if (xf)
+		InitializedPerProcess = false;
+		if (InitializedNativeFromCCTOR)
 		{
 			_cexit();
 			// Resetting to uninitialized lets NeedsInitialization report true again if the module
 			// is brought up afresh.
 			__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-			xf = false;
+			InitializedNativeFromCCTOR = false;
 		}
-		xi = false;
+		InitializedNative = false;
 		return 0;
 	}
 
@@ -1589,7 +1589,7 @@ internal partial class Module1
 			// The shared count is decremented once per teardown. Only the caller that brings it to
 			// zero runs the final cleanup, so it runs exactly once even when several paths tear
 			// down.
-			if (Interlocked.Decrement(ref xd) == 0)
+			if (Interlocked.Decrement(ref DomainCount) == 0)
 			{
 				num = 1;
 			}
@@ -1603,7 +1603,7 @@ internal partial class Module1
 			RunAppExitCallback();
 			if (value)
 			{
-				aia();
+				UninitializeDefaultDomain();
 			}
 		}
 	}
@@ -1618,7 +1618,7 @@ internal partial class Module1
 			int num;
 			// This repeats the teardown in OnDomainUnload for a load that failed after the count
 			// was raised. It undoes the increment made in InitializeLanguageSupport.
-			if (Interlocked.Decrement(ref xd) == 0)
+			if (Interlocked.Decrement(ref DomainCount) == 0)
 			{
 				num = 1;
 			}
@@ -1630,7 +1630,7 @@ internal partial class Module1
 			RunAppExitCallback();
 			if (value)
 			{
-				aia();
+				UninitializeDefaultDomain();
 			}
 		}
 		catch (Exception nestedException)
@@ -1681,7 +1681,7 @@ internal partial class Module1
 			}
 			finally
 			{
-				Interlocked.Increment(ref xd);
+				Interlocked.Increment(ref DomainCount);
 				flag = true;
 			}
 			ahx(support);
@@ -1766,10 +1766,10 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void SetLockObject(object value)
 	{
-		// The token is cleared before the new object is handed to aim, so a stale handle is never
+		// The token is cleared before the new object is handed to StoreLockObject, so a stale handle is never
 		// read in between.
 		ManagedTokenValue = null;
-		aim(value);
+		StoreLockObject(value);
 	}
 
 	[SecurityCritical]
@@ -1778,7 +1778,7 @@ internal partial class Module1
 	internal static bool IsLockAvailable()
 	{
 		int result;
-		if (ain() == null)
+		if (GetLockObject() == null)
 		{
 			result = 0;
 		}
@@ -1812,7 +1812,7 @@ internal partial class Module1
 		LockCount--;
 		if (LockCount == 0)
 		{
-			aio();
+			DestroyLockObject();
 		}
 	}
 
@@ -1822,14 +1822,14 @@ internal partial class Module1
 	{
 		// EnterLock and ExitLock assume the lock exists. Use the Try variants when it may not have
 		// been created.
-		Monitor.Enter(ain());
+		Monitor.Enter(GetLockObject());
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
 	[SecurityCritical]
 	internal static void ExitLock()
 	{
-		Monitor.Exit(ain());
+		Monitor.Exit(GetLockObject());
 	}
 
 	[SecurityCritical]
@@ -1889,13 +1889,13 @@ internal partial class Module1
 		if (EnsureLock() == true)
 		{
 			// The list is 256 bytes holding 8-byte function pointers, so it has room for 32
-			// entries (256 / 8 = 32). xv records that capacity.
+			// entries (256 / 8 = 32). __exit_list_size records that capacity.
 			IntPtr intPtr = Marshal.AllocHGlobal(256);
 			// Only the encoded form of the pointer is stored. Readers must decode it before use.
-			xu = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			__onexitbegin_m = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
 			// Setting end equal to begin marks the list as empty.
-			xy = xu;
-			xv = 32uL;
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32uL;
 			result = 1;
 		}
 		return result;

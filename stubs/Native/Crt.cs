@@ -82,14 +82,14 @@ internal partial class Module1
 {
 	internal static uint __scrt_native_dllmain_reason;
 	internal static __scrt_native_startup_state __scrt_current_native_startup_state;
-	internal static bool xa;
-	internal static bool xc;
-	internal static bool xf;
-	internal static bool xi;
-	internal static int xd;
-	internal unsafe static delegate*<void>* xu;
-	internal unsafe static delegate*<void>* xy;
-	internal static ulong xv;
+	internal static bool ModuleInitialized;
+	internal static bool InitializedPerProcess;
+	internal static bool InitializedNativeFromCCTOR;
+	internal static bool InitializedNative;
+	internal static int DomainCount;
+	internal unsafe static delegate*<void>* __onexitbegin_m;
+	internal unsafe static delegate*<void>* __onexitend_m;
+	internal static ulong __exit_list_size;
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -121,11 +121,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern bool ahf();
+	internal static extern bool HasPerProcess();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern bool ahg();
+	internal static extern bool HasNative();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -137,7 +137,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void aia();
+	internal static extern void UninitializeDefaultDomain();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -149,13 +149,13 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void aim(object p0);
+	internal static extern void StoreLockObject(object p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern object ain();
+	internal static extern object GetLockObject();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void aio();
+	internal static extern void DestroyLockObject();
 }
