@@ -107,7 +107,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern void ajd(CString* p0);
+	internal unsafe static extern void CStringDestructor(CString* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -217,7 +217,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern void ajz(CWinApp* p0);
+	internal unsafe static extern void CWinAppDestructor(CWinApp* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -1187,12 +1187,12 @@ internal partial class Module1
 
 	internal unsafe static void DestroyWizardApp(CLicenseWizardApp* a)
 	{
-		ajz((CWinApp*)a);
+		CWinAppDestructor((CWinApp*)a);
 	}
 
 	internal unsafe static void DestroyContainer(std.StdContainer* container)
 	{
-		zj(container);
+		ContainerDestructor(container);
 	}
 
 	internal unsafe static void DeallocateBlock72(std.Allocator72* allocator, std.StdBlock72* block)
@@ -1253,12 +1253,12 @@ internal partial class Module1
 
 	internal unsafe static void DestroyValueBlock(AtlValueBlock8* a)
 	{
-		ajd((CString*)a);
+		CStringDestructor((CString*)a);
 	}
 
 	internal unsafe static void DestroyError(std.ERROR* a)
 	{
-		ach(a);
+		ErrorDestructor(a);
 	}
 
 	internal unsafe static void DestroyIfSet(std.StdBlock8E* a)
@@ -1268,7 +1268,7 @@ internal partial class Module1
 		ulong num = (ulong)(*(long*)a);
 		if (num != 0)
 		{
-			ach((std.ERROR*)num);
+			ErrorDestructor((std.ERROR*)num);
 		}
 	}
 
@@ -1279,7 +1279,7 @@ internal partial class Module1
 		ulong num = (ulong)(*(long*)a);
 		if (num != 0)
 		{
-			acu((_bstr_t_data*)(void*)num);
+			BstrDataRelease((_bstr_t_data*)(void*)num);
 			*(long*)a = 0L;
 		}
 	}
@@ -1291,7 +1291,7 @@ internal partial class Module1
 		ulong num = (ulong)(*(long*)a);
 		if (num != 0)
 		{
-			acu((_bstr_t_data*)(void*)num);
+			BstrDataRelease((_bstr_t_data*)(void*)num);
 			*(long*)a = 0L;
 		}
 	}
@@ -1334,7 +1334,7 @@ internal partial class Module1
 
 	internal unsafe static void DestroyBlock24C(std.StdBlock24C* a)
 	{
-		adn(a);
+		Block24CDestructor(a);
 	}
 
 	internal unsafe static void delete(void* pointer, void* place, PlacementNewC.__clr_placement_new_t tag)
@@ -1343,7 +1343,7 @@ internal partial class Module1
 
 	internal unsafe static void DestroyBlock16F(std.StdBlock16F* a)
 	{
-		adu(a);
+		Block16FDestructor(a);
 	}
 
 	internal unsafe static void DeallocateBlock24A(std.Allocator24A* allocator, std.StdBlock24A* block)

@@ -93,23 +93,23 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void zj(std.StdContainer* p0);
+	internal unsafe static extern void ContainerDestructor(std.StdContainer* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void ach(std.ERROR* p0);
+	internal unsafe static extern void ErrorDestructor(std.ERROR* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void acu(_bstr_t_data* p0);
+	internal unsafe static extern void BstrDataRelease(_bstr_t_data* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void adn(std.StdBlock24C* p0);
+	internal unsafe static extern void Block24CDestructor(std.StdBlock24C* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void adu(std.StdBlock16F* p0);
+	internal unsafe static extern void Block16FDestructor(std.StdBlock16F* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
