@@ -1279,7 +1279,7 @@ internal partial class Module1
 		ulong num = (ulong)(*(long*)a);
 		if (num != 0)
 		{
-			BstrDataRelease((_bstr_t_data*)(void*)num);
+			BstrDataRelease((_bstr_t.Data_t*)(void*)num);
 			*(long*)a = 0L;
 		}
 	}
@@ -1291,7 +1291,7 @@ internal partial class Module1
 		ulong num = (ulong)(*(long*)a);
 		if (num != 0)
 		{
-			BstrDataRelease((_bstr_t_data*)(void*)num);
+			BstrDataRelease((_bstr_t.Data_t*)(void*)num);
 			*(long*)a = 0L;
 		}
 	}

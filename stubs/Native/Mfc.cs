@@ -28,8 +28,12 @@ public struct _RTL_CRITICAL_SECTION { }
 public struct _SYSTEMTIME { }
 public struct _TIME_ZONE_INFORMATION { }
 public struct UDATE { }
-public struct _bstr_t { private long m_data; }
-public struct _bstr_t_data { }
+public struct _bstr_t
+{
+	private long m_data;
+
+	public struct Data_t { }
+}
 
 namespace ATL
 {
