@@ -71,7 +71,7 @@ internal partial class Module1
     /// <summary>
     /// Frees a single 24-byte node iterator block.
     /// </summary>
-    internal static unsafe void FreeNodeIteratorBlock(std.NodeAllocator* _Al, std.NodeIterator* _Ptr) => guh(_Ptr, 24UL);
+    internal static unsafe void FreeNodeIteratorBlock(std.NodeAllocator* _Al, std.NodeIterator* _Ptr) => Deallocate(_Ptr, 24UL);
 
     internal static unsafe void ReleaseNodeIteratorPointer(std.NodeIterator** _Obj) {}
 
@@ -115,17 +115,17 @@ internal partial class Module1
     /// Frees count list nodes of 72 bytes each; the count must be the one used when the block was
     /// allocated, since the byte size is rebuilt from it.
     /// </summary>
-    internal static unsafe void FreeListNodeBlock(std.NodeBuffer* _Al, std.ListNode* _Ptr, ulong _Count) => guh(_Ptr, _Count * 72UL);
+    internal static unsafe void FreeListNodeBlock(std.NodeBuffer* _Al, std.ListNode* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 72UL);
 
     internal static unsafe ulong MaxCountForNodeAllocator(std.NodeAllocator* allocator) => 768614336404564650UL;
 
-    internal static unsafe void FreeNodeIteratorArray(std.NodeAllocator* _Al, std.NodeIterator* _Ptr, ulong _Count) => guh(_Ptr, _Count * 24UL);
+    internal static unsafe void FreeNodeIteratorArray(std.NodeAllocator* _Al, std.NodeIterator* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 24UL);
 
     internal static unsafe std.AllocPointer* CastToAllocPointerAlt(std.Block16P* block) => (std.AllocPointer*)block;
 
     internal static unsafe ulong MaxCountForAllocPointer(std.AllocPointer* allocator) => 768614336404564650UL;
 
-    internal static unsafe void FreeNodeLinkArray(std.AllocPointer* _Al, std.NodeLink* _Ptr, ulong _Count) => guh(_Ptr, _Count * 24UL);
+    internal static unsafe void FreeNodeLinkArray(std.AllocPointer* _Al, std.NodeLink* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 24UL);
 
     internal static unsafe std.PairHolder* ReturnPairHolder(std.PairHolder* _Val) => _Val;
 
@@ -192,11 +192,11 @@ internal partial class Module1
         return previous;
     }
 
-    internal static unsafe void FreeListNodeBlockAlt(std.NodeBuffer* allocator, std.ListNode* _Ptr, ulong _Count) => guh(_Ptr, _Count * 72UL);
+    internal static unsafe void FreeListNodeBlockAlt(std.NodeBuffer* allocator, std.ListNode* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 72UL);
 
-    internal static unsafe void FreeNodeIteratorBlockAlt(std.NodeAllocator* allocator, std.NodeIterator* _Ptr, ulong _Count) => guh(_Ptr, _Count * 24UL);
+    internal static unsafe void FreeNodeIteratorBlockAlt(std.NodeAllocator* allocator, std.NodeIterator* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 24UL);
 
-    internal static unsafe void FreeNodeLinkBlock(std.AllocPointer* allocator, std.NodeLink* _Ptr, ulong _Count) => guh(_Ptr, _Count * 24UL);
+    internal static unsafe void FreeNodeLinkBlock(std.AllocPointer* allocator, std.NodeLink* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 24UL);
 
     internal static unsafe std.NodeIterator** ReturnNodeIteratorArgThird(std.NodeIterator** _Arg) => _Arg;
 
@@ -270,14 +270,14 @@ internal partial class Module1
 
     internal static unsafe std.ProfileRange* CastToProfileRange(std.ProfileSource* source) => (std.ProfileRange*)source;
 
-    internal static unsafe void FreeProfileInfoArray(std.ProfileRange* range, CLSProfile.ProfileInfo* _Ptr, ulong _Count) => guh(_Ptr, _Count * 24UL);
+    internal static unsafe void FreeProfileInfoArray(std.ProfileRange* range, CLSProfile.ProfileInfo* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 24UL);
 
     internal static unsafe std.ProfileStore* CastToProfileStore(std.ProfileBuffer* buffer) => (std.ProfileStore*)buffer;
 
     /// <summary>
     /// Each dy element is 8 bytes, so a count of 4 frees 32 bytes.
     /// </summary>
-    internal static unsafe void FreeDyArray(std.ProfileStore* store, ATL.dy* _Ptr, ulong _Count) => guh(_Ptr, _Count * 8UL);
+    internal static unsafe void FreeDyArray(std.ProfileStore* store, ATL.dy* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 8UL);
 
     internal static unsafe std.ProfileLink** ReturnProfileLinkArg(std.ProfileLink** _Arg) => _Arg;
 
@@ -377,7 +377,7 @@ internal partial class Module1
     internal static unsafe void FreeTreeHead(std.TreeHeadRef* head)
     {
         hxt((std.TreeAllocator*)head, head->_Myhead);
-        guh(head->_Myhead, 120UL);
+        Deallocate(head->_Myhead, 120UL);
     }
 
     internal static unsafe void AssignTreeNodePointer(std.TreeNodePtr** _Obj, std.TreeNodePtr** source)
@@ -389,22 +389,22 @@ internal partial class Module1
     /// Frees one 120-byte tree node; the size must match the tree node stride used in
     /// AllocateTreeNodes.
     /// </summary>
-    internal static unsafe void FreeTreeNodeBlock(std.TreeAllocator* _Al, std.TreeNodePtr* _Ptr) => guh(_Ptr, 120UL);
+    internal static unsafe void FreeTreeNodeBlock(std.TreeAllocator* _Al, std.TreeNodePtr* _Ptr) => Deallocate(_Ptr, 120UL);
 
     internal static unsafe std.TreeAllocator* CastToTreeAllocatorAlt(std.Block16K* block) => (std.TreeAllocator*)block;
 
     internal static unsafe std.TreeNodePtr* AllocateTreeNodes(std.TreeAllocator* allocator, ulong _Count)
     {
-        // The limit is the largest count whose byte size, count * 120, still fits in 64 bits; hec
+        // The limit is the largest count whose byte size, count * 120, still fits in 64 bits; ThrowBadArrayNewLength
         // is called above it so the multiply below cannot wrap to a small size.
-        if (_Count > 153722867280912930UL) hec();
+        if (_Count > 153722867280912930UL) ThrowBadArrayNewLength();
         // Each tree node takes 120 bytes, so 3 nodes need 360 bytes.
         var byteCount = _Count * 120;
         void* block;
         // A zero count allocates nothing and hands back null, so callers must accept a null block
         // when they ask for no nodes.
         if (byteCount == 0) block = null;
-        else if (byteCount >= 4096) block = hed(byteCount);
+        else if (byteCount >= 4096) block = AllocateLargeBlock(byteCount);
         else block = @new(byteCount);
         return (std.TreeNodePtr*)block;
     }
@@ -431,13 +431,13 @@ internal partial class Module1
     /// </summary>
     internal static ulong MaxCountForTreeNodes(ulong _Count)
     {
-        if (_Count > 153722867280912930UL) hec();
+        if (_Count > 153722867280912930UL) ThrowBadArrayNewLength();
         return _Count * 120;
     }
 
-    internal static unsafe void FreeTreeNodeArray(std.TreeAllocator* _Al, std.TreeNodePtr* _Ptr, ulong _Count) => guh(_Ptr, _Count * 120UL);
+    internal static unsafe void FreeTreeNodeArray(std.TreeAllocator* _Al, std.TreeNodePtr* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 120UL);
 
-    internal static unsafe void FreeTreeNodeArrayAlt(std.TreeAllocator* allocator, std.TreeNodePtr* _Ptr, ulong _Count) => guh(_Ptr, _Count * 120UL);
+    internal static unsafe void FreeTreeNodeArrayAlt(std.TreeAllocator* allocator, std.TreeNodePtr* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 120UL);
 
     /// <summary>
     /// Returns null for every cell, leaving the list control with its default font.
@@ -452,7 +452,7 @@ internal partial class Module1
 
     internal static unsafe std.ResultBuffer* CastToResultBuffer(std.ResultHolder* holder) => (std.ResultBuffer*)holder;
 
-    internal static unsafe void FreeResultNodeBlock(std.ResultBuffer* _Al, std.ResultNodePtr* _Ptr) => guh(_Ptr, 72UL);
+    internal static unsafe void FreeResultNodeBlock(std.ResultBuffer* _Al, std.ResultNodePtr* _Ptr) => Deallocate(_Ptr, 72UL);
 
     internal static unsafe CLicenseOption* ReturnLicenseOptionArg(CLicenseOption* _Arg) => _Arg;
 
@@ -524,7 +524,7 @@ internal partial class Module1
         return previous;
     }
 
-    internal static unsafe void FreeResultNodeArray(std.ResultBuffer* _Al, std.ResultNodePtr* _Ptr, ulong _Count) => guh(_Ptr, _Count * 72UL);
+    internal static unsafe void FreeResultNodeArray(std.ResultBuffer* _Al, std.ResultNodePtr* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 72UL);
 
     internal static unsafe std.ResultAllocator* CastToResultAllocatorAlt(std.ResultHolder* holder) => (std.ResultAllocator*)holder;
 
@@ -566,21 +566,21 @@ internal partial class Module1
 
     internal static unsafe std.ResultNodePtr* AllocateResultNodes(std.ResultBuffer* buffer, ulong _Count)
     {
-        // The limit is the largest count for which count * 72 fits in 64 bits; above it hec is
+        // The limit is the largest count for which count * 72 fits in 64 bits; above it ThrowBadArrayNewLength is
         // called before any multiply, so an oversized request cannot turn into a short buffer.
-        if (_Count > 256204778801521550UL) hec();
+        if (_Count > 256204778801521550UL) ThrowBadArrayNewLength();
         // Result nodes are 72 bytes each, so 10 nodes come to 720 bytes and stay on the operator
         // new path.
         var byteCount = _Count * 72;
         void* block;
         // A zero count yields null rather than a zero-length block.
         if (byteCount == 0) block = null;
-        else if (byteCount >= 4096) block = hed(byteCount);
+        else if (byteCount >= 4096) block = AllocateLargeBlock(byteCount);
         else block = @new(byteCount);
         return (std.ResultNodePtr*)block;
     }
 
-    internal static unsafe void FreeResultNodeArrayAlt(std.ResultBuffer* buffer, std.ResultNodePtr* _Ptr, ulong _Count) => guh(_Ptr, _Count * 72UL);
+    internal static unsafe void FreeResultNodeArrayAlt(std.ResultBuffer* buffer, std.ResultNodePtr* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 72UL);
 
     internal static unsafe std.ResultBuffer* ReturnResultBuffer(std.ResultBuffer* buffer) => buffer;
 
@@ -606,7 +606,7 @@ internal partial class Module1
     /// </summary>
     internal static ulong MaxCountForResultNodes(ulong _Count)
     {
-        if (_Count > 256204778801521550UL) hec();
+        if (_Count > 256204778801521550UL) ThrowBadArrayNewLength();
         return _Count * 72;
     }
 
@@ -798,20 +798,20 @@ internal partial class Module1
 
     internal static unsafe std.ServerNodeAlloc* CastToServerNodeAlloc(std.InstallAllocator* allocator) => (std.ServerNodeAlloc*)allocator;
 
-    internal static unsafe void FreeServerNodeBlock(std.ServerAllocator* _Al, std.ServerNodePtr* _Ptr) => guh(_Ptr, 24UL);
+    internal static unsafe void FreeServerNodeBlock(std.ServerAllocator* _Al, std.ServerNodePtr* _Ptr) => Deallocate(_Ptr, 24UL);
 
     internal static unsafe ServercodeFeatureInfo** ReturnFeatureInfoPointerSecond(ServercodeFeatureInfo** _Arg) => _Arg;
 
-    internal static unsafe void FreeServerSlotBlock(std.InstallBuffer* _Al, std.ServerSlotPtr* _Ptr) => guh(_Ptr, 80UL);
+    internal static unsafe void FreeServerSlotBlock(std.InstallBuffer* _Al, std.ServerSlotPtr* _Ptr) => Deallocate(_Ptr, 80UL);
 
-    internal static unsafe void FreeServerNodeAllocBlock(std.ServerNodeAlloc* _Al, std.ServerSlotAlloc* _Ptr) => guh(_Ptr, 104UL);
+    internal static unsafe void FreeServerNodeAllocBlock(std.ServerNodeAlloc* _Al, std.ServerSlotAlloc* _Ptr) => Deallocate(_Ptr, 104UL);
 
     internal static unsafe void CopyServerNodePointer(std.ServerNodePtr** _Obj, std.ServerNodePtr** source)
     {
         *_Obj = *source;
     }
 
-    internal static unsafe void FreeServerNodeBlockAlt(std.ServerAllocator* _Al, std.ServerNodePtr* _Ptr) => guh(_Ptr, 24UL);
+    internal static unsafe void FreeServerNodeBlockAlt(std.ServerAllocator* _Al, std.ServerNodePtr* _Ptr) => Deallocate(_Ptr, 24UL);
 
     internal static unsafe std.InstallNodePtr* ReturnInstallNodePtr(std.InstallNodePtr* _Val) => _Val;
 
@@ -821,15 +821,15 @@ internal partial class Module1
 
     internal static unsafe std.ServerNodePtr* AllocateServerNodes(std.ServerAllocator* allocator, ulong _Count)
     {
-        // The limit keeps count * 24 within 64 bits; larger counts reach hec instead of wrapping.
-        if (_Count > 768614336404564650UL) hec();
-        // Server nodes are 24 bytes each, so 171 nodes make 4104 bytes and take the hed path while
+        // The limit keeps count * 24 within 64 bits; larger counts reach ThrowBadArrayNewLength instead of wrapping.
+        if (_Count > 768614336404564650UL) ThrowBadArrayNewLength();
+        // Server nodes are 24 bytes each, so 171 nodes make 4104 bytes and take the AllocateLargeBlock path while
         // 170 nodes, 4080 bytes, use operator new.
         var byteCount = _Count * 24;
         void* block;
         // A zero count returns null with no allocation.
         if (byteCount == 0) block = null;
-        else if (byteCount >= 4096) block = hed(byteCount);
+        else if (byteCount >= 4096) block = AllocateLargeBlock(byteCount);
         else block = @new(byteCount);
         return (std.ServerNodePtr*)block;
     }

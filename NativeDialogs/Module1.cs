@@ -18,7 +18,7 @@ internal partial class Module1
     {
         // ClsProduct elements are 4 bytes each (CopyProductInt moves one int), so a count of 5
         // frees 20 bytes. count must equal the count used to allocate.
-        guh(ptr, count * 4ul);
+        Deallocate(ptr, count * 4ul);
     }
 
     internal static unsafe void ResetContainerBase(std._Container_base0* container)
@@ -64,7 +64,7 @@ internal partial class Module1
     internal static unsafe void FreeIntArray(std.jy* allocator, int* ptr, ulong count)
     {
         // Int elements are 4 bytes, so count 5 frees 20 bytes.
-        guh(ptr, count * 4ul);
+        Deallocate(ptr, count * 4ul);
     }
 
     internal static unsafe std.jy* ToIntAllocatorFromKb(Block24E* block)
@@ -483,7 +483,7 @@ internal partial class Module1
     internal static unsafe void DeallocateLicenseNodes(ProfileHolder* allocator, ProfileLink* ptr)
     {
         // Frees exactly one 24-byte node, whatever the allocator.
-        guh(ptr, 24ul);
+        Deallocate(ptr, 24ul);
     }
 
     internal static unsafe CLicenseOption** IdentityLicenseOptionPtr(CLicenseOption** value)
@@ -568,7 +568,7 @@ internal partial class Module1
     internal static unsafe void DeallocateLicenseNode(ProfileHolder* allocator, ProfileLink* ptr)
     {
         // Frees one 24-byte node.
-        guh(ptr, 24ul);
+        Deallocate(ptr, 24ul);
     }
 
     internal static unsafe void ConstructLicenseOption(ProfileHolder* allocator, CLicenseOption** ptr, CLicenseOption** value)
@@ -675,19 +675,19 @@ internal partial class Module1
     internal static unsafe void DeallocateLicenseArray(ProfileHolder* allocator, ProfileLink* ptr, ulong count)
     {
         // Frees count 24-byte nodes: 3 nodes free 72 bytes.
-        guh(ptr, count * 24ul);
+        Deallocate(ptr, count * 24ul);
     }
 
     internal static unsafe ProfileLink* AllocateLicenseNodes(ProfileHolder* allocator, ulong count)
     {
         // The byte size is checked against the 24-byte node limit before allocating, so an
-        // oversized count reaches hec rather than a short block.
+        // oversized count reaches ThrowBadArrayNewLength rather than a short block.
         return (ProfileLink*)AllocateRawChecked(GetMaxLicenseCount(count));
     }
 
     internal static unsafe void DeallocateLicenseNodesN(ProfileHolder* allocator, ProfileLink* ptr, ulong count)
     {
-        guh(ptr, count * 24ul);
+        Deallocate(ptr, count * 24ul);
     }
 
     internal static unsafe ClsProduct* AllocateProductArray(std.et* allocator, ulong count)
@@ -705,13 +705,13 @@ internal partial class Module1
     /// <summary>
     /// Turns a count of 24-byte nodes into bytes. 768614336404564650 is the largest count whose
     /// product with 24 still fits in 64 bits (768614336404564650 × 24 = 18446744073709551600), and
-    /// any larger count goes to hec. For example, 10 nodes give 240 bytes.
+    /// any larger count goes to ThrowBadArrayNewLength. For example, 10 nodes give 240 bytes.
     /// </summary>
     internal static ulong GetMaxLicenseCount(ulong count)
     {
         if (count > 768614336404564650ul)
         {
-            hec();
+            ThrowBadArrayNewLength();
         }
         return count * 24ul;
     }
@@ -724,7 +724,7 @@ internal partial class Module1
     {
         if (count > 4611686018427387903ul)
         {
-            hec();
+            ThrowBadArrayNewLength();
         }
         return count * 4ul;
     }
@@ -736,7 +736,7 @@ internal partial class Module1
 
     /// <summary>
     /// A zero-byte request returns null without allocating, so an empty array comes back as null
-    /// rather than as a block. Requests of 4096 bytes or more go through hed instead of plain new.
+    /// rather than as a block. Requests of 4096 bytes or more go through AllocateLargeBlock instead of plain new.
     /// </summary>
     internal static unsafe void* AllocateRawChecked(ulong bytes)
     {
@@ -746,7 +746,7 @@ internal partial class Module1
         }
         if (bytes >= 4096ul)
         {
-            return hed(bytes);
+            return AllocateLargeBlock(bytes);
         }
         return @new(bytes);
     }
@@ -1211,7 +1211,7 @@ internal partial class Module1
     internal static unsafe void DeallocateOwNode(NodeBuffer* allocator, ListNode* ptr)
     {
         // These nodes are 72 bytes, three times the 24-byte nodes above.
-        guh(ptr, 72ul);
+        Deallocate(ptr, 72ul);
     }
 
     internal static unsafe ConfigureServerDetails** IdentityDetailsPtr(ConfigureServerDetails** value)
@@ -1271,7 +1271,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateOxNodes(NodeAllocator* allocator, NodeIterator* ptr)
     {
-        guh(ptr, 24ul);
+        Deallocate(ptr, 24ul);
     }
 
     internal static unsafe void AssignLnPtr(NodeLink** target, NodeLink** source)
@@ -1281,12 +1281,12 @@ internal partial class Module1
 
     internal static unsafe void DeallocatePaNodes(AllocPointer* allocator, NodeLink* ptr)
     {
-        guh(ptr, 24ul);
+        Deallocate(ptr, 24ul);
     }
 
     internal static unsafe void DeallocatePaNodesB(AllocPointer* allocator, NodeLink* ptr)
     {
-        guh(ptr, 24ul);
+        Deallocate(ptr, 24ul);
     }
 
     internal static unsafe NodeBuffer* ToOwFromPg(Block16Y* block)
