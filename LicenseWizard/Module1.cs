@@ -1279,7 +1279,7 @@ internal partial class Module1
 		ulong num = (ulong)(*(long*)a);
 		if (num != 0)
 		{
-			BstrDataRelease((_bstr_t.Data_t*)(void*)num);
+			BstrDataRelease((_bstr_t.Data_t*)num);
 			*(long*)a = 0L;
 		}
 	}
@@ -1291,7 +1291,7 @@ internal partial class Module1
 		ulong num = (ulong)(*(long*)a);
 		if (num != 0)
 		{
-			BstrDataRelease((_bstr_t.Data_t*)(void*)num);
+			BstrDataRelease((_bstr_t.Data_t*)num);
 			*(long*)a = 0L;
 		}
 	}
@@ -1467,7 +1467,7 @@ internal partial class Module1
 	internal unsafe static int KeepAliveCookie(void* cookie)
 	{
 		// This always returns 0. The cookie is not used.
-		GC.KeepAlive(2147483647);
+		GC.KeepAlive(int.MaxValue);
 		return 0;
 	}
 
@@ -1487,7 +1487,7 @@ internal partial class Module1
 		{
 			result = 0;
 		}
-		return (byte)result != 0;
+		return result != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1597,7 +1597,7 @@ internal partial class Module1
 			{
 				num = 0;
 			}
-			bool value = (byte)num != 0;
+			bool value = num != 0;
 			// The app exit callbacks run before the final cleanup, so they still see the module in
 			// its initialized state.
 			RunAppExitCallback();
@@ -1626,7 +1626,7 @@ internal partial class Module1
 			{
 				num = 0;
 			}
-			bool value = (byte)num != 0;
+			bool value = num != 0;
 			RunAppExitCallback();
 			if (value)
 			{
@@ -1757,7 +1757,7 @@ internal partial class Module1
 		if (ManagedTokenValue != null)
 		{
 			nint handle = new IntPtr(ManagedTokenValue);
-			return (ValueType)GCHandle.FromIntPtr(handle);
+			return GCHandle.FromIntPtr(handle);
 		}
 		return null;
 	}
@@ -1786,7 +1786,7 @@ internal partial class Module1
 		{
 			result = 1;
 		}
-		return (byte)result != 0;
+		return result != 0;
 	}
 
 	[System.Diagnostics.DebuggerStepThrough]
@@ -1886,7 +1886,7 @@ internal partial class Module1
 	{
 		int result = 0;
 		// If the lock cannot be set up, no list is allocated and 0 is returned to report failure.
-		if (EnsureLock() == true)
+		if (EnsureLock())
 		{
 			// The list is 256 bytes holding 8-byte function pointers, so it has room for 32
 			// entries (256 / 8 = 32). __exit_list_size records that capacity.
@@ -1907,7 +1907,7 @@ internal partial class Module1
 	{
 		// Unlike _initatexit_m, this returns 1 even when the lock was not available and no list
 		// was allocated. Callers cannot tell the two outcomes apart.
-		if (EnsureLock() == true)
+		if (EnsureLock())
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(256);
 			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
