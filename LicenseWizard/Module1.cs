@@ -1195,14 +1195,14 @@ internal partial class Module1
 		ContainerDestructor(container);
 	}
 
-	internal unsafe static void DeallocateBlock72(std.Allocator72* allocator, std.StdBlock72* block)
+	internal unsafe static void DeallocateBlock72(std.allocator<std.StdBlock72>* allocator, std.StdBlock72* block)
 	{
 		// The size passed here must match the 72-byte block that was allocated. A mismatch would
 		// corrupt the sized release.
 		delete(block, 72uL);
 	}
 
-	internal unsafe static void DeallocateBlock24(std.Allocator24* allocator, std.StdBlock24B* block)
+	internal unsafe static void DeallocateBlock24(std.allocator<std.StdBlock24B>* allocator, std.StdBlock24B* block)
 	{
 		// The size passed must equal the block's 24-byte allocation.
 		delete(block, 24uL);
@@ -1346,7 +1346,7 @@ internal partial class Module1
 		Block16FDestructor(a);
 	}
 
-	internal unsafe static void DeallocateBlock24A(std.Allocator24A* allocator, std.StdBlock24A* block)
+	internal unsafe static void DeallocateBlock24A(std.allocator<std.StdBlock24A>* allocator, std.StdBlock24A* block)
 	{
 		// The size passed must equal the block's 24-byte allocation.
 		delete(block, 24uL);

@@ -29,9 +29,7 @@ namespace std
 	public struct StdBlock24B { }
 	public struct StdBlock24C { }
 	public struct StdBlock72 { }
-	public struct Allocator24 { }
-	public struct Allocator24A { }
-	public struct Allocator72 { }
+	public struct allocator<T> { }
 	public struct _stringstream { }
 }
 
