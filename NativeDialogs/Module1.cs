@@ -1,20 +1,20 @@
 internal partial class Module1
 {
-    internal static unsafe std.et* ToAllocatorPtr(LayoutBlock24* block)
+    internal static unsafe std.allocator<ClsProduct>* ToAllocatorPtr(LayoutBlock24* block)
     {
-        return (std.et*)block;
+        return (std.allocator<ClsProduct>*)block;
     }
 
-    internal static unsafe void DeallocateRange(ClsProduct* first, ClsProduct* last, std.et* allocator)
+    internal static unsafe void DeallocateRange(ClsProduct* first, ClsProduct* last, std.allocator<ClsProduct>* allocator)
     {
     }
 
-    internal static unsafe std.et* AsAllocatorFromContainer(Block24D* container)
+    internal static unsafe std.allocator<ClsProduct>* AsAllocatorFromContainer(Block24D* container)
     {
-        return (std.et*)container;
+        return (std.allocator<ClsProduct>*)container;
     }
 
-    internal static unsafe void FreeArray(std.et* allocator, ClsProduct* ptr, ulong count)
+    internal static unsafe void FreeArray(std.allocator<ClsProduct>* allocator, ClsProduct* ptr, ulong count)
     {
         // ClsProduct elements are 4 bytes each (CopyProductInt moves one int), so a count of 5
         // frees 20 bytes. count must equal the count used to allocate.
@@ -37,7 +37,7 @@ internal partial class Module1
         return holder;
     }
 
-    internal static unsafe int* GetVectorBegin(std.jo* vector)
+    internal static unsafe int* GetVectorBegin(std.vector<int>* vector)
     {
         return *(int**)vector;
     }
@@ -52,24 +52,24 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe void DestroyIntRange(int* first, int* last, std.jy* allocator)
+    internal static unsafe void DestroyIntRange(int* first, int* last, std.allocator<int>* allocator)
     {
     }
 
-    internal static unsafe std.jy* ToIntAllocator(std.jo* vector)
+    internal static unsafe std.allocator<int>* ToIntAllocator(std.vector<int>* vector)
     {
-        return (std.jy*)vector;
+        return (std.allocator<int>*)vector;
     }
 
-    internal static unsafe void FreeIntArray(std.jy* allocator, int* ptr, ulong count)
+    internal static unsafe void FreeIntArray(std.allocator<int>* allocator, int* ptr, ulong count)
     {
         // Int elements are 4 bytes, so count 5 frees 20 bytes.
         Deallocate(ptr, count * 4ul);
     }
 
-    internal static unsafe std.jy* ToIntAllocatorFromKb(Block24E* block)
+    internal static unsafe std.allocator<int>* ToIntAllocatorFromKb(Block24E* block)
     {
-        return (std.jy*)block;
+        return (std.allocator<int>*)block;
     }
 
     internal static unsafe CRuntimeClass* GetRuntimeClass()
@@ -420,7 +420,7 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe std.et* ForwardAllocator(std.et* allocator)
+    internal static unsafe std.allocator<ClsProduct>* ForwardAllocator(std.allocator<ClsProduct>* allocator)
     {
         return allocator;
     }
@@ -459,17 +459,17 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe std.et* ReturnAllocatorArg(std.et* allocator, std.et* other)
+    internal static unsafe std.allocator<ClsProduct>* ReturnAllocatorArg(std.allocator<ClsProduct>* allocator, std.allocator<ClsProduct>* other)
     {
         return allocator;
     }
 
-    internal static unsafe std.et* ToAllocatorPtrFromEr(LayoutBlock24* block)
+    internal static unsafe std.allocator<ClsProduct>* ToAllocatorPtrFromEr(LayoutBlock24* block)
     {
-        return (std.et*)block;
+        return (std.allocator<ClsProduct>*)block;
     }
 
-    internal static unsafe std.et* AssignAllocator(std.et* target, std.et* source)
+    internal static unsafe std.allocator<ClsProduct>* AssignAllocator(std.allocator<ClsProduct>* target, std.allocator<ClsProduct>* source)
     {
         return target;
     }
@@ -501,7 +501,7 @@ internal partial class Module1
         return *value;
     }
 
-    internal static unsafe std.et* IdentityAllocator(std.et* allocator)
+    internal static unsafe std.allocator<ClsProduct>* IdentityAllocator(std.allocator<ClsProduct>* allocator)
     {
         return allocator;
     }
@@ -551,9 +551,9 @@ internal partial class Module1
         return head;
     }
 
-    internal static unsafe std.et* ToAllocatorFromEu(Block24D* block)
+    internal static unsafe std.allocator<ClsProduct>* ToAllocatorFromEu(Block24D* block)
     {
-        return (std.et*)block;
+        return (std.allocator<ClsProduct>*)block;
     }
 
     internal static unsafe CLicenseOption** IdentityLicenseOptionVal(CLicenseOption** value)
@@ -608,7 +608,7 @@ internal partial class Module1
         return (ProfileHolder*)list;
     }
 
-    internal static unsafe ClsProduct* AllocateProducts(std.et* allocator, ulong* count)
+    internal static unsafe ClsProduct* AllocateProducts(std.allocator<ClsProduct>* allocator, ulong* count)
     {
         // count is read through the pointer. Only its value is used, and it is not written back.
         return AllocateProductArray(allocator, *count);
@@ -622,7 +622,7 @@ internal partial class Module1
         return 4611686018427387903ul;
     }
 
-    internal static unsafe ulong GetAllocatorMaxCountEt(std.et* allocator)
+    internal static unsafe ulong GetProductAllocatorMaxCount(std.allocator<ClsProduct>* allocator)
     {
         return 4611686018427387903ul;
     }
@@ -646,7 +646,7 @@ internal partial class Module1
         return value;
     }
 
-    internal static unsafe void CopyProductInt(std.et* allocator, ClsProduct* ptr, ClsProduct* value)
+    internal static unsafe void CopyProductInt(std.allocator<ClsProduct>* allocator, ClsProduct* ptr, ClsProduct* value)
     {
         *(int*)ptr = *(int*)value;
     }
@@ -690,7 +690,7 @@ internal partial class Module1
         Deallocate(ptr, count * 24ul);
     }
 
-    internal static unsafe ClsProduct* AllocateProductArray(std.et* allocator, ulong count)
+    internal static unsafe ClsProduct* AllocateProductArray(std.allocator<ClsProduct>* allocator, ulong count)
     {
         // The byte size is checked against the 4-byte element limit before allocating.
         return (ClsProduct*)AllocateRawChecked(GetMaxProductCount(count));
