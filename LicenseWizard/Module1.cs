@@ -221,7 +221,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CWinApp* aka(CWinApp* p0, char* p1);
+	internal unsafe static extern CWinApp* CWinAppConstructor(CWinApp* p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -417,7 +417,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern void ald(CStdioFile* p0, char* p1);
+	internal unsafe static extern void WriteString(CStdioFile* p0, char* p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -425,7 +425,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CStdioFile* alf(CStdioFile* p0, char* p1, uint p2);
+	internal unsafe static extern CStdioFile* CStdioFileConstructor(CStdioFile* p0, char* p1, uint p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -548,7 +548,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern CStringList* amg(CStringList* p0, long p1);
+	internal unsafe static extern CStringList* CStringListConstructor(CStringList* p0, long p1);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -810,7 +810,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern CFolderPickerDialog* anw(CFolderPickerDialog* p0, char* p1, uint p2, CWnd* p3, uint p4, int p5);
+	internal unsafe static extern CFolderPickerDialog* CFolderPickerDialogConstructor(CFolderPickerDialog* p0, char* p1, uint p2, CWnd* p3, uint p4, int p5);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -920,11 +920,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern uint aoo(CArchive* p0, void* p1, uint p2);
+	internal unsafe static extern uint Read(CArchive* p0, void* p1, uint p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern void aop(CArchive* p0, void* p1, uint p2);
+	internal unsafe static extern void Write(CArchive* p0, void* p1, uint p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1068,7 +1068,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern CHttpFile* apk(CHttpConnection* p0, int p1, char* p2, char* p3, ulong p4, char** p5, char* p6, uint p7);
+	internal unsafe static extern CHttpFile* OpenRequest(CHttpConnection* p0, int p1, char* p2, char* p3, ulong p4, char** p5, char* p6, uint p7);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -1076,15 +1076,15 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CInternetSession* apl(CInternetSession* p0, char* p1, ulong p2, uint p3, char* p4, char* p5, uint p6);
+	internal unsafe static extern CInternetSession* CInternetSessionConstructor(CInternetSession* p0, char* p1, ulong p2, uint p3, char* p4, char* p5, uint p6);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CStdioFile* apm(CInternetSession* p0, char* p1, ulong p2, uint p3, char* p4, uint p5);
+	internal unsafe static extern CStdioFile* OpenURL(CInternetSession* p0, char* p1, ulong p2, uint p3, char* p4, uint p5);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern CHttpConnection* apn(CInternetSession* p0, char* p1, uint p2, ushort p3, char* p4, char* p5);
+	internal unsafe static extern CHttpConnection* GetHttpConnection(CInternetSession* p0, char* p1, uint p2, ushort p3, char* p4, char* p5);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
@@ -1092,7 +1092,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern int app(CHttpFile* p0, char* p1, uint p2, void* p3, uint p4);
+	internal unsafe static extern int SendRequest(CHttpFile* p0, char* p1, uint p2, void* p3, uint p4);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
