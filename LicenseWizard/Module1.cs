@@ -184,7 +184,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern CString* ajq(CString* p0, CString* p1, char* p2, int* p3);
+	internal unsafe static extern CString* Tokenize(CString* p0, CString* p1, char* p2, int* p3);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -245,7 +245,7 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern int akf(CString* p0, char* p1, int p2);
+	internal unsafe static extern int Find(CString* p0, char* p1, int p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -385,7 +385,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void ala(CStringData* p0, char* p1, int p2, char* p3, int p4);
+	internal unsafe static extern void Concatenate(CStringData* p0, char* p1, int p2, char* p3, int p4);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -509,11 +509,11 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern IAtlStringMgr* aly(CString* p0);
+	internal unsafe static extern IAtlStringMgr* GetManager(CString* p0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CString* alz(CString* p0, CString* p1, int p2, int p3);
+	internal unsafe static extern CString* Mid(CString* p0, CString* p1, int p2, int p3);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -880,7 +880,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern int aoj(CString* p0, uint p1);
+	internal unsafe static extern int LoadString(CString* p0, uint p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -928,11 +928,11 @@ internal partial class Module1
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ulong aoq(CArchive* p0);
+	internal unsafe static extern ulong ReadCount(CArchive* p0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern void aor(CArchive* p0, ulong p1);
+	internal unsafe static extern void WriteCount(CArchive* p0, ulong p1);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1060,7 +1060,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern int api(CString* p0, char* p1, char* p2);
+	internal unsafe static extern int Replace(CString* p0, char* p1, char* p2);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1104,7 +1104,7 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern int apq(CInternetFile* p0, uint p1, void* p2, uint p3, uint p4);
+	internal unsafe static extern int SetOption(CInternetFile* p0, uint p1, void* p2, uint p3, uint p4);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
