@@ -19,29 +19,29 @@ internal partial class Module1
 	/// </summary>
 	internal static int ExitCode;
 
-	internal unsafe static void* @new(ulong p0)
+	internal unsafe static void* @new(ulong size)
 	{
 		// Zero-filled, so every slot of a new native struct starts empty.
-		IntPtr block = Marshal.AllocHGlobal((IntPtr)(long)p0);
+		IntPtr block = Marshal.AllocHGlobal((IntPtr)(long)size);
 		byte* bytes = (byte*)block.ToPointer();
-		for (ulong i = 0; i < p0; i++)
+		for (ulong i = 0; i < size; i++)
 		{
 			bytes[i] = 0;
 		}
 		return bytes;
 	}
 
-	internal unsafe static void delete(void* p0)
+	internal unsafe static void delete(void* pointer)
 	{
-		if (p0 != null)
+		if (pointer != null)
 		{
-			Marshal.FreeHGlobal(new IntPtr(p0));
+			Marshal.FreeHGlobal(new IntPtr(pointer));
 		}
 	}
 
-	internal unsafe static void delete(void* p0, ulong p1)
+	internal unsafe static void delete(void* pointer, ulong size)
 	{
-		delete(p0);
+		delete(pointer);
 	}
 
 	internal static void SetExitCodeClosed()
@@ -65,22 +65,22 @@ internal partial class Module1
 	/// Destructor of the helper: frees its strings and lists, and the helper itself when bit 0 of
 	/// flags is set.
 	/// </summary>
-	internal unsafe static void DestroyHelper(LicenseWizardHelper* a, ulong count, uint flags)
+	internal unsafe static void DestroyHelper(LicenseWizardHelper* helper, ulong count, uint flags)
 	{
-		FreeObject(&a->m_keys);
-		FreeObject(&a->m_servers);
-		FreeObject(&a->m_definedServers);
-		FreeEntry(&a->m_selectedKey);
-		FreeEntry(&a->m_selectedServer);
-		FreeEntry(&a->m_serverCode);
-		FreeEntry(&a->m_lockCode);
-		FreeEntry(&a->m_recoveryCode);
-		FreeEntry(&a->m_licenseFile);
-		FreeEntry(&a->m_lastError);
-		FreeEntry(&a->m_clsPath);
+		FreeObject(&helper->m_keys);
+		FreeObject(&helper->m_servers);
+		FreeObject(&helper->m_definedServers);
+		FreeEntry(&helper->m_selectedKey);
+		FreeEntry(&helper->m_selectedServer);
+		FreeEntry(&helper->m_serverCode);
+		FreeEntry(&helper->m_lockCode);
+		FreeEntry(&helper->m_recoveryCode);
+		FreeEntry(&helper->m_licenseFile);
+		FreeEntry(&helper->m_lastError);
+		FreeEntry(&helper->m_clsPath);
 		if ((flags & 1) != 0)
 		{
-			delete(a, (ulong)sizeof(LicenseWizardHelper));
+			delete(helper, (ulong)sizeof(LicenseWizardHelper));
 		}
 	}
 
@@ -89,13 +89,13 @@ internal partial class Module1
 		return (CLicenseProfile*)@new((ulong)sizeof(CLicenseProfile));
 	}
 
-	internal unsafe static void ReleaseProfileManager(CLicenseProfile* a)
+	internal unsafe static void ReleaseProfileManager(CLicenseProfile* profileManager)
 	{
-		FreeEntry(&a->m_server);
-		FreeEntry(&a->m_profile);
-		FreeEntry(&a->m_lastError);
-		FreeObject(&a->m_licenses);
-		delete(a, (ulong)sizeof(CLicenseProfile));
+		FreeEntry(&profileManager->m_server);
+		FreeEntry(&profileManager->m_profile);
+		FreeEntry(&profileManager->m_lastError);
+		FreeObject(&profileManager->m_licenses);
+		delete(profileManager, (ulong)sizeof(CLicenseProfile));
 	}
 
 	internal unsafe static string GetEntry(CString* entry)
@@ -158,18 +158,18 @@ internal partial class Module1
 	/// panel.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool UsesCurrentLicense(LicenseWizardData* a)
+	internal unsafe static bool UsesCurrentLicense(LicenseWizardData* data)
 	{
-		return IsCurrentLicense(a);
+		return IsCurrentLicense(data);
 	}
 
 	/// <summary>
 	/// The licence server chosen on the server page for a network licence, else the USB key
 	/// chosen on the standalone key page; null while none is chosen.
 	/// </summary>
-	internal unsafe static CString* GetSelectedServerOrKey(LicenseWizardHelper* a)
+	internal unsafe static CString* GetSelectedServerOrKey(LicenseWizardHelper* helper)
 	{
-		CString* selected = a->m_data.mLicenseType == LicenseWizardData.LICENSE_TYPE.NETWORK ? &a->m_selectedServer : &a->m_selectedKey;
+		CString* selected = helper->m_data.mLicenseType == LicenseWizardData.LICENSE_TYPE.NETWORK ? &helper->m_selectedServer : &helper->m_selectedKey;
 		if (GetEntry(selected).Length == 0)
 		{
 			return null;
@@ -177,38 +177,38 @@ internal partial class Module1
 		return selected;
 	}
 
-	internal unsafe static void SetNetworkServersFound(LicenseWizardData* a, [MarshalAs(UnmanagedType.U1)] bool found)
+	internal unsafe static void SetNetworkServersFound(LicenseWizardData* data, [MarshalAs(UnmanagedType.U1)] bool found)
 	{
-		LicenseWizardData.SetNetworkServersFound(a, found);
+		LicenseWizardData.SetNetworkServersFound(data, found);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool GetNetworkServersFound(LicenseWizardData* a)
+	internal unsafe static bool GetNetworkServersFound(LicenseWizardData* data)
 	{
-		return LicenseWizardData.GetNetworkServersFound(a);
+		return LicenseWizardData.GetNetworkServersFound(data);
 	}
 
 	/// <summary>
 	/// Title-bar help: opens the help viewer on the topic of the page on show.
 	/// </summary>
-	internal unsafe static void ShowHelp(LicenseWizardHelper* a)
+	internal unsafe static void ShowHelp(LicenseWizardHelper* helper)
 	{
-		string helpFile = Path.Combine(GetEntry(&a->m_clsPath), "LicenseWizard.chm");
-		string topic = a->m_page.ToString().ToLowerInvariant() + ".htm";
-		StartProgram(a, "HelpViewer.exe", "\"" + helpFile + "::/" + topic + "\"");
+		string helpFile = Path.Combine(GetEntry(&helper->m_clsPath), "LicenseWizard.chm");
+		string topic = helper->m_page.ToString().ToLowerInvariant() + ".htm";
+		StartProgram(helper, "HelpViewer.exe", "\"" + helpFile + "::/" + topic + "\"");
 	}
 
 	/// <summary>
 	/// "License Manager" menu: starts the licence manager program.
 	/// </summary>
-	internal unsafe static void StartLicenseManager(LicenseWizardHelper* a)
+	internal unsafe static void StartLicenseManager(LicenseWizardHelper* helper)
 	{
-		StartProgram(a, "LicenseManager.exe", "");
+		StartProgram(helper, "LicenseManager.exe", "");
 	}
 
-	private unsafe static void StartProgram(LicenseWizardHelper* a, string program, string arguments)
+	private unsafe static void StartProgram(LicenseWizardHelper* helper, string program, string arguments)
 	{
-		string path = Path.Combine(GetEntry(&a->m_clsPath), program);
+		string path = Path.Combine(GetEntry(&helper->m_clsPath), program);
 		try
 		{
 			Process.Start(new ProcessStartInfo(path, arguments) { UseShellExecute = false });
@@ -222,7 +222,7 @@ internal partial class Module1
 	/// <summary>
 	/// "About" menu: a dialog with the version strings.
 	/// </summary>
-	internal unsafe static void ShowAbout(LicenseWizardHelper* a)
+	internal unsafe static void ShowAbout(LicenseWizardHelper* helper)
 	{
 		using (Form about = new Form())
 		{
@@ -254,25 +254,25 @@ internal partial class Module1
 	/// later, by the licence test.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ActivateProfile(CLicenseProfile* p0, ClsProduct p1)
+	internal unsafe static bool ActivateProfile(CLicenseProfile* profileManager, ClsProduct product)
 	{
-		string server = GetEntry(&p0->m_server);
-		string profile = GetEntry(&p0->m_profile);
+		string server = GetEntry(&profileManager->m_server);
+		string profile = GetEntry(&profileManager->m_profile);
 		bool offered = profile.Length > 0 && LocalLicenseSystem.Profiles(server).Contains(profile);
-		SetEntry(&p0->m_lastError, offered ? "" : "The server " + server + " offers no profile '" + profile + "' for product " + (int)p1 + ".");
+		SetEntry(&profileManager->m_lastError, offered ? "" : "The server " + server + " offers no profile '" + profile + "' for product " + (int)product + ".");
 		return offered;
 	}
 
 	/// <summary>
 	/// Saves the activated server and profile in the product's settings.
 	/// </summary>
-	internal unsafe static void SaveProfile(CLicenseProfile* p0)
+	internal unsafe static void SaveProfile(CLicenseProfile* profileManager)
 	{
 		using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\" + ClsVersion.version.REGISTRY_COMPANY + "\\" + ClsVersion.version.PRODUCT_ATTRIBUTE + "\\LicenseWizard"))
 		{
-			key.SetValue("LicenseServer", GetEntry(&p0->m_server));
-			key.SetValue("LicenseProfile", GetEntry(&p0->m_profile));
-			System.Collections.Generic.Dictionary<string, int> licenses = GetObject<System.Collections.Generic.Dictionary<string, int>>(&p0->m_licenses);
+			key.SetValue("LicenseServer", GetEntry(&profileManager->m_server));
+			key.SetValue("LicenseProfile", GetEntry(&profileManager->m_profile));
+			System.Collections.Generic.Dictionary<string, int> licenses = GetObject<System.Collections.Generic.Dictionary<string, int>>(&profileManager->m_licenses);
 			if (licenses != null)
 			{
 				key.SetValue("LicenseStates", string.Join(";", System.Linq.Enumerable.Select(licenses, pair => pair.Key + "=" + pair.Value)));
