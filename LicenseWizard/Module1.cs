@@ -1185,9 +1185,9 @@ internal partial class Module1
 		licenseControls.ButtonDisplay(button, type, displayMode);
 	}
 
-	internal unsafe static void DestroyWizardApp(CLicenseWizardApp* a)
+	internal unsafe static void DestroyWizardApp(CLicenseWizardApp* app)
 	{
-		CWinAppDestructor((CWinApp*)a);
+		CWinAppDestructor((CWinApp*)app);
 	}
 
 	internal unsafe static void DestroyContainer(std.StdContainer* container)
@@ -1208,34 +1208,34 @@ internal partial class Module1
 		delete(block, 24uL);
 	}
 
-	internal unsafe static uint GetWaitTime(CWinApp* a)
+	internal unsafe static uint GetWaitTime(CWinApp* app)
 	{
 		// This is a fixed 5000, whatever the app pointer is; the argument is ignored.
 		return 5000u;
 	}
 
-	internal unsafe static void* GetNullPointer(CWinApp* a)
+	internal unsafe static void* GetNullPointer(CWinApp* app)
 	{
 		return null;
 	}
 
-	internal unsafe static uint GetZeroValue(CWinApp* a)
+	internal unsafe static uint GetZeroValue(CWinApp* app)
 	{
 		return 0u;
 	}
 
-	internal unsafe static void SetLicenseType(LicenseWizardData* a, LicenseWizardData.LICENSE_TYPE type)
+	internal unsafe static void SetLicenseType(LicenseWizardData* data, LicenseWizardData.LICENSE_TYPE type)
 	{
-		a->mLicenseType = type;
+		data->mLicenseType = type;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool IsCurrentLicense(LicenseWizardData* a)
+	internal unsafe static bool IsCurrentLicense(LicenseWizardData* data)
 	{
 		bool result;
 		// Only the CURRENT type counts. Any other value, including ones set later through
 		// SetLicenseType, yields false.
-		if (a->mLicenseType == LicenseWizardData.LICENSE_TYPE.CURRENT)
+		if (data->mLicenseType == LicenseWizardData.LICENSE_TYPE.CURRENT)
 		{
 			result = true;
 		}
@@ -1246,53 +1246,53 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void ReleaseHelper(LicenseWizardHelper* a)
+	internal unsafe static void ReleaseHelper(LicenseWizardHelper* helper)
 	{
-		DestroyHelper(a, 0uL, 1u);
+		DestroyHelper(helper, 0uL, 1u);
 	}
 
-	internal unsafe static void DestroyValueBlock(AtlValueBlock8* a)
+	internal unsafe static void DestroyValueBlock(AtlValueBlock8* block)
 	{
-		CStringDestructor((CString*)a);
+		CStringDestructor((CString*)block);
 	}
 
-	internal unsafe static void DestroyError(std.ERROR* a)
+	internal unsafe static void DestroyError(std.ERROR* error)
 	{
-		ErrorDestructor(a);
+		ErrorDestructor(error);
 	}
 
-	internal unsafe static void DestroyIfSet(std.StdBlock8E* a)
+	internal unsafe static void DestroyIfSet(std.StdBlock8E* block)
 	{
 		// The first 8 bytes hold a pointer. It is destroyed only when nonzero, so an empty block
 		// is a no-op.
-		ulong num = (ulong)(*(long*)a);
-		if (num != 0)
+		ulong pointer = (ulong)(*(long*)block);
+		if (pointer != 0)
 		{
-			ErrorDestructor((std.ERROR*)num);
+			ErrorDestructor((std.ERROR*)pointer);
 		}
 	}
 
-	internal unsafe static void ReleaseBstr(_bstr_t* a)
+	internal unsafe static void ReleaseBstr(_bstr_t* bstr)
 	{
 		// The data is released only when set, and the slot is then zeroed, so calling this again
 		// does nothing.
-		ulong num = (ulong)(*(long*)a);
-		if (num != 0)
+		ulong pointer = (ulong)(*(long*)bstr);
+		if (pointer != 0)
 		{
-			BstrDataRelease((_bstr_t.Data_t*)num);
-			*(long*)a = 0L;
+			BstrDataRelease((_bstr_t.Data_t*)pointer);
+			*(long*)bstr = 0L;
 		}
 	}
 
-	internal unsafe static void ReleaseBstrData(_bstr_t* a)
+	internal unsafe static void ReleaseBstrData(_bstr_t* bstr)
 	{
 		// This follows the same release-once rule as ReleaseBstr: a zero slot is skipped and a
 		// released slot is zeroed.
-		ulong num = (ulong)(*(long*)a);
-		if (num != 0)
+		ulong pointer = (ulong)(*(long*)bstr);
+		if (pointer != 0)
 		{
-			BstrDataRelease((_bstr_t.Data_t*)num);
-			*(long*)a = 0L;
+			BstrDataRelease((_bstr_t.Data_t*)pointer);
+			*(long*)bstr = 0L;
 		}
 	}
 
@@ -1332,18 +1332,18 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void DestroyBlock24C(std.StdBlock24C* a)
+	internal unsafe static void DestroyBlock24C(std.StdBlock24C* block)
 	{
-		Block24CDestructor(a);
+		Block24CDestructor(block);
 	}
 
 	internal unsafe static void delete(void* pointer, void* place, PlacementNewC.__clr_placement_new_t tag)
 	{
 	}
 
-	internal unsafe static void DestroyBlock16F(std.StdBlock16F* a)
+	internal unsafe static void DestroyBlock16F(std.StdBlock16F* block)
 	{
-		Block16FDestructor(a);
+		Block16FDestructor(block);
 	}
 
 	internal unsafe static void DeallocateBlock24A(std.allocator<std.StdBlock24A>* allocator, std.StdBlock24A* block)
@@ -1455,8 +1455,8 @@ internal partial class Module1
 	{
 		// This returns true only when the stored reason is neither 0 nor 1. Those two values mean
 		// managed code must not run yet.
-		uint num = __scrt_native_dllmain_reason;
-		if (num != 0 && num != 1)
+		uint reason = __scrt_native_dllmain_reason;
+		if (reason != 0 && reason != 1)
 		{
 			return true;
 		}
@@ -1585,23 +1585,14 @@ internal partial class Module1
 		// do nothing, so the exit callbacks never run twice.
 		if (UnloadRegistered != 0 && Interlocked.Exchange(ref UnloadStarted, 1) == 0)
 		{
-			int num;
 			// The shared count is decremented once per teardown. Only the caller that brings it to
 			// zero runs the final cleanup, so it runs exactly once even when several paths tear
 			// down.
-			if (Interlocked.Decrement(ref DomainCount) == 0)
-			{
-				num = 1;
-			}
-			else
-			{
-				num = 0;
-			}
-			bool value = num != 0;
+			bool lastDomain = Interlocked.Decrement(ref DomainCount) == 0;
 			// The app exit callbacks run before the final cleanup, so they still see the module in
 			// its initialized state.
 			RunAppExitCallback();
-			if (value)
+			if (lastDomain)
 			{
 				UninitializeDefaultDomain();
 			}
@@ -1615,20 +1606,11 @@ internal partial class Module1
 	{
 		try
 		{
-			int num;
 			// This repeats the teardown in OnDomainUnload for a load that failed after the count
 			// was raised. It undoes the increment made in InitializeLanguageSupport.
-			if (Interlocked.Decrement(ref DomainCount) == 0)
-			{
-				num = 1;
-			}
-			else
-			{
-				num = 0;
-			}
-			bool value = num != 0;
+			bool lastDomain = Interlocked.Decrement(ref DomainCount) == 0;
 			RunAppExitCallback();
-			if (value)
+			if (lastDomain)
 			{
 				UninitializeDefaultDomain();
 			}
