@@ -22,16 +22,7 @@ namespace GalroFen
         public static Boolean SplashOnTop([MarshalAs(UnmanagedType.U1)] Boolean onTop)
         {
             // The native routine takes an int, so the flag goes as exactly 1 or 0.
-            int nOnTop;
-            if (onTop == true)
-            {
-                nOnTop = 1;
-            }
-            else
-            {
-                nOnTop = 0;
-            }
-            return Module1.SplashOnTop(nOnTop) != 0;
+            return Module1.SplashOnTop(onTop ? 1 : 0) != 0;
         }
     }
 }
