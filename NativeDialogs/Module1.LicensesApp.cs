@@ -275,9 +275,9 @@ internal partial class Module1
     internal static unsafe std.ProfileStore* CastToProfileStore(std.ProfileBuffer* buffer) => (std.ProfileStore*)buffer;
 
     /// <summary>
-    /// Each dy element is 8 bytes, so a count of 4 frees 32 bytes.
+    /// Each CStringW element is 8 bytes, so a count of 4 frees 32 bytes.
     /// </summary>
-    internal static unsafe void FreeDyArray(std.ProfileStore* store, ATL.dy* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 8UL);
+    internal static unsafe void FreeStringArray(std.ProfileStore* store, ATL.CStringW* _Ptr, ulong _Count) => Deallocate(_Ptr, _Count * 8UL);
 
     internal static unsafe std.ProfileLink** ReturnProfileLinkArg(std.ProfileLink** _Arg) => _Arg;
 
@@ -289,24 +289,24 @@ internal partial class Module1
 
     internal static unsafe CLSProfile.ProfileInfo* ReturnProfileInfoArg(CLSProfile.ProfileInfo* _Ptr) => _Ptr;
 
-    internal static unsafe ATL.dy* ReturnDyPointer(ATL.dy* _Ptr) => _Ptr;
+    internal static unsafe ATL.CStringW* ReturnStringPointer(ATL.CStringW* _Ptr) => _Ptr;
 
-    internal static unsafe void ReleaseDyStore(std.ProfileStore* store, ATL.dy* _Ptr) => klb(_Ptr);
+    internal static unsafe void ReleaseStringInStore(std.ProfileStore* store, ATL.CStringW* _Ptr) => CStringDestructor(_Ptr);
 
     internal static unsafe std.ProfileRange* CastToProfileRangeAlt(std.Block24B* block) => (std.ProfileRange*)block;
 
     internal static unsafe std.ProfileStore* CastToProfileStoreAlt(std.Block24A* block) => (std.ProfileStore*)block;
 
-    internal static unsafe void ReleaseDyPointer(ATL.dy* _Location) => klb(_Location);
+    internal static unsafe void ReleaseStringPointer(ATL.CStringW* _Location) => CStringDestructor(_Location);
 
     /// <summary>
-    /// klb always runs on the object; the memory itself is freed only when bit 0 of flags is set,
+    /// CStringDestructor always runs on the object; the memory itself is freed only when bit 0 of flags is set,
     /// so a caller passing 0 keeps the storage for reuse.
     /// </summary>
-    internal static unsafe void* DeleteDyWithFlags(ATL.dy* value, uint flags)
+    internal static unsafe void* DeleteStringWithFlags(ATL.CStringW* value, uint flags)
     {
-        klb(value);
-        // The 8 here is the size of one dy object handed back to delete.
+        CStringDestructor(value);
+        // The 8 here is the size of one CStringW object handed back to delete.
         if ((flags & 1) != 0) delete(value, 8UL);
         return value;
     }
@@ -683,24 +683,24 @@ internal partial class Module1
 
     internal static unsafe AFX_MSGMAP* GetInstActivateMessageMap(CLicInstActivate* dialog) => igo();
 
-    internal static unsafe ATL.dy* CastToDyFromFeatureInfo(ServercodeFeatureInfo* info) => (ATL.dy*)info;
+    internal static unsafe ATL.CStringW* CastToStringFromFeatureInfo(ServercodeFeatureInfo* info) => (ATL.CStringW*)info;
 
     internal static unsafe CRuntimeClass* GetFeatureInfoRuntimeClass() => kvs();
 
     /// <summary>
-    /// Same flag rule as DeleteDyWithFlags: klb always runs, and the 3544-byte block is freed only
+    /// Same flag rule as DeleteStringWithFlags: CStringDestructor always runs, and the 3544-byte block is freed only
     /// when bit 0 is set.
     /// </summary>
     internal static unsafe void* DeleteFeatureInfoWithFlags(ServercodeFeatureInfo* info, uint flags)
     {
-        // The feature info is torn down through its dy base, which the cast relies on sitting at
+        // The feature info is torn down through its CStringW base, which the cast relies on sitting at
         // the start of the object.
-        klb((ATL.dy*)info);
+        CStringDestructor((ATL.CStringW*)info);
         if ((flags & 1) != 0) delete(info, 3544UL);
         return info;
     }
 
-    internal static unsafe void ReleaseFeatureInfo(ServercodeFeatureInfo* info) => klb((ATL.dy*)info);
+    internal static unsafe void ReleaseFeatureInfo(ServercodeFeatureInfo* info) => CStringDestructor((ATL.CStringW*)info);
 
     internal static unsafe AFX_MSGMAP* GetInstallDlgMessageMap(CLicInstallDlg* dialog) => ihi();
 

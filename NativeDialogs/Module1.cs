@@ -91,10 +91,10 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool StringsEqual(ATL.dy* first, ATL.dy* second)
+    internal static unsafe bool StringsEqual(ATL.CStringW* first, ATL.CStringW* second)
     {
-        // Equal only when kle returns 0.
-        return kle(first, klj((ATL.es*)second)) == 0;
+        // Equal only when CStringCompare returns 0.
+        return CStringCompare(first, GetString((ATL.CSimpleString*)second)) == 0;
     }
 
     internal static unsafe int CreateDialogFromId(CDialog* dialog, uint templateId, CWnd* parentWindow)
@@ -372,7 +372,7 @@ internal partial class Module1
 
     internal static unsafe void ClearLicenseInfo(LicenseInfo* info)
     {
-        klb((ATL.dy*)info);
+        CStringDestructor((ATL.CStringW*)info);
     }
 
     internal static unsafe pLicenseConfigCompare* ReturnConfigCompare(pLicenseConfigCompare* compare, pLicenseConfigCompare* function)
@@ -817,14 +817,14 @@ internal partial class Module1
         return PathRemoveFileSpecW(path);
     }
 
-    internal static unsafe MatchingServercode* AssignServercode(MatchingServercode* target, ATL.dy* servercode)
+    internal static unsafe MatchingServercode* AssignServercode(MatchingServercode* target, ATL.CStringW* servercode)
     {
-        kla((ATL.dy*)target, servercode);
+        CStringAssign((ATL.CStringW*)target, servercode);
         return target;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool IsServerNameValid(ATL.dy* serverName)
+    internal static unsafe bool IsServerNameValid(ATL.CStringW* serverName)
     {
         return krt(serverName);
     }
@@ -892,9 +892,9 @@ internal partial class Module1
         hmg((std.ov*)container, (NodeBuffer*)container);
     }
 
-    internal static unsafe void ReleaseOgString(ATL.og* path)
+    internal static unsafe void ReleasePath(ATL.CPath* path)
     {
-        klb((ATL.dy*)path);
+        CStringDestructor((ATL.CStringW*)path);
     }
 
     /// <summary>
@@ -912,12 +912,12 @@ internal partial class Module1
 
     internal static unsafe void ReleaseServercode(MatchingServercode* servercode)
     {
-        klb((ATL.dy*)servercode);
+        CStringDestructor((ATL.CStringW*)servercode);
     }
 
     internal static unsafe MatchingServercode* AssignServercodeFrom(MatchingServercode* target, MatchingServercode* source)
     {
-        kla((ATL.dy*)target, (ATL.dy*)source);
+        CStringAssign((ATL.CStringW*)target, (ATL.CStringW*)source);
         return target;
     }
 
@@ -1041,18 +1041,18 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe int RemoveFileSpecFromOg(ATL.og* path)
+    internal static unsafe int RemovePathFileSpec(ATL.CPath* path)
     {
-        // PathRemoveFileSpecW only writes a new terminator into the raw buffer. The kmq call with
+        // PathRemoveFileSpecW only writes a new terminator into the raw buffer. The ReleaseBuffer call with
         // -1 follows it and must stay after it.
-        int result = PathRemoveFileSpecW(klx((ATL.es*)path, krx((ATL.es*)path)));
-        kmq((ATL.es*)path, -1);
+        int result = PathRemoveFileSpecW(GetBuffer((ATL.CSimpleString*)path, GetLength((ATL.CSimpleString*)path)));
+        ReleaseBuffer((ATL.CSimpleString*)path, -1);
         return result;
     }
 
-    internal static unsafe ATL.og* AssignOgPath(ATL.og* path, char* pathText)
+    internal static unsafe ATL.CPath* AssignPath(ATL.CPath* path, char* pathText)
     {
-        kla((ATL.dy*)path, pathText);
+        CStringAssign((ATL.CStringW*)path, pathText);
         return path;
     }
 
