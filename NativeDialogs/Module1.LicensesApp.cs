@@ -220,7 +220,7 @@ internal partial class Module1
         long resourceId = nIDResource & 65535;
         // Resource type 2 is the Win32 bitmap type, so the module searched is the one holding that
         // bitmap.
-        return kpe((CGdiObject*)bitmap, LoadBitmapW(AfxFindResourceHandle(resourceId, 2), resourceId));
+        return AttachGdiObject((CGdiObject*)bitmap, LoadBitmapW(AfxFindResourceHandle(resourceId, 2), resourceId));
     }
 
     internal static unsafe long GetUnixTime(long* _Time) => _time64(_Time);
@@ -235,7 +235,7 @@ internal partial class Module1
     /// <summary>
     /// Inserts an item with a mask of 3, setting text and image.
     /// </summary>
-    internal static unsafe int InsertListItem(CListCtrl* listCtrl, int nItem, char* lpszItem, int nImage) => gyx(listCtrl, 3, nItem, lpszItem, 0, 0, nImage, 0L);
+    internal static unsafe int InsertListItem(CListCtrl* listCtrl, int nItem, char* lpszItem, int nImage) => InsertItem(listCtrl, 3, nItem, lpszItem, 0, 0, nImage, 0L);
 
     internal static unsafe ATL.IAtlStringMgr* GetStringManager() => AfxGetStringManager();
 
@@ -313,7 +313,7 @@ internal partial class Module1
 
     internal static unsafe int GetTextMetrics(HDC__* hdc, tagTEXTMETRICW* lptm) => GetTextMetricsW(hdc, lptm);
 
-    internal static unsafe CFont* WrapFontHandle(HFONT__* hFont) => (CFont*)ksj(hFont);
+    internal static unsafe CFont* WrapFontHandle(HFONT__* hFont) => (CFont*)GdiObjectFromHandle(hFont);
 
     internal static unsafe int CreateDirectory(char* lpPathName, _SECURITY_ATTRIBUTES* lpSecurityAttributes) => CreateDirectoryW(lpPathName, lpSecurityAttributes);
 
@@ -628,7 +628,7 @@ internal partial class Module1
     {
         // Menu resource 1504 is looked up by menu type and loaded before iet runs on the menu, so
         // iet sees a menu that is already attached.
-        ktz((CMenu*)menu, LoadMenuW(AfxFindResourceHandle(1504, 4), 1504));
+        AttachMenu((CMenu*)menu, LoadMenuW(AfxFindResourceHandle(1504, 4), 1504));
         iet(menu);
     }
 
@@ -636,7 +636,7 @@ internal partial class Module1
     {
         // Only the low 16 bits form the resource ID; type 4 is the Win32 menu resource type.
         long resourceId = nIDResource & 65535;
-        return ktz(menu, LoadMenuW(AfxFindResourceHandle(resourceId, 4), resourceId));
+        return AttachMenu(menu, LoadMenuW(AfxFindResourceHandle(resourceId, 4), resourceId));
     }
 
     /// <summary>

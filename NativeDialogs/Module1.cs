@@ -100,7 +100,7 @@ internal partial class Module1
     internal static unsafe int CreateDialogFromId(CDialog* dialog, uint templateId, CWnd* parentWindow)
     {
         // Template ids are 16-bit resource ids, so higher bits are dropped: 0x10065 becomes 0x65.
-        return gvq(dialog, (ulong)(ushort)templateId, parentWindow);
+        return CDialogCreate(dialog, (ulong)(ushort)templateId, parentWindow);
     }
 
     internal static unsafe void DumpObject(CObject* obj, CDumpContext* dumpContext)
@@ -117,7 +117,7 @@ internal partial class Module1
 
     internal static unsafe int ShowMessageBox(CWnd* window, char* text, char* caption, uint type)
     {
-        return klk(window, text, caption, type);
+        return CWndMessageBox(window, text, caption, type);
     }
 
     internal static unsafe void DoDataExchange(CWnd* window, CDataExchange* dataExchange)
@@ -211,7 +211,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ReadArchiveBytes(CArchive* archive, void* buffer, uint count)
     {
-        if (kma(archive, buffer, count) != count)
+        if (Read(archive, buffer, count) != count)
         {
             // No bytes read so far are undone before the throw.
             AfxThrowArchiveException(3, null);
@@ -276,12 +276,12 @@ internal partial class Module1
     {
         // Mask 4 is LVIF_PARAM, so only the item's data value is written. The text and state stay
         // unchanged.
-        return kmu(list, item, 0, 4u, null, 0, 0u, 0u, (long)data);
+        return SetItem(list, item, 0, 4u, null, 0, 0u, 0u, (long)data);
     }
 
-    internal static unsafe int SetListItemText(CListCtrl* list, int item, char* text)
+    internal static unsafe int InsertListItemText(CListCtrl* list, int item, char* text)
     {
-        return gyx(list, 1u, item, text, 0u, 0u, 0, 0L);
+        return InsertItem(list, 1u, item, text, 0u, 0u, 0, 0L);
     }
 
     internal static unsafe long SendMessage(HWND__* window, uint message, ulong wParam, long lParam)
