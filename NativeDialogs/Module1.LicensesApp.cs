@@ -652,8 +652,8 @@ internal partial class Module1
         {
             // When operator new returns null the constructor is skipped and null is returned as
             // the application object.
-            result = app != null ? ifm(app) : null;
-            // Set only after ifm returns, so the finally block frees memory only on the exception
+            result = app != null ? CLicensesAppConstructor(app) : null;
+            // Set only after CLicensesAppConstructor returns, so the finally block frees memory only on the exception
             // path.
             constructed = true;
         }

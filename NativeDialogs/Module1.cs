@@ -160,7 +160,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void* DeleteCommuteItem(CommuteItem* item, uint flags)
     {
-        gxc((FeatureItem*)item);
+        FeatureItemDestructor((FeatureItem*)item);
         if ((flags & 1u) != 0u)
         {
             delete(item, 120ul);
@@ -171,7 +171,7 @@ internal partial class Module1
     internal static unsafe void DestroyCommuteItem(CommuteItem* item)
     {
         // Runs only the FeatureItem destructor and never frees the memory.
-        gxc((FeatureItem*)item);
+        FeatureItemDestructor((FeatureItem*)item);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -338,16 +338,16 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CProductTable* GetProductTable()
     {
-        if (gtl == null)
+        if (s_productTable == null)
         {
             CProductTable* memory = (CProductTable*)@new(383040ul);
             bool constructed = false;
             CProductTable* table;
             try
             {
-                // A null block from new leaves table null. gtl then stays null and is not cached,
+                // A null block from new leaves table null. s_productTable then stays null and is not cached,
                 // so every later call retries the allocation.
-                table = memory != null ? knv(memory) : null;
+                table = memory != null ? CProductTableConstructor(memory) : null;
                 constructed = true;
             }
             finally
@@ -357,11 +357,11 @@ internal partial class Module1
                     delete(memory, 383040ul);
                 }
             }
-            // gtl is set only after construction has finished, so a caller never gets a half-built
+            // s_productTable is set only after construction has finished, so a caller never gets a half-built
             // table back.
-            gtl = table;
+            s_productTable = table;
         }
-        return gtl;
+        return s_productTable;
     }
 
     internal static unsafe Platform.ProductInfo.ProductFlags* CopyProductFlags(Platform.ProductInfo.ProductFlags* target, Platform.ProductInfo.ProductFlags* source)
@@ -902,7 +902,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void* DeleteFeatureItem(FeatureItem* item, uint flags)
     {
-        gxc(item);
+        FeatureItemDestructor(item);
         if ((flags & 1u) != 0u)
         {
             delete(item, 104ul);
