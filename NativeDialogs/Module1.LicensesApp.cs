@@ -239,7 +239,7 @@ internal partial class Module1
 
     internal static unsafe ATL.IAtlStringMgr* GetStringManager() => AfxGetStringManager();
 
-    internal static unsafe AFX_MSGMAP* GetProxyDlgMessageMap(CInternetProxyDlg* dialog) => hti();
+    internal static unsafe AFX_MSGMAP* GetProxyDlgMessageMap(CInternetProxyDlg* dialog) => GetProxyDlgThisMessageMap();
 
     internal static unsafe int HandleProxyDlgHelp(CInternetProxyDlg* dialog, tagHELPINFO* lpHelpInfo)
     {
@@ -249,7 +249,7 @@ internal partial class Module1
         return 1;
     }
 
-    internal static unsafe AFX_MSGMAP* GetLicenseConfigMessageMap(CLicenseConfigDlg* dialog) => hts();
+    internal static unsafe AFX_MSGMAP* GetLicenseConfigMessageMap(CLicenseConfigDlg* dialog) => GetLicenseConfigThisMessageMap();
 
     internal static unsafe void ResetModuleState(std.ModuleState* state) => hve(state);
 
@@ -326,7 +326,7 @@ internal partial class Module1
 
     internal static unsafe void RefreshLicListControl(CLicListCtrl* listCtrl) => ktm((CMFCListCtrl*)listCtrl);
 
-    internal static unsafe AFX_MSGMAP* GetDrillDownMessageMap(CLicenseDrillDownDlg* dialog) => hxb();
+    internal static unsafe AFX_MSGMAP* GetDrillDownMessageMap(CLicenseDrillDownDlg* dialog) => GetDrillDownThisMessageMap();
 
     internal static unsafe void RefreshDrillDownDialog(CLicenseDrillDownDlg* dialog) => hxf(dialog);
 
@@ -620,7 +620,7 @@ internal partial class Module1
 
     internal static unsafe CRuntimeClass* GetLicenseOptionRuntimeClass() => ktq();
 
-    internal static unsafe AFX_MSGMAP* GetFeatureListMessageMap(CFeatureListCtrl* listCtrl) => idb();
+    internal static unsafe AFX_MSGMAP* GetFeatureListMessageMap(CFeatureListCtrl* listCtrl) => GetFeatureListThisMessageMap();
 
     internal static unsafe void NoOpLo(std.lo* value) {}
 
@@ -666,7 +666,7 @@ internal partial class Module1
 
     internal static unsafe CRuntimeClass* GetLicensesAppRuntimeClass() => kuk();
 
-    internal static unsafe AFX_MSGMAP* GetLicensesAppMessageMap(CLicensesApp* app) => ifj();
+    internal static unsafe AFX_MSGMAP* GetLicensesAppMessageMap(CLicensesApp* app) => GetLicensesAppThisMessageMap();
 
     internal static unsafe void ReleaseSharedMutex(LicSharedMutex* mutex) => kun((LicMutex*)mutex);
 
@@ -681,7 +681,7 @@ internal partial class Module1
 
     internal static unsafe CRuntimeClass* GetInstActivateRuntimeClass() => kut();
 
-    internal static unsafe AFX_MSGMAP* GetInstActivateMessageMap(CLicInstActivate* dialog) => igo();
+    internal static unsafe AFX_MSGMAP* GetInstActivateMessageMap(CLicInstActivate* dialog) => GetInstActivateThisMessageMap();
 
     internal static unsafe ATL.CStringW* CastToStringFromFeatureInfo(ServercodeFeatureInfo* info) => (ATL.CStringW*)info;
 
@@ -702,7 +702,7 @@ internal partial class Module1
 
     internal static unsafe void ReleaseFeatureInfo(ServercodeFeatureInfo* info) => CStringDestructor((ATL.CStringW*)info);
 
-    internal static unsafe AFX_MSGMAP* GetInstallDlgMessageMap(CLicInstallDlg* dialog) => ihi();
+    internal static unsafe AFX_MSGMAP* GetInstallDlgMessageMap(CLicInstallDlg* dialog) => GetInstallDlgThisMessageMap();
 
     internal static unsafe void ReleaseInstallFunctor(InstallServerDetailsFunctor* functor) => ihl((ReadServerDetailsFunctor*)functor);
 

@@ -79,7 +79,7 @@ internal partial class Module1
 
     internal static unsafe AFX_MSGMAP* GetChangePasswordMessageMap(CChangePasswordDlg* dialog)
     {
-        return gvl();
+        return GetChangePasswordThisMessageMap();
     }
 
     internal static unsafe int OnHelpInfoChangePassword(CChangePasswordDlg* dialog, tagHELPINFO* helpInfo)
@@ -136,7 +136,7 @@ internal partial class Module1
 
     internal static unsafe AFX_MSGMAP* GetCommuteMessageMap(CCommuteLicenseDlg* dialog)
     {
-        return gws();
+        return GetCommuteThisMessageMap();
     }
 
     internal static unsafe int OnHelpInfoCommuteLicense(CCommuteLicenseDlg* dialog, tagHELPINFO* helpInfo)
@@ -316,7 +316,7 @@ internal partial class Module1
 
     internal static unsafe AFX_MSGMAP* GetCleaningMessageMap(CreateCleaningDlg* dialog)
     {
-        return gzm();
+        return GetCleaningThisMessageMap();
     }
 
     internal static unsafe void InitCreateCleaningDlg(CreateCleaningDlg* dialog)
@@ -836,7 +836,7 @@ internal partial class Module1
 
     internal static unsafe AFX_MSGMAP* GetLicenseServerMessageMap(CConfigureLicenseServerDlg* dialog)
     {
-        return hgp();
+        return GetLicenseServerThisMessageMap();
     }
 
     internal static unsafe void CleanupLicenseServer(CConfigureLicenseServerDlg* dialog)
