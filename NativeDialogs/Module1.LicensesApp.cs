@@ -243,9 +243,9 @@ internal partial class Module1
 
     internal static unsafe int HandleProxyDlgHelp(CInternetProxyDlg* dialog, tagHELPINFO* lpHelpInfo)
     {
-        // The help request is handled by htp, and returning 1 reports it as handled so it is not
+        // The help request is handled by ShowProxyDlgHelp, and returning 1 reports it as handled so it is not
         // passed further.
-        htp(dialog);
+        ShowProxyDlgHelp(dialog);
         return 1;
     }
 

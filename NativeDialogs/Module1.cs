@@ -86,7 +86,7 @@ internal partial class Module1
     {
         // Returning 1 tells MFC the help request was handled, so it is not passed on to the parent
         // window.
-        gvm(dialog);
+        ShowChangePasswordHelp(dialog);
         return 1;
     }
 
@@ -142,7 +142,7 @@ internal partial class Module1
     internal static unsafe int OnHelpInfoCommuteLicense(CCommuteLicenseDlg* dialog, tagHELPINFO* helpInfo)
     {
         // Returns 1 for the same reason as the change-password help handler.
-        gwv(dialog);
+        ShowCommuteLicenseHelp(dialog);
         return 1;
     }
 
@@ -798,7 +798,7 @@ internal partial class Module1
     internal static unsafe int OnHelpInfoDefinedServer(ConfigureDefinedServerDlg* dialog, tagHELPINFO* helpInfo)
     {
         // Returns 1 so MFC treats the help request as handled.
-        hfe(dialog);
+        ShowDefinedServerHelp(dialog);
         return 1;
     }
 
@@ -848,20 +848,20 @@ internal partial class Module1
     internal static unsafe int OnHelpInfoLicenseServer(CConfigureLicenseServerDlg* dialog, tagHELPINFO* helpInfo)
     {
         // Returns 1 so MFC treats the help request as handled.
-        hgu(dialog);
+        ShowLicenseServerHelp(dialog);
         return 1;
     }
 
     internal static unsafe void SearchNetworkOnly(CConfigureLicenseServerDlg* dialog)
     {
         // Searches the network and skips every dongle.
-        hhg(dialog, NETWORK_SEARCH.SEARCH_NETWORK, DONGLE_SEARCH.NO_DONGLE_SEARCH);
+        SearchForLicenseServers(dialog, NETWORK_SEARCH.SEARCH_NETWORK, DONGLE_SEARCH.NO_DONGLE_SEARCH);
     }
 
     internal static unsafe void SearchDonglesOnly(CConfigureLicenseServerDlg* dialog)
     {
         // Skips the network and searches all attached dongles.
-        hhg(dialog, NETWORK_SEARCH.NO_NETWORK_SEARCH, DONGLE_SEARCH.SEARCH_ALL_DONGLES);
+        SearchForLicenseServers(dialog, NETWORK_SEARCH.NO_NETWORK_SEARCH, DONGLE_SEARCH.SEARCH_ALL_DONGLES);
     }
 
     internal static unsafe void ResetLicenseServerDlg(CConfigureLicenseServerDlg* dialog)
@@ -878,8 +878,8 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool SearchServers(CConfigureLicenseServerDlg* dialog, NETWORK_SEARCH searchNetwork, DONGLE_SEARCH searchDongles)
     {
-        // Unlike the two fixed searches above, this passes true as a fourth argument to hhg.
-        return hhg(dialog, searchNetwork, searchDongles, true);
+        // Unlike the two fixed searches above, this passes true as a fourth argument to SearchForLicenseServers.
+        return SearchForLicenseServers(dialog, searchNetwork, searchDongles, true);
     }
 
     internal static unsafe void InitPopupMenu(CConfigureLicenseServerDlg* dialog, CMenu* menu)
