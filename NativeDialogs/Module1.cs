@@ -931,7 +931,7 @@ internal partial class Module1
         return wcscpy_s((char*)destination, 260ul, source);
     }
 
-    internal static unsafe std.oa* InitOaContainer(std.oa* iterator, MaxCountSource* container)
+    internal static unsafe std.back_insert_iterator* InitBackInserter(std.back_insert_iterator* iterator, MaxCountSource* container)
     {
         *(MaxCountSource**)iterator = container;
         return iterator;
@@ -943,7 +943,7 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe std.oa* IdentityOa(std.oa* iterator)
+    internal static unsafe std.back_insert_iterator* IdentityBackInserter(std.back_insert_iterator* iterator)
     {
         return iterator;
     }
@@ -1108,17 +1108,17 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe std.oa* IdentityOaB(std.oa* iterator)
+    internal static unsafe std.back_insert_iterator* IdentityBackInserterB(std.back_insert_iterator* iterator)
     {
         return iterator;
     }
 
-    internal static unsafe std.oa* IdentityOaC(std.oa* iterator)
+    internal static unsafe std.back_insert_iterator* IdentityBackInserterC(std.back_insert_iterator* iterator)
     {
         return iterator;
     }
 
-    internal static unsafe std.oa* InitOaContainerB(std.oa* iterator, MaxCountSource* container)
+    internal static unsafe std.back_insert_iterator* InitBackInserterB(std.back_insert_iterator* iterator, MaxCountSource* container)
     {
         *(MaxCountSource**)iterator = container;
         return iterator;
@@ -1198,7 +1198,7 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe std.oa* IdentityOaArg(std.oa* value)
+    internal static unsafe std.back_insert_iterator* IdentityBackInserterArg(std.back_insert_iterator* value)
     {
         return value;
     }
