@@ -622,7 +622,7 @@ internal partial class Module1
 
     internal static unsafe AFX_MSGMAP* GetFeatureListMessageMap(CFeatureListCtrl* listCtrl) => GetFeatureListThisMessageMap();
 
-    internal static unsafe void NoOpLo(std.lo* value) {}
+    internal static unsafe void NoOpFeatureListData(std.FeatureItemListData* value) {}
 
     internal static unsafe void LoadLicenseManagerMenu(CLicenseManagerMenu* menu)
     {

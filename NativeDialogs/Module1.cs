@@ -175,27 +175,27 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool IteratorsEqual(std.lm* left, std.lm* right)
+    internal static unsafe bool IteratorsEqual(std.FeatureItemConstIterator* left, std.FeatureItemConstIterator* right)
     {
         // Two iterators are equal only when they hold the same node pointer. The list they belong
         // to is not compared.
         return *(long*)left == *(long*)right;
     }
 
-    internal static unsafe FeatureItem** GetNodeHeadPtr(std.lm* iterator)
+    internal static unsafe FeatureItem** GetNodeHeadPtr(std.FeatureItemConstIterator* iterator)
     {
         // Each list node holds two pointer-sized links before its value, so the element sits 16
         // bytes past the node address. The other +16 helpers below rely on the same layout.
         return (FeatureItem**)(*(byte**)iterator + 16);
     }
 
-    internal static unsafe std.lm* CopyIteratorFrom(AllocSource* source, std.lm* target)
+    internal static unsafe std.FeatureItemConstIterator* CopyIteratorFrom(AllocSource* source, std.FeatureItemConstIterator* target)
     {
         *(long*)target = *(long*)source;
         return target;
     }
 
-    internal static unsafe std.lm* InitIteratorNode(std.lm* iterator, NodeLink* node, std.lo* list)
+    internal static unsafe std.FeatureItemConstIterator* InitIteratorNode(std.FeatureItemConstIterator* iterator, NodeLink* node, std.FeatureItemListData* list)
     {
         *(NodeLink**)iterator = node;
         return iterator;
@@ -381,12 +381,12 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool LicenseIteratorsEqual(std.md* left, std.md* right)
+    internal static unsafe bool LicenseIteratorsEqual(std.LicenseOptionPtrConstIterator* left, std.LicenseOptionPtrConstIterator* right)
     {
         return *(long*)left == *(long*)right;
     }
 
-    internal static unsafe CLicenseOption** GetLicenseOptionHead(std.me* iterator)
+    internal static unsafe CLicenseOption** GetLicenseOptionHead(std.LicenseOptionPtrIterator* iterator)
     {
         return (CLicenseOption**)(*(byte**)iterator + 16);
     }
@@ -397,24 +397,24 @@ internal partial class Module1
         hbd(list, *(ProfileLink**)list, value);
     }
 
-    internal static unsafe std.me* CopyLicenseOptionIter(ModuleState* list, std.me* target)
+    internal static unsafe std.LicenseOptionPtrIterator* CopyLicenseOptionIter(ModuleState* list, std.LicenseOptionPtrIterator* target)
     {
         *(long*)target = *(long*)list;
         return target;
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool LicenseNodeIteratorsEqual(std.eq* left, std.eq* right)
+    internal static unsafe bool LicenseNodeIteratorsEqual(std.LicenseOptionConstIterator* left, std.LicenseOptionConstIterator* right)
     {
         return *(long*)left == *(long*)right;
     }
 
-    internal static unsafe CLicenseOption* GetLicenseOptionNode(std.eq* iterator)
+    internal static unsafe CLicenseOption* GetLicenseOptionNode(std.LicenseOptionConstIterator* iterator)
     {
         return (CLicenseOption*)(*(byte**)iterator + 16);
     }
 
-    internal static unsafe std.me* InitLicenseOptionIter(std.me* iterator, ProfileLink* node, std.mg* list)
+    internal static unsafe std.LicenseOptionPtrIterator* InitLicenseOptionIter(std.LicenseOptionPtrIterator* iterator, ProfileLink* node, std.LicenseOptionPtrListData* list)
     {
         *(ProfileLink**)iterator = node;
         return iterator;
@@ -433,18 +433,18 @@ internal partial class Module1
         return previous;
     }
 
-    internal static unsafe CLicenseOption** GetLicenseOptionPtrHead(std.md* iterator)
+    internal static unsafe CLicenseOption** GetLicenseOptionPtrHead(std.LicenseOptionPtrConstIterator* iterator)
     {
         return (CLicenseOption**)(*(byte**)iterator + 16);
     }
 
-    internal static unsafe std.md* InitLicenseIterNode(std.md* iterator, ProfileLink* node, std.mg* list)
+    internal static unsafe std.LicenseOptionPtrConstIterator* InitLicenseIterNode(std.LicenseOptionPtrConstIterator* iterator, ProfileLink* node, std.LicenseOptionPtrListData* list)
     {
         *(ProfileLink**)iterator = node;
         return iterator;
     }
 
-    internal static unsafe void ReleaseLicenseList(std.mg* list)
+    internal static unsafe void ReleaseLicenseList(std.LicenseOptionPtrListData* list)
     {
     }
 
@@ -453,7 +453,7 @@ internal partial class Module1
         return (ProfileHolder*)list;
     }
 
-    internal static unsafe std.eq* CopyNodeIterator(std.ez* source, std.eq* target)
+    internal static unsafe std.LicenseOptionConstIterator* CopyNodeIterator(std.LicenseOptionList* source, std.LicenseOptionConstIterator* target)
     {
         *(long*)target = *(long*)source;
         return target;
@@ -474,9 +474,9 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe std.eq* InitNodeIter(std.eq* iterator, std.fe* node, std.ff* list)
+    internal static unsafe std.LicenseOptionConstIterator* InitNodeIter(std.LicenseOptionConstIterator* iterator, std.LicenseOptionNode* node, std.LicenseOptionListData* list)
     {
-        *(std.fe**)iterator = node;
+        *(std.LicenseOptionNode**)iterator = node;
         return iterator;
     }
 
@@ -526,7 +526,7 @@ internal partial class Module1
         return *iterator;
     }
 
-    internal static unsafe std.ff* IdentityNodeBase(std.ff* value)
+    internal static unsafe std.LicenseOptionListData* IdentityNodeBase(std.LicenseOptionListData* value)
     {
         return value;
     }
@@ -545,9 +545,9 @@ internal partial class Module1
         return 768614336404564650ul;
     }
 
-    internal static unsafe std.ft* InitNodeHead(std.ft* head, std.fe* node, std.ff* list)
+    internal static unsafe std.ft* InitNodeHead(std.ft* head, std.LicenseOptionNode* node, std.LicenseOptionListData* list)
     {
-        *(std.fe**)head = node;
+        *(std.LicenseOptionNode**)head = node;
         return head;
     }
 
@@ -981,18 +981,18 @@ internal partial class Module1
         return (ConfigureServerDetails**)(*(byte**)iterator + 16);
     }
 
-    internal static unsafe FeatureItem** GetFeatureHead(std.ol* iterator)
+    internal static unsafe FeatureItem** GetFeatureHead(std.FeatureItemIterator* iterator)
     {
         return (FeatureItem**)(*(byte**)iterator + 16);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool ServerIteratorsEqual(std.om* left, std.om* right)
+    internal static unsafe bool ServerIteratorsEqual(std.ServerItemConstIterator* left, std.ServerItemConstIterator* right)
     {
         return *(long*)left == *(long*)right;
     }
 
-    internal static unsafe ServerItem** GetServerHead(std.oo* iterator)
+    internal static unsafe ServerItem** GetServerHead(std.ServerItemIterator* iterator)
     {
         return (ServerItem**)(*(byte**)iterator + 16);
     }
@@ -1024,7 +1024,7 @@ internal partial class Module1
         hmo(list, *(NodeLink**)list, value);
     }
 
-    internal static unsafe std.ol* CopyFeatureIterFrom(AllocSource* list, std.ol* target)
+    internal static unsafe std.FeatureItemIterator* CopyFeatureIterFrom(AllocSource* list, std.FeatureItemIterator* target)
     {
         *(long*)target = *(long*)list;
         return target;
@@ -1035,7 +1035,7 @@ internal partial class Module1
         hnm(list);
     }
 
-    internal static unsafe std.oo* CopyServerIter(std.op* list, std.oo* target)
+    internal static unsafe std.ServerItemIterator* CopyServerIter(std.op* list, std.ServerItemIterator* target)
     {
         *(long*)target = *(long*)list;
         return target;
@@ -1062,15 +1062,15 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe std.ol* InitFeatureNode(std.ol* iterator, NodeLink* node, std.lo* list)
+    internal static unsafe std.FeatureItemIterator* InitFeatureNode(std.FeatureItemIterator* iterator, NodeLink* node, std.FeatureItemListData* list)
     {
         *(NodeLink**)iterator = node;
         return iterator;
     }
 
-    internal static unsafe std.oo* InitServerNode(std.oo* iterator, std.ot* node, std.ou* list)
+    internal static unsafe std.ServerItemIterator* InitServerNode(std.ServerItemIterator* iterator, std.ServerItemNode* node, std.ServerItemListData* list)
     {
-        *(std.ot**)iterator = node;
+        *(std.ServerItemNode**)iterator = node;
         return iterator;
     }
 
@@ -1161,14 +1161,14 @@ internal partial class Module1
         return pointer;
     }
 
-    internal static unsafe ServerItem** GetServerHeadOm(std.om* iterator)
+    internal static unsafe ServerItem** GetServerHeadConst(std.ServerItemConstIterator* iterator)
     {
         return (ServerItem**)(*(byte**)iterator + 16);
     }
 
-    internal static unsafe std.om* InitServerIterNode(std.om* iterator, std.ot* node, std.ou* list)
+    internal static unsafe std.ServerItemConstIterator* InitServerIterNode(std.ServerItemConstIterator* iterator, std.ServerItemNode* node, std.ServerItemListData* list)
     {
-        *(std.ot**)iterator = node;
+        *(std.ServerItemNode**)iterator = node;
         return iterator;
     }
 
@@ -1233,7 +1233,7 @@ internal partial class Module1
         return value;
     }
 
-    internal static unsafe std.lm* IdentityLmArg(std.lm* value)
+    internal static unsafe std.FeatureItemConstIterator* IdentityFeatureConstIteratorArg(std.FeatureItemConstIterator* value)
     {
         return value;
     }
@@ -1320,7 +1320,7 @@ internal partial class Module1
         return (AllocPointer*)block;
     }
 
-    internal static unsafe void NoOpLoLn(std.lo* list, NodeLink* ptr)
+    internal static unsafe void NoOpFeatureListDataNode(std.FeatureItemListData* list, NodeLink* ptr)
     {
     }
 
