@@ -937,7 +937,7 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe std.oi* InitOiIterator(std.oi* target, std.ob* source)
+    internal static unsafe std.ConfigDetailsUncheckedIterator* InitUncheckedIterator(std.ConfigDetailsUncheckedIterator* target, std.ConfigDetailsIterator* source)
     {
         *(long*)target = *(long*)source;
         return target;
@@ -948,7 +948,7 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe std.oi* InitOiIteratorB(std.oi* target, std.ob* source)
+    internal static unsafe std.ConfigDetailsUncheckedIterator* InitUncheckedIteratorB(std.ConfigDetailsUncheckedIterator* target, std.ConfigDetailsIterator* source)
     {
         *(long*)target = *(long*)source;
         return target;
@@ -976,7 +976,7 @@ internal partial class Module1
         return *(long*)left == *(long*)right;
     }
 
-    internal static unsafe ConfigureServerDetails** GetConfigHeadOb(std.ob* iterator)
+    internal static unsafe ConfigureServerDetails** GetConfigHeadNonConst(std.ConfigDetailsIterator* iterator)
     {
         return (ConfigureServerDetails**)(*(byte**)iterator + 16);
     }
@@ -1008,7 +1008,7 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe std.ob* CopyConfigIterOb(MaxCountSource* list, std.ob* target)
+    internal static unsafe std.ConfigDetailsIterator* CopyConfigIterNonConst(MaxCountSource* list, std.ConfigDetailsIterator* target)
     {
         *(long*)target = *(long*)list;
         return target;
@@ -1056,7 +1056,7 @@ internal partial class Module1
         return path;
     }
 
-    internal static unsafe std.ob* InitConfigNode(std.ob* iterator, NodeIterator* node, ListData* list)
+    internal static unsafe std.ConfigDetailsIterator* InitConfigNode(std.ConfigDetailsIterator* iterator, NodeIterator* node, ListData* list)
     {
         *(NodeIterator**)iterator = node;
         return iterator;
@@ -1080,7 +1080,7 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe void NoOpConfigRange(std.ob* first, std.ob* last)
+    internal static unsafe void NoOpConfigRange(std.ConfigDetailsIterator* first, std.ConfigDetailsIterator* last)
     {
     }
 
@@ -1140,7 +1140,7 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe ConfigureServerDetails** GetConfigHeadOi(std.oi* iterator)
+    internal static unsafe ConfigureServerDetails** GetConfigHeadUnchecked(std.ConfigDetailsUncheckedIterator* iterator)
     {
         return (ConfigureServerDetails**)(*(byte**)iterator + 16);
     }
@@ -1150,7 +1150,7 @@ internal partial class Module1
         return (ConfigureServerDetails**)(*(byte**)iterator + 16);
     }
 
-    internal static unsafe std.oi* CopyOiFromOb(std.ob* source, std.oi* target)
+    internal static unsafe std.ConfigDetailsUncheckedIterator* CopyUncheckedFromIterator(std.ConfigDetailsIterator* source, std.ConfigDetailsUncheckedIterator* target)
     {
         *(long*)target = *(long*)source;
         return target;
@@ -1192,7 +1192,7 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe std.oi* InitOiNode(std.oi* iterator, NodeIterator* node, ListData* list)
+    internal static unsafe std.ConfigDetailsUncheckedIterator* InitUncheckedNode(std.ConfigDetailsUncheckedIterator* iterator, NodeIterator* node, ListData* list)
     {
         *(NodeIterator**)iterator = node;
         return iterator;
@@ -1203,7 +1203,7 @@ internal partial class Module1
         return value;
     }
 
-    internal static unsafe std.oi* IdentityOiArg(std.oi* value)
+    internal static unsafe std.ConfigDetailsUncheckedIterator* IdentityUncheckedArg(std.ConfigDetailsUncheckedIterator* value)
     {
         return value;
     }
