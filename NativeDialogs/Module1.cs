@@ -67,7 +67,7 @@ internal partial class Module1
         Deallocate(ptr, count * 4ul);
     }
 
-    internal static unsafe std.allocator<int>* ToIntAllocatorFromKb(Block24E* block)
+    internal static unsafe std.allocator<int>* ToIntAllocatorFromBlock(Block24E* block)
     {
         return (std.allocator<int>*)block;
     }
@@ -464,7 +464,7 @@ internal partial class Module1
         return allocator;
     }
 
-    internal static unsafe std.allocator<ClsProduct>* ToAllocatorPtrFromEr(LayoutBlock24* block)
+    internal static unsafe std.allocator<ClsProduct>* ToAllocatorPtrB(LayoutBlock24* block)
     {
         return (std.allocator<ClsProduct>*)block;
     }
@@ -531,7 +531,7 @@ internal partial class Module1
         return value;
     }
 
-    internal static unsafe ProfileHolder* ToLicenseHeadFromMj(Block16L* block)
+    internal static unsafe ProfileHolder* ToLicenseHeadFromBlock(Block16L* block)
     {
         return (ProfileHolder*)block;
     }
@@ -551,7 +551,7 @@ internal partial class Module1
         return head;
     }
 
-    internal static unsafe std.allocator<ClsProduct>* ToAllocatorFromEu(Block24D* block)
+    internal static unsafe std.allocator<ClsProduct>* AsAllocatorFromContainerB(Block24D* block)
     {
         return (std.allocator<ClsProduct>*)block;
     }
@@ -603,7 +603,7 @@ internal partial class Module1
         return 768614336404564650ul;
     }
 
-    internal static unsafe ProfileHolder* ToLicenseHeadFromMc(ModuleState* list)
+    internal static unsafe ProfileHolder* ToLicenseHeadFromList(ModuleState* list)
     {
         return (ProfileHolder*)list;
     }
@@ -667,7 +667,7 @@ internal partial class Module1
         return location;
     }
 
-    internal static unsafe ProfileHolder* ToLicenseHeadFromMjNjh(Block16L* block)
+    internal static unsafe ProfileHolder* ToLicenseHeadFromBlockB(Block16L* block)
     {
         return (ProfileHolder*)block;
     }
@@ -1084,17 +1084,17 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe ListData* IdentityOs(ListData* value)
+    internal static unsafe ListData* IdentityListData(ListData* value)
     {
         return value;
     }
 
-    internal static unsafe MaxCountSource* IdentityOe(MaxCountSource* value)
+    internal static unsafe MaxCountSource* IdentityMaxCountSource(MaxCountSource* value)
     {
         return value;
     }
 
-    internal static unsafe void NoOpSwapOx(NodeAllocator* left, NodeAllocator* right)
+    internal static unsafe void NoOpSwapNodeAllocator(NodeAllocator* left, NodeAllocator* right)
     {
     }
 
@@ -1103,7 +1103,7 @@ internal partial class Module1
         hnx(list, first, last);
     }
 
-    internal static unsafe ListHead* IdentityOd(ListHead* iterator)
+    internal static unsafe ListHead* IdentityListHead(ListHead* iterator)
     {
         return iterator;
     }
@@ -1156,7 +1156,7 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe AllocPointer* IdentityPa(AllocPointer* pointer, AllocPointer* allocator)
+    internal static unsafe AllocPointer* IdentityAllocPointer(AllocPointer* pointer, AllocPointer* allocator)
     {
         return pointer;
     }
@@ -1172,22 +1172,22 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe NodeAllocator* ToOxFromOe(MaxCountSource* list)
+    internal static unsafe NodeAllocator* ToNodeAllocatorFromSource(MaxCountSource* list)
     {
         return (NodeAllocator*)list;
     }
 
-    internal static unsafe NodeAllocator* ToOxFromOeNji(MaxCountSource* list)
+    internal static unsafe NodeAllocator* ToNodeAllocatorFromSourceB(MaxCountSource* list)
     {
         return (NodeAllocator*)list;
     }
 
-    internal static unsafe AllocPointer* ToPaFromJg(AllocSource* list)
+    internal static unsafe AllocPointer* ToAllocPointerFromSource(AllocSource* list)
     {
         return (AllocPointer*)list;
     }
 
-    internal static unsafe AllocPointer* AssignPa(AllocPointer* target, AllocPointer* source)
+    internal static unsafe AllocPointer* AssignAllocPointer(AllocPointer* target, AllocPointer* source)
     {
         return target;
     }
@@ -1208,7 +1208,7 @@ internal partial class Module1
         return value;
     }
 
-    internal static unsafe void DeallocateOwNode(NodeBuffer* allocator, ListNode* ptr)
+    internal static unsafe void DeallocateListNode(NodeBuffer* allocator, ListNode* ptr)
     {
         // These nodes are 72 bytes, three times the 24-byte nodes above.
         Deallocate(ptr, 72ul);
@@ -1228,7 +1228,7 @@ internal partial class Module1
         return value;
     }
 
-    internal static unsafe AllocPointer* IdentityPaArg(AllocPointer* value)
+    internal static unsafe AllocPointer* IdentityAllocPointerArg(AllocPointer* value)
     {
         return value;
     }
@@ -1254,7 +1254,7 @@ internal partial class Module1
         return previous;
     }
 
-    internal static unsafe MaxCountSource* IdentityOeArg(MaxCountSource* value)
+    internal static unsafe MaxCountSource* IdentityMaxCountSourceArg(MaxCountSource* value)
     {
         return value;
     }
@@ -1264,58 +1264,58 @@ internal partial class Module1
         return value;
     }
 
-    internal static unsafe void AssignOqPtr(NodeIterator** target, NodeIterator** source)
+    internal static unsafe void AssignNodeIteratorPtr(NodeIterator** target, NodeIterator** source)
     {
         *target = *source;
     }
 
-    internal static unsafe void DeallocateOxNodes(NodeAllocator* allocator, NodeIterator* ptr)
+    internal static unsafe void DeallocateNodeIterator(NodeAllocator* allocator, NodeIterator* ptr)
     {
         Deallocate(ptr, 24ul);
     }
 
-    internal static unsafe void AssignLnPtr(NodeLink** target, NodeLink** source)
+    internal static unsafe void AssignNodeLinkPtr(NodeLink** target, NodeLink** source)
     {
         *target = *source;
     }
 
-    internal static unsafe void DeallocatePaNodes(AllocPointer* allocator, NodeLink* ptr)
+    internal static unsafe void DeallocateNodeLink(AllocPointer* allocator, NodeLink* ptr)
     {
         Deallocate(ptr, 24ul);
     }
 
-    internal static unsafe void DeallocatePaNodesB(AllocPointer* allocator, NodeLink* ptr)
+    internal static unsafe void DeallocateNodeLinkB(AllocPointer* allocator, NodeLink* ptr)
     {
         Deallocate(ptr, 24ul);
     }
 
-    internal static unsafe NodeBuffer* ToOwFromPg(Block16Y* block)
+    internal static unsafe NodeBuffer* ToNodeBufferFromBlock(Block16Y* block)
     {
         return (NodeBuffer*)block;
     }
 
-    internal static unsafe NodeAllocator* ToOxFromOy(Block16O* block)
+    internal static unsafe NodeAllocator* ToNodeAllocatorFromBlock(Block16O* block)
     {
         return (NodeAllocator*)block;
     }
 
-    internal static unsafe NodeAllocator* ToOxFromOyNjk(Block16O* block)
+    internal static unsafe NodeAllocator* ToNodeAllocatorFromBlockB(Block16O* block)
     {
         return (NodeAllocator*)block;
     }
 
-    internal static unsafe NodeIterator* AllocateOqNodes(NodeAllocator* allocator, ulong count)
+    internal static unsafe NodeIterator* AllocateNodeIterators(NodeAllocator* allocator, ulong count)
     {
         // These nodes use the same 24-byte sizing as license nodes.
         return (NodeIterator*)AllocateRawChecked(GetMaxLicenseCount(count));
     }
 
-    internal static unsafe NodeAllocator* IdentityOx(NodeAllocator* allocator)
+    internal static unsafe NodeAllocator* IdentityNodeAllocator(NodeAllocator* allocator)
     {
         return allocator;
     }
 
-    internal static unsafe AllocPointer* ToPaFromOz(Block16P* block)
+    internal static unsafe AllocPointer* ToAllocPointerFromBlock(Block16P* block)
     {
         return (AllocPointer*)block;
     }
@@ -1324,7 +1324,7 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe NodeLink* AllocateLnNodes(AllocPointer* allocator, ulong count)
+    internal static unsafe NodeLink* AllocateNodeLinks(AllocPointer* allocator, ulong count)
     {
         // These nodes use the same 24-byte sizing as license nodes.
         return (NodeLink*)AllocateRawChecked(GetMaxLicenseCount(count));
