@@ -760,7 +760,7 @@ internal partial class Module1
     /// <summary>
     /// Inserts before the head, which places the value at the end of the server list.
     /// </summary>
-    internal static unsafe void InsertServerFeatureInfo(std.ServerHeadRef* head, ServercodeFeatureInfo** _Val) => ijm(head, head->_Myhead, _Val);
+    internal static unsafe void InsertServerFeatureInfo(std.ServerHeadRef* head, ServercodeFeatureInfo** _Val) => EmplaceServerFeatureInfo(head, head->_Myhead, _Val);
 
     internal static unsafe void ReleaseServerHolder(std.ServerHolder* holder) => ijo((std.InstallNodePtr*)holder, (std.InstallBuffer*)holder);
 

@@ -391,10 +391,10 @@ internal partial class Module1
         return (CLicenseOption**)(*(byte**)iterator + 16);
     }
 
-    internal static unsafe void AssignLicenseOptionValue(ModuleState* list, CLicenseOption** value)
+    internal static unsafe void PushBackLicenseOption(ModuleState* list, CLicenseOption** value)
     {
-        // The list's first field, its head node, is what hbd receives as the position.
-        hbd(list, *(ProfileLink**)list, value);
+        // The list's first field, its head node, is what EmplaceLicenseOption receives as the position.
+        EmplaceLicenseOption(list, *(ProfileLink**)list, value);
     }
 
     internal static unsafe std.LicenseOptionPtrIterator* CopyLicenseOptionIter(ModuleState* list, std.LicenseOptionPtrIterator* target)
@@ -997,9 +997,9 @@ internal partial class Module1
         return (ServerItem**)(*(byte**)iterator + 16);
     }
 
-    internal static unsafe void SetConfigDetails(MaxCountSource* list, ConfigureServerDetails** value)
+    internal static unsafe void PushBackConfigDetails(MaxCountSource* list, ConfigureServerDetails** value)
     {
-        hmh(list, *(NodeIterator**)list, value);
+        EmplaceConfigDetails(list, *(NodeIterator**)list, value);
     }
 
     internal static unsafe ListHead* CopyConfigIter(MaxCountSource* list, ListHead* target)
@@ -1019,9 +1019,9 @@ internal partial class Module1
         hnj(list);
     }
 
-    internal static unsafe void SetFeatureItems(AllocSource* list, FeatureItem** value)
+    internal static unsafe void PushBackFeatureItem(AllocSource* list, FeatureItem** value)
     {
-        hmo(list, *(NodeLink**)list, value);
+        EmplaceFeatureItem(list, *(NodeLink**)list, value);
     }
 
     internal static unsafe std.FeatureItemIterator* CopyFeatureIterFrom(AllocSource* list, std.FeatureItemIterator* target)
