@@ -371,12 +371,12 @@ internal partial class Module1
     internal static unsafe std.TreeAllocator* CastToTreeAllocator(std.TreeHeadRef* head) => (std.TreeAllocator*)head;
 
     /// <summary>
-    /// The nodes hanging off the head are released by hxt first, while the head is still valid to
+    /// The nodes hanging off the head are released by FreeTreeNonHeadNodes first, while the head is still valid to
     /// walk from; only then is the 120-byte head block itself freed.
     /// </summary>
     internal static unsafe void FreeTreeHead(std.TreeHeadRef* head)
     {
-        hxt((std.TreeAllocator*)head, head->_Myhead);
+        FreeTreeNonHeadNodes((std.TreeAllocator*)head, head->_Myhead);
         Deallocate(head->_Myhead, 120UL);
     }
 
@@ -469,12 +469,12 @@ internal partial class Module1
     internal static unsafe std.ResultBuffer* CastToResultBufferAlt(std.Block16W* block) => (std.ResultBuffer*)block;
 
     /// <summary>
-    /// The head node comes from ibj and is stored into the holder, so the holder owns it from here
+    /// The head node comes from AllocateResultHeadNode and is stored into the holder, so the holder owns it from here
     /// on.
     /// </summary>
     internal static unsafe void AssignResultHolderNode(std.ResultHolder* holder)
     {
-        holder->_Myhead = ibj((std.ResultBuffer*)holder);
+        holder->_Myhead = AllocateResultHeadNode((std.ResultBuffer*)holder);
     }
 
     internal static unsafe std.ResultNodePtr* SwapResultNodePointer(std.ResultNodePtr** _Val, std.ResultNodePtr** _New_val)
