@@ -971,7 +971,7 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool ConfigKeysEqual(std.ok* left, std.ok* right)
+    internal static unsafe bool ConfigIteratorsEqualB(std.ok* left, std.ok* right)
     {
         return *(long*)left == *(long*)right;
     }
@@ -1074,7 +1074,7 @@ internal partial class Module1
         return iterator;
     }
 
-    internal static unsafe std.ok* InitConfigKeyNode(std.ok* iterator, NodeIterator* node, ListData* list)
+    internal static unsafe std.ok* InitConfigIterNodeB(std.ok* iterator, NodeIterator* node, ListData* list)
     {
         *(NodeIterator**)iterator = node;
         return iterator;
