@@ -63,7 +63,7 @@ public class MessageBubbleTests : IDisposable {
 	}
 
 	[Fact]
-	public void M1_DueNoticesShownAndTheirDisplayRecorded() {
+	public void DueNoticesShownAndTheirDisplayRecorded() {
 		m_settings.Set(null, "LicenseExpiryTime", RegTime(DateTime.Now.AddDays(10)));
 		string news = Notice("<MessageUrl>http://127.0.0.1/news</MessageUrl><DisplayFrequency>P7D</DisplayFrequency>");
 		MessageList list = new MessageList();

@@ -4,7 +4,7 @@ using Xunit;
 
 public class UtilitiesTests {
 	[Fact]
-	public void U1_SettingsReadAndWrittenInTheRegistry() {
+	public void SettingsReadAndWrittenInTheRegistry() {
 		using (SettingsScope settings = new SettingsScope()) {
 			settings.Set(null, "ProductNumber", 3);
 			settings.Set(null, "LicenseServiceURL", "http://127.0.0.1:1/licensing");
@@ -39,14 +39,14 @@ public class UtilitiesTests {
 	}
 
 	[Fact]
-	public void U2_VersionStrings() {
+	public void VersionStrings() {
 		Assert.Equal("2026.2", Versioning.MajorVersion);
 		Assert.Equal("2026.2", Versioning.DisplayVersion);
 		Assert.Equal("16", Versioning.BuildStamp);
 	}
 
 	[Fact]
-	public void U3_AlwaysLogTurnsEveryCategoryOnInTheTraceSettings() {
+	public void AlwaysLogTurnsEveryCategoryOnInTheTraceSettings() {
 		using (SettingsScope settings = new SettingsScope()) {
 			settings.Set("Trace", "LoggingMask", 1);
 			settings.Set("Trace", "AlwaysLog", 0);
@@ -59,7 +59,7 @@ public class UtilitiesTests {
 	}
 
 	[Fact]
-	public void U4_RequestCacheRecordsSent() {
+	public void RequestCacheRecordsSent() {
 		using (SettingsScope settings = new SettingsScope()) {
 			settings.Set("RequestCache", "Sent", 0);
 			using (WebRequestCache cache = new WebRequestCache()) {

@@ -105,7 +105,7 @@ namespace LicenseWizard.Tests
 		}
 
 		[Fact]
-		public void W2_W3_SearchDefineProfileTreeAndRefusedActivation()
+		public void SearchDefineProfileTreeAndRefusedActivation()
 		{
 			// No server on the network: Next stays off.
 			Click(Panel.Controls["buttonSearch"]);

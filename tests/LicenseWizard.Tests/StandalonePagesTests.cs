@@ -12,7 +12,7 @@ using Xunit;
 namespace LicenseWizard.Tests
 {
 	/// <summary>
-	/// The standalone pages (W4-W9) as the wizard joins them, with the licensing service stand-in
+	/// The standalone pages as the wizard joins them, with the licensing service stand-in
 	/// in-process. Needs an X display (Xvfb).
 	/// </summary>
 	public unsafe class StandalonePagesTests : IDisposable
@@ -93,7 +93,7 @@ namespace LicenseWizard.Tests
 		private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
 		[Fact]
-		public void W4_W9_KeyListRefreshesAndActivateEndsOnTheFixPage()
+		public void KeyListRefreshesAndActivateEndsOnTheFixPage()
 		{
 			ComboBox keys = (ComboBox)Panel.Controls["comboBoxServerList"];
 			Assert.Equal("USB key 42", keys.Text);
@@ -109,7 +109,7 @@ namespace LicenseWizard.Tests
 		}
 
 		[Fact]
-		public void W5_InstallValidatesTheCodeThenSendsTheActivation()
+		public void InstallValidatesTheCodeThenSendsTheActivation()
 		{
 			Click(Button(4));
 			Assert.IsType<InstallStandalonePanel>(Panel);
@@ -132,7 +132,7 @@ namespace LicenseWizard.Tests
 		}
 
 		[Fact]
-		public void W6_W7_ManualAndFileInstallsAreRefusedLocally()
+		public void ManualAndFileInstallsAreRefusedLocally()
 		{
 			Click(Button(4));
 			Click(Button(4));
@@ -157,7 +157,7 @@ namespace LicenseWizard.Tests
 		}
 
 		[Fact]
-		public void W8_UpdateAsksTheServiceForTheKeyFile()
+		public void UpdateAsksTheServiceForTheKeyFile()
 		{
 			Click(Button(3));
 			Click(Button(4));

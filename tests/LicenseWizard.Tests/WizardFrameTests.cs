@@ -70,7 +70,7 @@ namespace LicenseWizard.Tests
 		}
 
 		[Fact]
-		public void W1_OpensOnConnectionTypePage()
+		public void OpensOnConnectionTypePage()
 		{
 			Assert.IsType<StandaloneNetworkPanel>(Panel);
 			Assert.True(((RadioButton)m_form.Controls["wizardStep1"]).Checked);
@@ -79,7 +79,7 @@ namespace LicenseWizard.Tests
 		}
 
 		[Fact]
-		public void W10_AboutShowsVersionStrings()
+		public void AboutShowsVersionStrings()
 		{
 			string text = null;
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -100,7 +100,7 @@ namespace LicenseWizard.Tests
 		}
 
 		[Fact]
-		public void W10_LicenseManagerAndHelpReachTheirPrograms()
+		public void LicenseManagerAndHelpReachTheirPrograms()
 		{
 			string manager = Path.Combine(m_dir, "LicenseManager.calls.log");
 			string help = Path.Combine(m_dir, "HelpViewer.calls.log");
@@ -116,7 +116,7 @@ namespace LicenseWizard.Tests
 		}
 
 		[Fact]
-		public void W11_CancelMarksTheRunCancelledAndCloseDoesNot()
+		public void CancelMarksTheRunCancelledAndCloseDoesNot()
 		{
 			Click(Button(2));
 			Assert.True(m_form.IsDisposed);
