@@ -13,9 +13,9 @@ namespace Garrolor.Automation.Scripting;
     internal class ScriptDocumentLoader : DocumentLoader
     {
         /// <summary>
-        /// The engine argument o is not used.
+        /// The engine argument scriptEngine is not used.
         /// </summary>
-        internal ScriptDocumentLoader(ScriptEngine o, IScriptPathResolver pathResolver)
+        internal ScriptDocumentLoader(ScriptEngine scriptEngine, IScriptPathResolver pathResolver)
         {
             PathResolver = pathResolver ?? throw new ArgumentNullException(nameof(pathResolver));
         }
