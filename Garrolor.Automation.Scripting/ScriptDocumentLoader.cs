@@ -38,8 +38,6 @@ namespace Garrolor.Automation.Scripting;
             // surfaces here as that exception.
             specifier = PathResolver.ResolvePath(specifier, additionalResolvePaths);
 
-            var r = await Default.LoadDocumentAsync(settings, sourceInfo, specifier, category, contextCallback);
-
-            return r;
+            return await Default.LoadDocumentAsync(settings, sourceInfo, specifier, category, contextCallback);
         }
     }
