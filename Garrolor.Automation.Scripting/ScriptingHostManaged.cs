@@ -443,9 +443,9 @@ namespace Garrolor.Automation.Scripting
                 // into separate script arguments. A string is IEnumerable<char> and an int[] is
                 // not covariant, so both fall to the else branch. There they are passed through as
                 // one argument.
-                if (args is IEnumerable<object> argsEnumb)
+                if (args is IEnumerable<object> argsEnumerable)
                 {
-                    var result = InvokePath(functionName, argsEnumb.ToArray());
+                    var result = InvokePath(functionName, argsEnumerable.ToArray());
                     return new Result(true, string.Empty, result);
                 }
                 else 
