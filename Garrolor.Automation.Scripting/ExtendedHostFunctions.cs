@@ -24,8 +24,8 @@ public class ExtendedHostFunctions : Microsoft.ClearScript.ExtendedHostFunctions
         using (var sw = new StringWriter() { NewLine = "\r" }) // Change V8 uses \r for new line
         using (var jsonWriter = new JsonTextWriter(sw) { Formatting = Formatting.Indented, Indentation = 4, IndentChar = ' ' })
         {
-            var s = JsonSerializer.CreateDefault();
-            s.Serialize(jsonWriter, o);
+            var serializer = JsonSerializer.CreateDefault();
+            serializer.Serialize(jsonWriter, o);
             return sw.ToString();
 
         }
