@@ -48,7 +48,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X1_EvaluateGivesInvariantStringsAndRunsModules()
+        public void EvaluateGivesInvariantStringsAndRunsModules()
         {
             var host = NewHost();
             var culture = CultureInfo.CurrentCulture;
@@ -69,7 +69,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X2_InvokeCallsFunctionsByPath()
+        public void InvokeCallsFunctionsByPath()
         {
             var host = NewHost();
             host.Evaluate("var app = { cfg: { base: 100, add(a, b) { return this.base + a + b; } } }; function mul(a, b) { return a * b; }");
@@ -79,7 +79,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X3_TrackingScopeRemovesOnlyItsVariables()
+        public void TrackingScopeRemovesOnlyItsVariables()
         {
             var host = NewHost();
             host.SetVariable("count", 5);
@@ -95,7 +95,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X4_FormattedObjectsRoundTripIncludingHostObjects()
+        public void FormattedObjectsRoundTripIncludingHostObjects()
         {
             var host = NewHost();
             host.SetFormattedObject("cfg", "{ a: 1, b: 'x' }");
@@ -107,7 +107,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X5_ExecuteScriptResolvesIncludePathAndRelativeImports()
+        public void ExecuteScriptResolvesIncludePathAndRelativeImports()
         {
             var host = NewHost(ScriptingHostSettings.EnableModules);
             WriteFile("lib/twice.js", "export const twice = x => x * 2;");
@@ -128,7 +128,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X6_SystemDocumentIsImportedByIdentifier()
+        public void SystemDocumentIsImportedByIdentifier()
         {
             var host = NewHost(ScriptingHostSettings.EnableModules);
             string lib = WriteFile("sys.js", "export const name = 'system';");
@@ -138,7 +138,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X7_HostTypesArraysAndAssemblyResolver()
+        public void HostTypesArraysAndAssemblyResolver()
         {
             var host = NewHost(ScriptingHostSettings.EnableAssemblyResolver);
             Assert.Equal("Int32", host.AddType(typeof(int)).ResultValue);
@@ -153,7 +153,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X8_LogMessageFromScriptRaisesMessageLogged()
+        public void LogMessageFromScriptRaisesMessageLogged()
         {
             var host = NewHost();
             MessageType type = MessageType.Information;
@@ -164,7 +164,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X9_ContinuationCallbackStopsScript()
+        public void ContinuationCallbackStopsScript()
         {
             var host = NewHost();
             int calls = 0;
@@ -174,7 +174,7 @@ namespace Garrolor.Automation.Scripting.Tests
         }
 
         [SkippableFact]
-        public void X10_GetDynamicObjectCopiesScriptObjectMembers()
+        public void GetDynamicObjectCopiesScriptObjectMembers()
         {
             var host = NewHost();
             var item = (System.Dynamic.DynamicObject)host.Evaluate("({ a: 1, b: 'x', c: null })").ResultValue;
